@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members beyond those inherited from BaseObjectScript.
+/// </summary>
+public class GameCenterEventListener_DR : BaseObjectScript {
+	
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class MissileScript_DR : BaseObjectScript
+{
+    public bool playSound = true;
+
+    protected override void Start()
+    {
+        base.Start();
+        // Stays hidden after base setup until ResetObject reactivates it for reuse.
+        Deactivate();
+    }
+
+    public void MissileUpdate()
+    {
+        if (gameObject.activeInHierarchy && transform.parent == null)
+        {
+        }
+    }
+
+    public override void ResetObject()
+    {
+        gameObject.SetActive(true);
+        base.ResetObject();
+    }
+
+    void Deactivate()
+    {
+        gameObject.SetActive(false);
+    }
+
+    void Explode()
+    {
+        theMainScript.PlayThisSound(5, true);
+        // Exploded missiles stay hidden until the next ResetObject.
+        Deactivate();
+    }
+
+    void GivePlayerPoints()
+    {
+    }
+}

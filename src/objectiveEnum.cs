@@ -1,0 +1,6 @@
+public enum objectiveEnum
+{
+	NONE,
+	POINTS,
+	MAX_OPTIONS
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// MAX_OPTIONS is 16, counting NONE and the fifteen tooltips.
+/// </summary>
+public enum tooltipEnum
+{
+	NONE,
+	CARDS,
+	CARDS_TACTICS,
+	CONNECT_3,
+	HEALTH,
+	MISSILES,
+	MONEY,
+	RADAR,
+	ENEMY_TILES_A,
+	ENEMY_TILES_B,
+	ENEMY_TILES_DAMAGED,
+	SKILLS_A,
+	ENEMY_TILES_HEALTH,
+	ENEMY_TILES_MONEY,
+	ENEMY_TILES_RADAR,
+	SKILLS_REPLAY,
+	MAX_OPTIONS
+}
