@@ -85,7 +85,7 @@ public class GlobeLevelSelectScript_DR : BaseObjectScript
 	
 	public void RotateToEnemyCountry()
 	{
-		int currentEnemyNum = this.theHudScript.GetCurrentEnemyNum();
+		int currentEnemyNum = theHudScript.GetCurrentEnemyNum();
 		
 		switch (currentEnemyNum)
 		{

@@ -89,8 +89,8 @@ public class GlobeScript_DR : BaseObjectScript
 		
 		// Both ratios are integer health divided by max health, cast first so they don't truncate
 		// to 0.
-		float playerHealthPerc = (float)this.thePlayerScript.GetHealth() / (float)this.thePlayerScript.GetHealthMax();
-		float enemyHealthPerc = (float)this.theOpponentScript.GetHealth() / (float)this.theOpponentScript.GetHealthMax();
+		float playerHealthPerc = (float)thePlayerScript.GetHealth() / (float)thePlayerScript.GetHealthMax();
+		float enemyHealthPerc = (float)theOpponentScript.GetHealth() / (float)theOpponentScript.GetHealthMax();
 		
 		// Worked numbers: health below 10% gives 20, below 33% gives 14, below 66% gives 6,
 		// otherwise 3.
@@ -171,7 +171,7 @@ public class GlobeScript_DR : BaseObjectScript
 		int minYRot = 180;
 		int maxYRot = 180;
 		
-		int currentEnemyNum = this.theHudScript.GetCurrentEnemyNum();
+		int currentEnemyNum = theHudScript.GetCurrentEnemyNum();
 		
 		// Enemy 6 and unknown numbers keep the default of 180, so both ends of the range are
 		// equal.
@@ -252,7 +252,7 @@ public class GlobeScript_DR : BaseObjectScript
 				this.ShowPlayerCountry();
 			}
 			
-			int currentEnemyNum = this.theHudScript.GetCurrentEnemyNum();
+			int currentEnemyNum = theHudScript.GetCurrentEnemyNum();
 			
 			// Determine which country the nuke is going towards...
 			switch (currentEnemyNum)

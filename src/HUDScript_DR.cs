@@ -33,6 +33,23 @@ public class HUDScript_DR : HUDParentScript_DR
     private int currentEnemyNum = 0;    // Should be between 0 and 6
     
     // ------ MENU STATE NUMBERS -----
+    public const int MENU_INTRO = (int)menuEnum.INTRO;
+    public const int MENU_MAIN = (int)menuEnum.MAIN;
+    public const int MENU_LEVEL_SELECT = (int)menuEnum.LEVELSELECT_STORY_A;
+    public const int MENU_CHALLENGE = (int)menuEnum.LEVELSELECT_CHALLENGES;
+    public const int MENU_OPTIONS = (int)menuEnum.OPTIONS;
+    public const int MENU_ABOUT = (int)menuEnum.ABOUT;
+    public const int MENU_PAUSE = (int)menuEnum.PAUSED;
+    public const int MENU_STATS = (int)menuEnum.STATS;
+    public const int MENU_LEVEL_END = (int)menuEnum.END_SCREEN;
+    public const int MENU_STORY = (int)menuEnum.STORY;
+    public const int MENU_TOOLTIP = (int)menuEnum.TOOLTIP;
+    public const int MENU_DEFENSE = (int)menuEnum.UPGRADE_DEFENSE;
+    public const int MENU_DESTROY_3x3 = (int)menuEnum.DESTROY_3x3;
+    public const int MENU_DESTROY_ROW_STACK = (int)menuEnum.DESTROY_ROW;
+    public const int MENU_IAP_POPUP = (int)menuEnum.RAM_DOUBLER_POPUP;
+    public const int MENU_RAM_STORE = (int)menuEnum.RAM_STORE;
+    public const int MENU_RESET_GAME = (int)menuEnum.DELETE_DATA;
     private int currentLevelNum = 0;    // Stores number of the current level being played. First level is 1. Zero is empty.
     private int nextLevelToStart = 1;   // Stores the next level for either a Play Again or moving to next level
     private int currentMenu = HUDScript_DR.MENU_INTRO;

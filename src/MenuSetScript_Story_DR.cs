@@ -1811,7 +1811,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 		{
 			// Each trail runs as its own coroutine on this object, so a short nukeDelay lets
 			// several trails overlap.
-			StartCoroutine(BaseObjectScript.theObjectsControllerScript.theGlobeObj.ShowTrail(attackPlayer, 0.4f));
+			StartCoroutine(BaseObjectScript.theObjectsControllerScript.theGlobeObj.ShowTrail(attackPlayer, 0.4f, false));
 			attackPlayer = !attackPlayer;
 			yield return new WaitForSeconds(nukeDelay);
 		}

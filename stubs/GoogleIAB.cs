@@ -14,7 +14,6 @@ public static class GoogleIAB
 	public static event Action billingSupportedEvent;
 	public static event Action<string[]> queryInventorySucceededEvent;
 	public static event Action<string> purchaseSucceededEvent;
-	public static event Action<string> purchaseFailedEvent;
 
 	public static void init(string publicKey)
 	{
@@ -30,10 +29,7 @@ public static class GoogleIAB
 	public static void purchaseProduct(string sku)
 	{
 		if (!paymentsAccepted || owned.Contains(sku))
-		{
-			purchaseFailedEvent?.Invoke(sku);
 			return;
-		}
 		owned.Add(sku);
 		purchaseSucceededEvent?.Invoke(sku);
 	}

@@ -148,12 +148,15 @@ namespace UnityEngine
 			invokes.Clear();
 			destroyQueue.Clear();
 			global::iTween.tweens.Clear();
+			Application.quitCalled = Application.isQuitting = false;
 		}
 
 		internal static void Register(GameObject g) { objects.Add(g); }
 
 		internal static void Added(Component c, bool awake = true)
 		{
+			if (assets.Contains(c.gameObject))
+				return;
 			if (c is MonoBehaviour b)
 				behaviours.Add(b);
 			if (awake && !loading && !assets.Contains(c.gameObject) && c.gameObject.activeInHierarchy)
@@ -221,16 +224,20 @@ namespace UnityEngine
 
 		// ---- calling scripts by name ----
 
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+			MethodInfo m;
+			if (methods.TryGetValue(key, out m))
+				return m;
+			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
-				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
-				if (m != null)
-					return m;
 			}
-			return null;
+			return methods[key] = m;
 		}
 
 		// Calls the method if the script has it; one returning IEnumerator starts as a coroutine.
@@ -658,7 +665,7 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Action> additiveScenes = new Dictionary<string, Action>();
 		/// <summary>host: the addresses that OpenURL was given.</summary>
 		public static readonly List<string> openedURLs = new List<string>();
-		public static bool quitCalled { get; private set; }
+		public static bool quitCalled { get; internal set; }
 		internal static bool isQuitting;
 
 		public static int loadedLevel { get { return 0; } }

@@ -69,7 +69,7 @@ namespace UnityEngine
 			return AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, new Vector3(1f, 0f, 0f)) * AngleAxis(e.z, Vector3.forward);
 		}
 
-		internal Vector3 eulerAngles
+		public Vector3 eulerAngles
 		{
 			get
 			{
@@ -138,10 +138,17 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get; set; }
+		Vector3 unit;
 
 		internal Ray(Vector3 origin, Vector3 direction) : this() { this.origin = origin; this.direction = direction; }
+
+		public Vector3 origin { get; set; }
+		// Kept at length 1, as in the engine.
+		public Vector3 direction
+		{
+			get { return unit; }
+			set { float m = value.magnitude; unit = m == 0f ? value : value * (1f / m); }
+		}
 	}
 
 	public struct RaycastHit
