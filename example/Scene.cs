@@ -63,6 +63,7 @@ public static partial class Scene
 		hud.MenuSet_MainMenu = MainMenu();
 		hud.MenuSet_LevelSelect = LevelSelectMenu();
 		hud.MenuSet_ChallengeSelect = ChallengeSelectMenu();
+		hud.MenuSet_Stats_Manager = StatsManagerMenu();
 
 		ObjectsController_DR controller = Obj("ObjectsController", null).AddComponent<ObjectsController_DR>();
 		controller.fxPrefab = Engine.Prefab(Obj("fx", null));
