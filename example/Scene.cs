@@ -63,7 +63,10 @@ public static partial class Scene
 		hud.MenuSet_MainMenu = MainMenu();
 		hud.MenuSet_LevelSelect = LevelSelectMenu();
 		hud.MenuSet_ChallengeSelect = ChallengeSelectMenu();
-		hud.MenuSet_Stats_Manager = StatsManagerMenu();
+		hud.MenuSet_IAPPopup = IAPPopupMenu();
+		hud.MenuSet_Stats_Manager = StatsManagerMenu(hud.MenuSet_IAPPopup);
+		hud.MenuSet_RamStore = RamStoreMenu();
+		hud.MenuSet_About = AboutMenu();
 
 		ObjectsController_DR controller = Obj("ObjectsController", null).AddComponent<ObjectsController_DR>();
 		controller.fxPrefab = Engine.Prefab(Obj("fx", null));

@@ -70,10 +70,12 @@ public static partial class Scene
 	}
 
 	// The first place of a block of clones (columns dx apart, rows dy apart, 1x1 boxes) on the HUD
-	// camera's screen where no box meets a button already placed: a tap then hits what it aims at.
-	static Vector3 ClearSpot(int columns, float dx, int rows, float dy)
+	// camera's screen where no box meets a button already placed, nor one of the menus that open
+	// over it: a tap then hits what it aims at.
+	static Vector3 ClearSpot(int columns, float dx, int rows, float dy, params GameObject[] openOver)
 	{
-		Vector3[] taken = Engine.AllObjects().Where(g => g.layer == LayerMask.NameToLayer("Clickable") && g.GetComponent<Collider>() != null).Select(g => g.transform.position).ToArray();
+		Vector3[] taken = Engine.AllObjects().Where(g => g.layer == LayerMask.NameToLayer("Clickable") && g.GetComponent<Collider>() != null).Select(g => g.transform.position)
+			.Concat(openOver.SelectMany(menu => menu.GetComponentsInChildren<Collider>()).Select(c => c.transform.position)).ToArray();
 		for (float y = 4.5f; y >= -4.5f + (rows - 1) * dy; y -= 0.1f)
 		{
 			for (float x = -7f; x <= 7f - (columns - 1) * dx; x += 0.1f)

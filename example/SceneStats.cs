@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class Scene
 {
-	static GameObject StatsManagerMenu()
+	static GameObject StatsManagerMenu(GameObject popup)
 	{
 		MenuSetScript_Stats_Manager_DR menu = Menu<MenuSetScript_Stats_Manager_DR>("MenuSet_Stats_Manager");
 		// ShowAnimStarted fills the grid that Start makes, so the show clips send it a little in.
@@ -29,7 +29,7 @@ public static partial class Scene
 			Option(menu.equippedObjs[i]);
 		}
 		Fill(menu, "prefab_itemSelectorButton");
-		menu.marker_firstItem.transform.localPosition = ClearSpot(6, 1f, 2, 1f);
+		menu.marker_firstItem.transform.localPosition = ClearSpot(6, 1f, 2, 1f, popup);
 		GameObject item = Obj("item", null);
 		item.layer = LayerMask.NameToLayer("Clickable");
 		item.AddComponent<Collider>();
