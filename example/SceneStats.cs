@@ -40,7 +40,7 @@ public static partial class Scene
 	}
 
 	// An item or an equipment slot: its icon, its lock and its texts; only the icon is the
-	// button's own sprite.
+	// button's own sprite, and a slot's empty label does not hide it when the menu's text types in.
 	static void Option(MenuOptionScript_DR option)
 	{
 		option.tag = "MenuOption";
