@@ -6,9 +6,6 @@ public static partial class Scene
 	static GameObject StatsManagerMenu(GameObject popup)
 	{
 		MenuSetScript_Stats_Manager_DR menu = Menu<MenuSetScript_Stats_Manager_DR>("MenuSet_Stats_Manager");
-		// ShowAnimStarted fills the grid that Start makes, so the show clips send it a little in.
-		foreach (string show in new[] { "menu_show", "menu_show_left", "menu_show_right", "menu_show_down" })
-			menu.animation.AddClip(show, 0.5f, 0.05f, "ShowAnimStarted", 0.5f, "ShowAnimFinished");
 		foreach (string name in new[] { "textScript_windowName", "textScript_itemName", "textScript_description", "textScript_currentLevel", "textScript_nextLevel", "textScript_ram" })
 			typeof(MenuSetScript_Stats_Manager_DR).GetField(name).SetValue(menu, Label(menu.gameObject, name, ""));
 		// These five show themselves when the chosen item allows them; Prev and Next come with the

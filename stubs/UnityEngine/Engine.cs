@@ -497,6 +497,7 @@ namespace UnityEngine
 		{
 			internal string name;
 			internal float time = -1f;
+			internal int frame = Time.frameCount;
 		}
 
 		Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
@@ -553,6 +554,9 @@ namespace UnityEngine
 		{
 			foreach (State state in playing.ToArray())
 			{
+				// A clip starts on the next frame, after the Start of an object that has just appeared.
+				if (state.frame == Time.frameCount)
+					continue;
 				Clip c = clips[state.name];
 				float from = state.time, to = state.time < 0f ? 0f : state.time + delta;
 				state.time = to;
