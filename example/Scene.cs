@@ -61,6 +61,8 @@ public static partial class Scene
 		hud.scanLineContainer = Obj("scanLineContainer", hud.gameObject);
 		hud.MenuSet_Intro = IntroMenu();
 		hud.MenuSet_MainMenu = MainMenu();
+		hud.MenuSet_Options = OptionsMenu();
+		hud.MenuSet_ResetGame = ResetGameMenu();
 
 		ObjectsController_DR controller = Obj("ObjectsController", null).AddComponent<ObjectsController_DR>();
 		controller.fxPrefab = Engine.Prefab(Obj("fx", null));

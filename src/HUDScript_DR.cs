@@ -1564,7 +1564,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
     private void InitScanLines()
     {
-        scanlinesOn = P31Prefs.getInt("scanlines") == 1 ? true : false;
+        scanlinesOn = PlayerPrefs.GetInt("scanlines") == 1 ? true : false;
         if (scanLineContainer != null)
         {
             scanLineContainer.SetActive(scanlinesOn); 

@@ -32,9 +32,13 @@ namespace UnityEngine
 		// Takes effect at the end of the frame.
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
+		// The array's element type is the one asked for, so callers may cast it to T[].
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).Cast<Object>().ToArray();
+			Object[] found = Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).Cast<Object>().ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
 		}
 
 		public override string ToString() { return name; }
