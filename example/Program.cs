@@ -60,7 +60,7 @@ public class Game
 			case "key": Key(words[1]); break;
 			case "show": Show(); break;
 			case "place": Place(words[1]); break;
-			case "send": Engine.SendMessage(GameObject.Find(words[1]), words[2]); Engine.Step(); break;
+			case "send": Send(words[1], words[2]); break;
 			case "quit": quit = true; break;
 			default: output.WriteLine("unknown command: " + words[0]); break;
 		}
@@ -124,9 +124,26 @@ public class Game
 		Engine.Step();
 	}
 
+	void Send(string name, string message)
+	{
+		GameObject target = GameObject.Find(name);
+		if (target == null)
+		{
+			output.WriteLine("nothing to send to: " + name);
+			return;
+		}
+		Engine.SendMessage(target, message);
+		Engine.Step();
+	}
+
 	void Place(string className)
 	{
 		Type type = typeof(BaseObjectScript).Assembly.GetType(className);
+		if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type))
+		{
+			output.WriteLine("no script: " + className);
+			return;
+		}
 		GameObject g = new GameObject(className);
 		g.AddComponent<AudioSource>().clip = new AudioClip();
 		g.AddComponent<ParticleEmitter>();

@@ -148,10 +148,10 @@ public class iTween
 			if (!tween.target.activeInHierarchy || !tweens.Contains(tween))
 				continue;
 			tween.elapsed += delta;
+			if (tween.elapsed < tween.delay)
+				continue;
 			if (!tween.started)
 			{
-				if (tween.elapsed < tween.delay)
-					continue;
 				tween.started = true;
 				// A newer tween of the same kind takes the object over.
 				if (tween.type != "value")
@@ -169,7 +169,8 @@ public class iTween
 					Engine.SendMessage(tween.target, tween.oncomplete);
 				continue;
 			}
-			tween.elapsed = tween.delay;
+			// Each loop waits the delay again, holding the end it reached.
+			tween.elapsed = 0f;
 			if (tween.loopType == "pingPong")
 				tween.reverse = !tween.reverse;
 		}

@@ -24,6 +24,9 @@ namespace UnityEngine
 		static readonly HashSet<Component> awakened = new HashSet<Component>();
 		static readonly HashSet<GameObject> assets = new HashSet<GameObject>();
 		static bool loading, endOfFrame;
+		// A level loaded while a frame runs replaces the scene when the frame ends.
+		internal static bool inFrame;
+		internal static int levelToLoad = -1;
 
 		/// <summary>host: the error lines that frames reported (exceptions in scripts and Debug.LogError).</summary>
 		public static readonly List<string> errors = new List<string>();
@@ -61,6 +64,7 @@ namespace UnityEngine
 		{
 			Time.BeginFrame();
 			endOfFrame = false;
+			inFrame = true;
 
 			foreach (MonoBehaviour b in Pending())
 			{
@@ -107,6 +111,9 @@ namespace UnityEngine
 			foreach (Object obj in destroyQueue.ToArray())
 				DestroyNow(obj);
 			destroyQueue.Clear();
+			inFrame = false;
+			if (levelToLoad >= 0)
+				Application.LoadLevel(levelToLoad);
 
 			if (Application.quitCalled && !Application.isQuitting)
 			{
@@ -659,7 +666,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// <summary>host: builds the level; LoadLevel empties the scene and calls it again.</summary>
+		/// <summary>host: builds the level; LoadLevel empties the scene and calls it again (at the end of the frame when a script loads it).</summary>
 		public static Action levelBuilder;
 		/// <summary>host: what each additively loaded scene adds.</summary>
 		public static readonly Dictionary<string, Action> additiveScenes = new Dictionary<string, Action>();
@@ -673,6 +680,9 @@ namespace UnityEngine
 
 		public static void LoadLevel(int index)
 		{
+			Engine.levelToLoad = Engine.inFrame ? index : -1;
+			if (Engine.inFrame)
+				return;
 			Engine.Clear();
 			Engine.BeginScene();
 			levelBuilder?.Invoke();
