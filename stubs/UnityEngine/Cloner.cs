@@ -62,7 +62,7 @@ namespace UnityEngine
 				bool inEngine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || (!inEngine && !f.IsPublic) || (inEngine && !engineType && !f.IsPublic))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || (!inEngine && !f.IsPublic) || (inEngine && !engineType && !f.IsPublic))
 						continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
