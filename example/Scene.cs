@@ -69,6 +69,7 @@ public static partial class Scene
 		hud.MenuSet_Stats_Manager = StatsManagerMenu(hud.MenuSet_IAPPopup);
 		hud.MenuSet_RamStore = RamStoreMenu();
 		hud.MenuSet_About = AboutMenu();
+		LevelMenus(hud);
 
 		ObjectsController_DR controller = Obj("ObjectsController", null).AddComponent<ObjectsController_DR>();
 		controller.fxPrefab = Engine.Prefab(Obj("fx", null));
@@ -250,5 +251,29 @@ public static partial class Scene
 	/// <summary>In a level: the board (each tile's type and potency) and both sides' health, money and radar.</summary>
 	public static void ShowLevel(TextWriter output)
 	{
+		MainScript_DR main = GameObject.FindWithTag("MainGameObj").GetComponent<MainScript_DR>();
+		if (main.gameState != MainScript.WS_RUNNING && main.gameState != MainScript.WS_PAUSING)
+			return;
+		output.WriteLine("board (type:potency/turns left of an enemy tile):");
+		for (int row = 0; row < 6; row++)
+		{
+			string line = " ";
+			for (int col = 0; col < 6; col++)
+			{
+				TileScript tile = GameObject.Find("tile" + row + col).GetComponent<TileScript>();
+				string text = ((tileTypeEnum)tile.GetTileType()).ToString();
+				if (tile.potency > 0)
+					text += ":" + tile.potency;
+				if (tile.IsEnemy())
+					text += "/" + tile.powerTokenLifetime;
+				line += " " + text.PadRight(12);
+			}
+			output.WriteLine(line.TrimEnd());
+		}
+		foreach (string tag in new[] { "Player", "Opponent" })
+		{
+			CompetitorScript side = GameObject.FindWithTag(tag).GetComponent<CompetitorScript>();
+			output.WriteLine(tag.ToLower() + ": health " + side.GetHealth() + "/" + side.GetHealthMax() + ", money " + side.GetMoney() + ", radar " + side.GetRadarXp());
+		}
 	}
 }
