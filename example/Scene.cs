@@ -46,7 +46,10 @@ public static partial class Scene
 
 		BoardScript board = Obj("Board", null, "Board").AddComponent<BoardScript>();
 		Fill(board);
-		board.marker_startingTile.transform.position = new Vector3(-2.8f, 2.8f, 0f);
+		// The tiles lie around the board's centre (BoardScript.GetTilePosition), the skills below them.
+		board.marker_startingTile.transform.position = new Vector3(0f, 0f, 0f);
+		board.marker_startingSkill.transform.position = new Vector3(0f, -4.4f, 0f);
+		board.skillsContainer_spacer.transform.parent = board.skillsContainer.transform;
 		board.marker_boardCorner.transform.position = new Vector3(3.4f, 3.4f, 0f);
 		board.pauseButton = Button(board.gameObject, "button_Pause", "");
 		board.prefab_tile = TilePrefab();
@@ -252,7 +255,7 @@ public static partial class Scene
 	public static void ShowLevel(TextWriter output)
 	{
 		MainScript_DR main = GameObject.FindWithTag("MainGameObj").GetComponent<MainScript_DR>();
-		if (main.gameState != MainScript.WS_RUNNING && main.gameState != MainScript.WS_PAUSING)
+		if (main.gameState != MainScript.WS_RUNNING && main.gameState != MainScript.WS_PAUSING || GameObject.FindWithTag("Player").GetComponent<PlayerScript_DR>().IsLevelOver())
 			return;
 		output.WriteLine("board (type:potency/turns left of an enemy tile):");
 		for (int row = 0; row < 6; row++)
