@@ -1,4 +1,5 @@
 // The menus of a level: the story between levels, the tooltips and the level-end screen.
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scene
@@ -27,7 +28,7 @@ public static partial class Scene
 	{
 		MenuSetScript_Tooltip_DR menu = Menu<MenuSetScript_Tooltip_DR>("MenuSet_Tooltip");
 		Fill(menu, "toolTipContainer");
-		foreach (System.Reflection.FieldInfo f in typeof(MenuSetScript_Tooltip_DR).GetFields())
+		foreach (FieldInfo f in typeof(MenuSetScript_Tooltip_DR).GetFields())
 		{
 			if (f.Name.StartsWith("instructionsObj_"))
 				Label((GameObject)f.GetValue(menu), "text_tip", f.Name.Substring(16).Replace('_', ' '));

@@ -48,8 +48,9 @@ public class LevelTests
 	}
 
 	// From the main menu: the tutorial starts, its briefing and every tooltip are closed, and each
-	// turn drags the chain that choose picks, a second after the board takes one again (when a
-	// tooltip may have opened), until the level-end screen shows.
+	// turn drags the chain that choose picks, until the level-end screen shows. A chain waits a
+	// second after the board takes one again: the game opens some tooltips within that second, and
+	// a chain dragged before one opens would open a second tooltip over it.
 	static Play Tutorial(Func<string[]> choose)
 	{
 		Play play = new Play();
