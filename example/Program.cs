@@ -171,6 +171,7 @@ public class Game
 		foreach (GameObject g in placed.Where(g => g != null))
 		{
 			output.WriteLine("placed " + g.name + " at " + g.transform.position + " turned " + g.transform.localRotation.eulerAngles);
+			output.WriteLine(string.Format("  sound: {0} one-shot(s), volume {1:0.00}, pitch {2:0.00}; particles {3}", g.audio.oneShots, g.audio.volume, g.audio.pitch, g.GetComponent<ParticleEmitter>().emit ? "emitting" : "off"));
 			foreach (string text in GUILayout.DrawnBy(g))
 				output.WriteLine("  gui: " + text.Replace("\n", "\\n"));
 		}

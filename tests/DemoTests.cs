@@ -9,12 +9,8 @@ public class DemoTests
 		Play play = new Play();
 		PlayerPrefs.SetFloat("soundVolume", 0.5f);
 		play.Do("wait 3", "tap button_GoToMain", "wait 2", "place SquibScript", "place MoveSample", "place RotateSample", "place SampleInfo", "place tk2dDemoButtonController");
-		AudioSource squib = GameObject.Find("SquibScript").audio;
-		Assert.Equal(0.5f, squib.volume);
-		Assert.Equal(1f, squib.pitch);
-		Assert.True(GameObject.Find("SquibScript").GetComponent<ParticleEmitter>().emit);
-
 		string spun = play.Do("send tk2dDemoButtonController SpinLeft", "wait 1", "show");
+		Assert.Contains("sound: 1 one-shot(s), volume 0.50, pitch 1.00; particles emitting", spun);
 		Assert.Equal(2f, GameObject.Find("MoveSample").transform.position.x, 0);
 		// About a quarter turn about x: the quaternion's x is the sine of half the angle.
 		Assert.Equal(0.71f, GameObject.Find("RotateSample").transform.localRotation.x, 1);

@@ -327,7 +327,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		internal float playedTime = -1f;
-		internal int oneShots;
+		/// <summary>host: how many one-shot sounds the source has played.</summary>
+		public int oneShots { get; private set; }
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
