@@ -25,7 +25,6 @@ public static partial class Scene
 	static GameObject IAPPopupMenu()
 	{
 		MenuSetScript_RamStore_DR menu = Menu<MenuSetScript_RamStore_DR>("MenuSet_IAPPopup");
-		Label(menu.gameObject, "text_offer", "Double the RAM of every\nbattle and remove ads");
 		menu.text_ram_doubler = Button(menu.gameObject, "button_IAP_DOUBLER", "RAM Doubler\n$1.99").textScript;
 		Button(menu.gameObject, "button_Exit", "NO THANKS");
 		return Engine.Prefab(menu.gameObject);
@@ -34,7 +33,6 @@ public static partial class Scene
 	static GameObject AboutMenu()
 	{
 		MenuSetScript_DR menu = Menu<MenuSetScript_DR>("MenuSet_About");
-		Label(menu.gameObject, "text_credits", "A game by Example Studio");
 		foreach (string name in new[] { "MoreGames", "Facebook", "Twitter", "BuyMovie", "Beep_Alex", "Beep_Thanks", "Beep_Sam", "Beep_Sony", "Back" })
 			Button(menu.gameObject, "button_" + name, name.ToUpper().Replace("_", " "));
 		return Engine.Prefab(menu.gameObject);
