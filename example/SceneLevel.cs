@@ -33,15 +33,14 @@ public static partial class Scene
 			if (f.Name.StartsWith("instructionsObj_"))
 				Label((GameObject)f.GetValue(menu), "text_tip", f.Name.Substring(16).Replace('_', ' '));
 		}
-		// Next and Prev show when the pager asks (SetNavigationButtonsVisible): the window types in
-		// only the panel and OK, so their labels type in at once and leave the buttons alone.
+		// Next and Prev show when the pager asks (SetNavigationButtonsVisible); the window types in
+		// only the panel and OK, so their labels are plain text (their typing script is switched off).
 		menu.button_next = Button(menu.gameObject, "button_Next", "NEXT");
 		menu.button_prev = Button(menu.gameObject, "button_Prev", "PREV");
 		foreach (Clickable button in new[] { menu.button_next, menu.button_prev })
 		{
-			button.textScript.clickable = null;
-			button.textScript.revealTextOnStart = true;
-			button.textScript.revealTextAtEndOfMenuShowAnim = false;
+			button.textScript.enabled = false;
+			button.textScript.GetComponent<tk2dTextMesh>().Commit();
 		}
 		menu.acceptButton = Button(menu.gameObject, "button_Back", "OK");
 		return Engine.Prefab(menu.gameObject);

@@ -57,6 +57,9 @@ namespace UnityEngine
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			bool engineType = from.GetType().Assembly == typeof(Object).Assembly;
+			// A script's enabled box is saved with it too.
+			if (from is Behaviour behaviour)
+				((Behaviour)to).enabled = behaviour.enabled;
 			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 			{
 				bool inEngine = t.Assembly == typeof(Object).Assembly;
