@@ -73,6 +73,8 @@ public static partial class Scene
 		hud.MenuSet_RamStore = RamStoreMenu();
 		hud.MenuSet_About = AboutMenu();
 		LevelMenus(hud);
+		hud.MenuSet_Destroy = DestroyMenu();
+		hud.MenuSet_Defense = DefenseMenu();
 
 		ObjectsController_DR controller = Obj("ObjectsController", null).AddComponent<ObjectsController_DR>();
 		controller.fxPrefab = Engine.Prefab(Obj("fx", null));
