@@ -1,0 +1,71 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TacticsTests
+{
+	// Level 2 (1-1) from the level select, through the stats manager, with these prefs (tactics
+	// owned and equipped) preset; its story is skipped and the board has come in.
+	static Play StartLevel(params string[] keysAndValues)
+	{
+		Play play = new Play();
+		P31Prefs.setInt("level1", 3);
+		P31Prefs.setInt("level2", 1);
+		for (int i = 0; i < keysAndValues.Length; i += 2)
+			P31Prefs.setInt(keysAndValues[i], int.Parse(keysAndValues[i + 1]));
+		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Play", "wait 3", "tap button_Level2", "wait 3", "tap button_Next", "wait 3", "tap button_Skip", "wait 6");
+		return play;
+	}
+
+	static TileScript Tile(int row, int col) { return GameObject.Find("tile" + row + col).GetComponent<TileScript>(); }
+
+	// A column's tile types, top to bottom.
+	static int[] Column(int col) { return Enumerable.Range(0, 6).Select(row => Tile(row, col).GetTileType()).ToArray(); }
+
+	[Fact]
+	public void NukeDamagesTheEnemyThenFailsWhileCoolingDownWithTooLittleMoneyLeft()
+	{
+		Play play = StartLevel("skillLevels2", "2", "activeSkills0", "2");
+		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
+		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
+		Assert.Equal(25, player.GetMoney());
+
+		string shown = play.Do("skill 0", "wait 3", "show");
+		Assert.Equal(25, opponent.GetHealth());
+		Assert.Equal(5, player.GetMoney());
+		Assert.Contains("text textObj_cooldown: 1", shown);
+
+		play.Do("skill 0", "wait 3");
+		Assert.Equal(25, opponent.GetHealth());
+		Assert.Equal(5, player.GetMoney());
+	}
+
+	[Fact]
+	public void AirstrikeClearsTheThreeByThreeAroundTheTileTappedAndBackCancelsIt()
+	{
+		Play play = StartLevel("skillLevels7", "2", "activeSkills0", "7");
+		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
+		TileScript enemy = Object.FindObjectsOfType(typeof(TileScript)).Cast<TileScript>().Single(t => t.IsEnemy());
+		int enemyRow = enemy.GetTileRow(), enemyCol = enemy.GetTileCol();
+		string target = "drag " + enemyRow + "," + enemyCol;
+
+		Assert.Contains("menu MenuSet_Destroy", play.Do("skill 0", "wait 1", "show"));
+		string shown = play.Do("tap button_Back", "wait 1", target, "wait 1", "show");
+		Assert.DoesNotContain("menu MenuSet_Destroy", shown);
+		Assert.Equal(25, player.GetMoney());
+		Assert.True(enemy.IsEnemy());
+
+		// The enemy and its neighbours go; the tiles above them fall into their place.
+		int[][] before = Enumerable.Range(0, 6).Select(Column).ToArray();
+		shown = play.Do("skill 0", "wait 1", target, "wait 3", "show");
+		Assert.DoesNotContain("menu MenuSet_Destroy", shown);
+		Assert.Equal(0, Play.Find<BoardScript>("Board").numEnemiesActive);
+		for (int col = 0; col < 6; col++)
+		{
+			int[] kept = before[col].Where((type, row) => System.Math.Abs(col - enemyCol) > 1 || System.Math.Abs(row - enemyRow) > 1).ToArray();
+			Assert.Equal(kept, Column(col).Skip(6 - kept.Length));
+		}
+		Assert.Equal(0, player.GetMoney());
+		Assert.Contains("text textObj_cooldown: 1", shown);
+	}
+}
