@@ -59,7 +59,7 @@ public class TacticsTests
 		int[][] before = Enumerable.Range(0, 6).Select(Column).ToArray();
 		shown = play.Do("skill 0", "wait 1", target, "wait 3", "show");
 		Assert.DoesNotContain("menu MenuSet_Destroy", shown);
-		Assert.Equal(0, Play.Find<BoardScript>("Board").numEnemiesActive);
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(TileScript)).Cast<TileScript>(), t => t.IsEnemy());
 		for (int col = 0; col < 6; col++)
 		{
 			int[] kept = before[col].Where((type, row) => System.Math.Abs(col - enemyCol) > 1 || System.Math.Abs(row - enemyRow) > 1).ToArray();
@@ -67,5 +67,41 @@ public class TacticsTests
 		}
 		Assert.Equal(0, player.GetMoney());
 		Assert.Contains("text textObj_cooldown: 1", shown);
+	}
+
+	[Fact]
+	public void FullRadarOffersInstantItemsAndTheOneChosenIsUsedForAHundredRadar()
+	{
+		Play play = StartLevel();
+		MainScript_DR main = Play.Find<MainScript_DR>("Main");
+		BoardScript board = Play.Find<BoardScript>("Board");
+		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
+		// Radar chains (else others) until the radar fills; a chain waits a second after the board
+		// takes one again (see LevelTests.Tutorial).
+		bool ready = false;
+		for (int step = 0; GameObject.Find("MenuSet_Defense") == null; step++)
+		{
+			Assert.True(step < 300);
+			bool menu = GameObject.Find("MenuSet_Tooltip") != null;
+			bool busy = main.gameState != MainScript.WS_RUNNING || board.GetTilesLocked();
+			if (menu)
+				play.Do("tap button_Back", "wait 1");
+			else if (busy)
+				play.Do("wait 0.5");
+			else if (ready)
+				play.Do("drag " + string.Join(" ", LevelTests.Chain(6, tileTypeEnum.DEFENSE, tileTypeEnum.MONEY, tileTypeEnum.HEALTH, tileTypeEnum.MISSILE)));
+			else
+				play.Do("wait 1");
+			ready = !menu && !busy && !ready;
+		}
+		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
+		int radar = player.GetRadarXp(), health = opponent.GetHealth();
+		Assert.True(radar >= 100);
+		Assert.Contains("text text_window: Choose 1 Item To Use Instantly", play.Do("wait 2", "show"));
+		Assert.Contains("text text_window: Deal 8 damage to the enemy", play.Do("tap item0", "wait 2", "show"));
+		Assert.DoesNotContain("menu MenuSet_Defense", play.Do("tap button_AcceptUpgrade", "wait 3", "show"));
+		Assert.Equal(radar - 100, player.GetRadarXp());
+		Assert.Equal(health - 8, opponent.GetHealth());
+		Assert.False(board.GetTilesLocked());
 	}
 }
