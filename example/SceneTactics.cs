@@ -8,7 +8,6 @@ public static partial class Scene
 	static GameObject DestroyMenu()
 	{
 		MenuSetScript_DR menu = Menu<MenuSetScript_DR>("MenuSet_Destroy");
-		Label(menu.gameObject, "text_chooseTarget", "CHOOSE A TARGET");
 		Button(menu.gameObject, "button_Back", "CANCEL");
 		return Engine.Prefab(menu.gameObject);
 	}
