@@ -74,6 +74,8 @@ public static partial class Scene
 		hud.MenuSet_About = AboutMenu();
 		hud.MenuSet_Pause = PauseMenu();
 		LevelMenus(hud);
+		hud.MenuSet_Destroy = DestroyMenu();
+		hud.MenuSet_Defense = DefenseMenu();
 
 		ObjectsController_DR controller = Obj("ObjectsController", null).AddComponent<ObjectsController_DR>();
 		controller.fxPrefab = Engine.Prefab(Obj("fx", null));
