@@ -72,6 +72,7 @@ public static partial class Scene
 		hud.MenuSet_Stats_Manager = StatsManagerMenu(hud.MenuSet_IAPPopup);
 		hud.MenuSet_RamStore = RamStoreMenu();
 		hud.MenuSet_About = AboutMenu();
+		hud.MenuSet_Pause = PauseMenu();
 		LevelMenus(hud);
 
 		ObjectsController_DR controller = Obj("ObjectsController", null).AddComponent<ObjectsController_DR>();
