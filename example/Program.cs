@@ -41,6 +41,7 @@ public class Game
 	{
 		this.output = output;
 		UnityEngine.Random.InitState(seed);
+		Time.Restart();
 		Engine.dataFolder = dataFolder;
 		Application.levelBuilder = Scene.Build;
 		Application.LoadLevel(0);

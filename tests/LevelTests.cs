@@ -42,7 +42,7 @@ public class LevelTests
 	}
 
 	// The first of these types that makes a chain of three or more.
-	static string[] Chain(int max, params tileTypeEnum[] types)
+	internal static string[] Chain(int max, params tileTypeEnum[] types)
 	{
 		return types.Select(type => Chain((int)type, max)).First(chain => chain.Length >= 3);
 	}

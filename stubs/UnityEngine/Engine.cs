@@ -591,6 +591,14 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = value; } }
 
+		/// <summary>host: a new run of the program starts its clock at zero.</summary>
+		public static void Restart()
+		{
+			time = deltaTime = realtimeSinceStartup = 0f;
+			frameCount = 0;
+			scale = 1f;
+		}
+
 		internal static void BeginFrame()
 		{
 			frameCount++;

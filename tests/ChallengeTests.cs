@@ -1,0 +1,95 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ChallengeTests
+{
+	// From the main menu: Begin on the challenge select, Next on the stats manager, and the board
+	// of level 44 is up.
+	static Play Begin(params string[] keysAndValues)
+	{
+		Play play = new Play();
+		for (int i = 0; i < keysAndValues.Length; i += 2)
+			P31Prefs.setInt(keysAndValues[i], int.Parse(keysAndValues[i + 1]));
+		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Challenges", "wait 3", "tap button_Begin", "wait 3", "tap button_Next", "wait 5");
+		Assert.Equal(44, Play.Find<HUDScript_DR>("HUD").GetCurrentLevelNum());
+		Assert.Equal(44, play.Saved("P31Prefs", "challenge_in_progress"));
+		return play;
+	}
+
+	// Missile chains until the first opponent falls, then other chains first, each dragged a
+	// second after the board takes one again (as in LevelTests), and every tooltip closed, until
+	// done.
+	static void Turns(Play play, Func<bool> done)
+	{
+		MainScript_DR main = Play.Find<MainScript_DR>("Main");
+		BoardScript board = Play.Find<BoardScript>("Board");
+		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
+		bool ready = false;
+		for (int step = 0; !done(); step++)
+		{
+			Assert.True(step < 1000);
+			bool menu = GameObject.Find("MenuSet_Tooltip") != null;
+			bool busy = main.gameState != MainScript.WS_RUNNING || board.GetTilesLocked();
+			if (menu)
+				play.Do("tap button_Back", "wait 1");
+			else if (busy)
+				play.Do("wait 0.5");
+			else if (ready)
+				play.Do("drag " + string.Join(" ", opponent.GetCurrentChallengeLevel() < 2 ? LevelTests.Chain(3, tileTypeEnum.MISSILE)
+					: LevelTests.Chain(3, tileTypeEnum.MONEY, tileTypeEnum.DEFENSE, tileTypeEnum.HEALTH, tileTypeEnum.MISSILE)));
+			else
+				play.Do("wait 1");
+			ready = !menu && !busy && !ready;
+		}
+	}
+
+	[Fact]
+	public void TheChallengeBringsOpponentsOneAfterAnotherUntilThePlayerFalls()
+	{
+		// Begin ends the run in progress: the board and the opponent are new.
+		Play play = Begin("challenge_in_progress", "44");
+		Assert.Contains("opponent: health 1/1", play.Do("show"));
+		string shown = play.Do("drag " + string.Join(" ", LevelTests.Chain(3, tileTypeEnum.MISSILE)), "wait 0.5", "show");
+		Assert.Contains(": 1\\nEnemy\\nDestroyed", shown);
+		Assert.Contains("opponent: health 2/2", play.Do("wait 2", "show"));
+
+		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
+		Turns(play, () => player.IsLevelOver());
+		Assert.Contains(": Game Over!", play.Do("show"));
+		string end = play.Do("wait 15", "show");
+		Assert.Contains("text text_complete: ^1SIMULATION FINISHED", end);
+		Assert.Contains("text text_unlockedItem: ^3Opponents\\nDefeated:\\n^01", end);
+		Assert.Contains("text text_ramGained: ^4RAM Acquired: ^019kB", end);
+		Assert.Contains("text text_starDescription: New\\nHigh\\nScore!", end);
+		Assert.Equal(1, play.Saved("P31Prefs", "high_score44"));
+		Assert.Equal(0, play.Saved("P31Prefs", "challenge_in_progress"));
+		Assert.Equal(119, play.Saved("P31Prefs", "ram"));
+		string select = play.Do("tap button_Exit", "wait 3", "show");
+		Assert.Contains("text textScript_highScore: ^3HIGH SCORE:\\n^01", select);
+		Assert.DoesNotContain("CONTINUE", select);
+	}
+
+	[Fact]
+	public void AnExitedRunContinuesInTheNextProgramRunWhereItWasLeft()
+	{
+		// Peace is equipped in the first slot.
+		Play play = Begin("skillLevels1", "2", "activeSkills0", "1");
+		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
+		Turns(play, () => player.GetHealth() < 50);
+		string before = play.Do("wait 3", "show");
+		before = before.Substring(before.IndexOf("board"));
+		play.Do("tap button_Pause", "wait 2", "tap button_Exit", "wait 3");
+		Assert.Equal(player.GetHealth(), play.Saved("P31Prefs", "boardstateplayer_health"));
+		Assert.Equal(2, play.Saved("P31Prefs", "boardstateopponent_currentChallengeLevel"));
+
+		Play next = new Play(play.data);
+		next.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Challenges", "wait 3", "tap button_ContinueGame", "wait 6");
+		string after = next.Do("show");
+		Assert.Equal(before, after.Substring(after.IndexOf("board")));
+		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
+		Assert.Equal(2, opponent.GetCurrentChallengeLevel());
+		Assert.Equal(next.Saved("P31Prefs", "boardstateopponent_spriteId"), opponent.portraitSprite.spriteId);
+		Assert.Equal(1, Play.Find<BoardScript>("Board").skill[0].GetSkillType());
+	}
+}
