@@ -25,6 +25,9 @@ public static class Program
 		Game game = new Game(seed, data, Console.Out);
 		for (string line; (line = input.ReadLine()) != null && !game.quit; )
 			game.Command(line);
+		// The program closes at the end of input, and the game hears of it.
+		if (!game.quit)
+			game.Command("quit");
 		return 0;
 	}
 }
@@ -62,7 +65,7 @@ public class Game
 			case "show": Show(); break;
 			case "place": Place(words[1]); break;
 			case "send": Send(words[1], words[2]); break;
-			case "quit": quit = true; break;
+			case "quit": Application.Quit(); Engine.Step(); break;
 			default: output.WriteLine("unknown command: " + words[0]); break;
 		}
 		foreach (string error in Engine.errors.Skip(errorsShown))
