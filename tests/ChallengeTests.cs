@@ -17,31 +17,11 @@ public class ChallengeTests
 		return play;
 	}
 
-	// Missile chains until the first opponent falls, then other chains first, each dragged a
-	// second after the board takes one again (as in LevelTests), and every tooltip closed, until
-	// done.
-	static void Turns(Play play, Func<bool> done)
+	// Missile chains until the first opponent falls, then other chains first.
+	static string[] OtherChainsFirst()
 	{
-		MainScript_DR main = Play.Find<MainScript_DR>("Main");
-		BoardScript board = Play.Find<BoardScript>("Board");
-		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
-		bool ready = false;
-		for (int step = 0; !done(); step++)
-		{
-			Assert.True(step < 1000);
-			bool menu = GameObject.Find("MenuSet_Tooltip") != null;
-			bool busy = main.gameState != MainScript.WS_RUNNING || board.GetTilesLocked();
-			if (menu)
-				play.Do("tap button_Back", "wait 1");
-			else if (busy)
-				play.Do("wait 0.5");
-			else if (ready)
-				play.Do("drag " + string.Join(" ", opponent.GetCurrentChallengeLevel() < 2 ? LevelTests.Chain(3, tileTypeEnum.MISSILE)
-					: LevelTests.Chain(3, tileTypeEnum.MONEY, tileTypeEnum.DEFENSE, tileTypeEnum.HEALTH, tileTypeEnum.MISSILE)));
-			else
-				play.Do("wait 1");
-			ready = !menu && !busy && !ready;
-		}
+		return Play.Find<OpponentScript_DR>("Opponent").GetCurrentChallengeLevel() < 2 ? Play.Chain(3, tileTypeEnum.MISSILE)
+			: Play.Chain(3, tileTypeEnum.MONEY, tileTypeEnum.DEFENSE, tileTypeEnum.HEALTH, tileTypeEnum.MISSILE);
 	}
 
 	[Fact]
@@ -50,12 +30,12 @@ public class ChallengeTests
 		// Begin ends the run in progress: the board and the opponent are new.
 		Play play = Begin("challenge_in_progress", "44");
 		Assert.Contains("opponent: health 1/1", play.Do("show"));
-		string shown = play.Do("drag " + string.Join(" ", LevelTests.Chain(3, tileTypeEnum.MISSILE)), "wait 0.5", "show");
+		string shown = play.Do("drag " + string.Join(" ", Play.Chain(3, tileTypeEnum.MISSILE)), "wait 0.5", "show");
 		Assert.Contains(": 1\\nEnemy\\nDestroyed", shown);
 		Assert.Contains("opponent: health 2/2", play.Do("wait 2", "show"));
 
 		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
-		Turns(play, () => player.IsLevelOver());
+		play.Turns(() => player.IsLevelOver(), OtherChainsFirst);
 		Assert.Contains(": Game Over!", play.Do("show"));
 		string end = play.Do("wait 15", "show");
 		Assert.Contains("text text_complete: ^1SIMULATION FINISHED", end);
@@ -76,7 +56,7 @@ public class ChallengeTests
 		// Peace is equipped in the first slot.
 		Play play = Begin("skillLevels1", "2", "activeSkills0", "1");
 		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
-		Turns(play, () => player.GetHealth() < 50);
+		play.Turns(() => player.GetHealth() < 50, OtherChainsFirst);
 		string before = play.Do("wait 3", "show");
 		before = before.Substring(before.IndexOf("board"));
 		play.Do("tap button_Pause", "wait 2", "tap button_Exit", "wait 3");

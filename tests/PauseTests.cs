@@ -15,7 +15,7 @@ public class PauseTests
 		Play play = new Play();
 		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Play", "wait 5", "tap button_Back", "wait 1", "tap button_Back", "wait 1", "tap button_Back", "wait 1", "tap button_Back", "wait 5", "tap button_Back", "wait 3", "tap button_Back", "wait 3");
 		MainScript_DR main = Play.Find<MainScript_DR>("Main");
-		string drag = "drag " + string.Join(" ", LevelTests.Chain(3, tileTypeEnum.MISSILE));
+		string drag = "drag " + string.Join(" ", Play.Chain(3, tileTypeEnum.MISSILE));
 
 		// Paused, the board takes no chain; resumed, it takes the same chain.
 		Assert.Contains("menu MenuSet_Pause", play.Do("tap button_Pause", "wait 2", "show"));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -31,6 +32,75 @@ public sealed class Play
 	}
 
 	public static T Find<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
+
+	// The board names its tiles "tile" + row + column.
+	static TileScript Tile(int row, int col) { return GameObject.Find("tile" + row + col).GetComponent<TileScript>(); }
+
+	// The longest run (of at most max tiles) of neighbouring tiles of one type, as the words of a drag.
+	static string[] Chain(int type, int max)
+	{
+		string[] best = new string[0];
+		Action<List<TileScript>> grow = null;
+		grow = path =>
+		{
+			if (path.Count > best.Length)
+				best = path.Select(t => t.GetTileRow() + "," + t.GetTileCol()).ToArray();
+			TileScript end = path[path.Count - 1];
+			for (int row = Math.Max(end.GetTileRow() - 1, 0); path.Count < max && row <= Math.Min(end.GetTileRow() + 1, 5); row++)
+			{
+				for (int col = Math.Max(end.GetTileCol() - 1, 0); col <= Math.Min(end.GetTileCol() + 1, 5); col++)
+				{
+					TileScript next = Tile(row, col);
+					if (next.GetTileType() == type && !path.Contains(next))
+					{
+						path.Add(next);
+						grow(path);
+						path.RemoveAt(path.Count - 1);
+					}
+				}
+			}
+		};
+		for (int i = 0; i < 36; i++)
+		{
+			if (Tile(i / 6, i % 6).GetTileType() == type)
+				grow(new List<TileScript> { Tile(i / 6, i % 6) });
+		}
+		return best;
+	}
+
+	/// <summary>The first of these types that makes a chain of three or more.</summary>
+	public static string[] Chain(int max, params tileTypeEnum[] types)
+	{
+		return types.Select(type => Chain((int)type, max)).First(chain => chain.Length >= 3);
+	}
+
+	/// <summary>
+	/// Plays turns until done: every story and tooltip is closed, and each turn drags the chain that
+	/// choose picks. A chain waits a second after the board takes one again: the game opens some
+	/// tooltips within that second, and a chain dragged before one opens would open a second
+	/// tooltip over it.
+	/// </summary>
+	public void Turns(Func<bool> done, Func<string[]> choose)
+	{
+		MainScript_DR main = Find<MainScript_DR>("Main");
+		BoardScript board = Find<BoardScript>("Board");
+		bool ready = false;
+		for (int step = 0; !done(); step++)
+		{
+			Assert.True(step < 1000);
+			bool menu = GameObject.Find("MenuSet_Tooltip") != null || GameObject.Find("MenuSet_Story") != null;
+			bool busy = main.gameState != MainScript.WS_RUNNING || board.GetTilesLocked();
+			if (menu)
+				Do("tap button_Back", "wait 1");
+			else if (busy)
+				Do("wait 0.5");
+			else if (ready)
+				Do("drag " + string.Join(" ", choose()));
+			else
+				Do("wait 1");
+			ready = !menu && !busy && !ready;
+		}
+	}
 
 	/// <summary>The prefs that the game saved, as the data folder holds them.</summary>
 	public int Saved(string file, string key)

@@ -73,27 +73,10 @@ public class TacticsTests
 	public void FullRadarOffersInstantItemsAndTheOneChosenIsUsedForAHundredRadar()
 	{
 		Play play = StartLevel();
-		MainScript_DR main = Play.Find<MainScript_DR>("Main");
 		BoardScript board = Play.Find<BoardScript>("Board");
 		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
-		// Radar chains (else others) until the radar fills; a chain waits a second after the board
-		// takes one again (see LevelTests.Tutorial).
-		bool ready = false;
-		for (int step = 0; GameObject.Find("MenuSet_Defense") == null; step++)
-		{
-			Assert.True(step < 300);
-			bool menu = GameObject.Find("MenuSet_Tooltip") != null;
-			bool busy = main.gameState != MainScript.WS_RUNNING || board.GetTilesLocked();
-			if (menu)
-				play.Do("tap button_Back", "wait 1");
-			else if (busy)
-				play.Do("wait 0.5");
-			else if (ready)
-				play.Do("drag " + string.Join(" ", LevelTests.Chain(6, tileTypeEnum.DEFENSE, tileTypeEnum.MONEY, tileTypeEnum.HEALTH, tileTypeEnum.MISSILE)));
-			else
-				play.Do("wait 1");
-			ready = !menu && !busy && !ready;
-		}
+		// Radar chains (else others) until the radar fills.
+		play.Turns(() => GameObject.Find("MenuSet_Defense") != null, () => Play.Chain(6, tileTypeEnum.DEFENSE, tileTypeEnum.MONEY, tileTypeEnum.HEALTH, tileTypeEnum.MISSILE));
 		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
 		int radar = player.GetRadarXp(), health = opponent.GetHealth();
 		Assert.True(radar >= 100);
