@@ -31,10 +31,25 @@ public sealed class Play
 		return output.ToString();
 	}
 
+	/// <summary>
+	/// A game whose tutorial is finished and level 2 new, with these prefs saved too (key, value,
+	/// key, value...), at the stats manager that level 2's button opens from the level select.
+	/// </summary>
+	public static Play AtStatsManager(params string[] keysAndValues)
+	{
+		Play play = new Play();
+		P31Prefs.setInt("level1", 3);
+		P31Prefs.setInt("level2", 1);
+		for (int i = 0; i < keysAndValues.Length; i += 2)
+			P31Prefs.setInt(keysAndValues[i], int.Parse(keysAndValues[i + 1]));
+		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Play", "wait 3", "tap button_Level2", "wait 3");
+		return play;
+	}
+
 	public static T Find<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
 
 	// The board names its tiles "tile" + row + column.
-	static TileScript Tile(int row, int col) { return GameObject.Find("tile" + row + col).GetComponent<TileScript>(); }
+	public static TileScript Tile(int row, int col) { return GameObject.Find("tile" + row + col).GetComponent<TileScript>(); }
 
 	// The longest run (of at most max tiles) of neighbouring tiles of one type, as the words of a drag.
 	static string[] Chain(int type, int max)

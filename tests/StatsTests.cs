@@ -3,22 +3,10 @@ using Xunit;
 
 public class StatsTests
 {
-	// From the level select, level 2 opens the stats manager on its tactics page.
-	static Play OpenStats(params string[] keysAndValues)
-	{
-		Play play = new Play();
-		P31Prefs.setInt("level1", 3);
-		P31Prefs.setInt("level2", 1);
-		for (int i = 0; i < keysAndValues.Length; i += 2)
-			P31Prefs.setInt(keysAndValues[i], int.Parse(keysAndValues[i + 1]));
-		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Play", "wait 3", "tap button_Level2", "wait 3");
-		return play;
-	}
-
 	[Fact]
 	public void StatsManagerSellsUpgradesAndEquipsTacticsWithinTheRamAndSlots()
 	{
-		Play play = OpenStats("ram", "3000", "modLevels2", "1");
+		Play play = Play.AtStatsManager("ram", "3000", "modLevels2", "1");
 		string shown = play.Do("show", "tap slot", "wait 2", "show");
 		Assert.Contains("text textScript_windowName: TACTICS", shown);
 		Assert.Contains("text textScript_itemName: Peace:", shown);
@@ -51,7 +39,7 @@ public class StatsTests
 
 		// Six tactics owned, five of them equipped, and the RAM at its floor of 100: nothing
 		// changes; Next with no mods owned starts the level.
-		play = OpenStats("skillLevels1", "2", "skillLevels2", "2", "skillLevels3", "2", "skillLevels4", "2", "skillLevels5", "2", "skillLevels6", "2",
+		play = Play.AtStatsManager("skillLevels1", "2", "skillLevels2", "2", "skillLevels3", "2", "skillLevels4", "2", "skillLevels5", "2", "skillLevels6", "2",
 			"activeSkills0", "1", "activeSkills1", "2", "activeSkills2", "3", "activeSkills3", "4", "activeSkills4", "5");
 		shown = play.Do("tap slot 6", "wait 1", "tap button_Equip", "wait 1", "show");
 		Assert.Contains("Too many items equipped\\nUnequip an item first", shown);

@@ -3,18 +3,11 @@ using Xunit;
 
 public class StoreTests
 {
-	// The tutorial is finished; level 2 opens the stats manager.
+	// The stats manager of level 2, with this much RAM and, if asked, a mod owned.
 	static Play OpenStats(int ram, bool withMod)
 	{
 		ChartboostAndroid.calls.Clear();
-		Play play = new Play();
-		P31Prefs.setInt("level1", 3);
-		P31Prefs.setInt("level2", 1);
-		P31Prefs.setInt("ram", ram);
-		if (withMod)
-			P31Prefs.setInt("modLevels2", 1);
-		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Play", "wait 3", "tap button_Level2", "wait 3");
-		return play;
+		return withMod ? Play.AtStatsManager("ram", ram.ToString(), "modLevels2", "1") : Play.AtStatsManager("ram", ram.ToString());
 	}
 
 	[Fact]

@@ -8,19 +8,13 @@ public class TacticsTests
 	// owned and equipped) preset; its story is skipped and the board has come in.
 	static Play StartLevel(params string[] keysAndValues)
 	{
-		Play play = new Play();
-		P31Prefs.setInt("level1", 3);
-		P31Prefs.setInt("level2", 1);
-		for (int i = 0; i < keysAndValues.Length; i += 2)
-			P31Prefs.setInt(keysAndValues[i], int.Parse(keysAndValues[i + 1]));
-		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Play", "wait 3", "tap button_Level2", "wait 3", "tap button_Next", "wait 3", "tap button_Skip", "wait 6");
+		Play play = Play.AtStatsManager(keysAndValues);
+		play.Do("tap button_Next", "wait 3", "tap button_Skip", "wait 6");
 		return play;
 	}
 
-	static TileScript Tile(int row, int col) { return GameObject.Find("tile" + row + col).GetComponent<TileScript>(); }
-
 	// A column's tile types, top to bottom.
-	static int[] Column(int col) { return Enumerable.Range(0, 6).Select(row => Tile(row, col).GetTileType()).ToArray(); }
+	static int[] Column(int col) { return Enumerable.Range(0, 6).Select(row => Play.Tile(row, col).GetTileType()).ToArray(); }
 
 	[Fact]
 	public void NukeDamagesTheEnemyThenFailsWhileCoolingDownWithTooLittleMoneyLeft()
