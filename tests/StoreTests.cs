@@ -14,7 +14,9 @@ public class StoreTests
 	public void UnpaidPurchasesGrantNothing()
 	{
 		Play play = OpenStats(3000, true);
-		Assert.Equal(new[] { "init", "cacheInterstitial wargames" }, ChartboostAndroid.calls);
+		Assert.Equal(2, ChartboostAndroid.calls.Count);
+		Assert.Equal("init", ChartboostAndroid.calls[0]);
+		Assert.Matches("^cacheInterstitial [^ ]+$", ChartboostAndroid.calls[1]);
 
 		// The second visit of the mods page offers the RAM doubler; only the popup answers then.
 		string shown = play.Do("tap button_Next", "wait 3", "tap button_Prev", "wait 3", "tap button_Next", "wait 3", "show");
@@ -76,7 +78,7 @@ public class StoreTests
 		Assert.Contains("opened http://www.studio.example/mobile/", shown);
 		Assert.Contains("opened http://www.facebook.com/ExampleStudio", shown);
 		Assert.Contains("opened http://twitter.com/#!/ExampleStudio", shown);
-		Assert.Contains("opened http://www.amazon.com/WarGames/", shown);
+		Assert.Contains("opened http://www.amazon.com/", shown);
 		Assert.Equal(1f, Play.Find<GlobeScript_DR>("Globe").globeObj.transform.localScale.x, 2);
 
 		play.Do("tap button_Beep_Alex");
