@@ -1143,7 +1143,7 @@ public class BoardScript : BaseObjectScript {
 		// Enemies that survived are added back through numEnemies, so totalNumCleared equals the
 		// full chain length. This total drives the voice line, the round record and the
 		// power-token reward.
-		totalNumCleared = numBombers + numMissiles + numHealth + numDefense + numCoins + numCardSuits + numX + numO + numEnemies;
+		totalNumCleared = numBombers + numMissiles + numHealth + numDefense + numCoins + numDoublers + numCardSuits + numX + numO + numEnemies;
 		
 		PlayChainAwardedSound(currentChainType);
 		
@@ -1689,9 +1689,11 @@ public class BoardScript : BaseObjectScript {
 	
 	/// <summary>
 	/// The player's damage is applied after both legs of the effect, 2 × 0.5 seconds, and tiles
-	/// unlock 0.5 seconds after that.
+	/// unlock 0.5 seconds after that, unless a caller had locked them already: that caller
+	/// unlocks them when it is done.
 	/// </summary>
 	public IEnumerator LaunchDirectDamageTactic(bool attackPlayer, int power, Vector3 startPos) {
+		bool tilesWereLocked = GetTilesLocked();
 		LockTiles();
 
 		float time = 0.5f;
@@ -1710,7 +1712,9 @@ public class BoardScript : BaseObjectScript {
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen + 0.5f);
 		
 		theBoardScript.FadeTilesIn();
-		UnLockTiles();
+		if(!tilesWereLocked) {
+			UnLockTiles();
+		}
 	}
 	
 	/// <summary>
@@ -2073,6 +2077,7 @@ public class BoardScript : BaseObjectScript {
 				if(!tileConverted) {
 					tileConverted = true;
 					firstTargetedTile = row[i].col[j];
+					row[i].col[j].lockedForTileChange = true;
 				}
 				else {
 					row[i].col[j].lockedForTileChange = true;

@@ -505,7 +505,7 @@ public class CompetitorScript : BaseObjectScript
 		
 		Vector3 floatPos = defenseXpAnimSprite.transform.position;
 		floatPos.x += UnityEngine.Random.Range(-0.25f, 0.25f);	// slightly random side to side
-		floatPos.x += UnityEngine.Random.Range(-0.15f, 0.15f);	// slightly random side to side
+		floatPos.y += UnityEngine.Random.Range(-0.15f, 0.15f);	// slightly random up and down
 		
 		if( amount > 0 ) { theHudScript.AddFloatingText("+"+amount, floatPos, 0, 0.8f); }
 		else { theHudScript.AddFloatingText(""+amount, floatPos, 0, 0.8f); }
@@ -521,13 +521,12 @@ public class CompetitorScript : BaseObjectScript
 	}
 	/// <summary>
 	/// Money is capped at 255. With 250 and +10 the amount is cut to 5 and "+5" is shown. At 255 or
-	/// more the label reads "FULL" even when spending, since isFull is set before the amount is
-	/// applied.
+	/// more a gain reads "FULL"; a spend shows its amount.
 	/// </summary>
 	public virtual void GiveMoney(int amount) 
 	{
 		bool isFull = false;
-		if( money >= 255 ) { isFull = true; }
+		if( money >= 255 && amount > 0 ) { isFull = true; }
 		
 		// Limit max amount given to the remaining amount we can carry.
 		if( money + amount > 255 ) { amount = 255 - money; }

@@ -62,6 +62,7 @@ public class FxScript_DR : BaseObjectScript
 			
 			//Bump up its start pos by a little bit... (makes it look more natural)
 			attackStartPos.y += (theBoardScript.GetTileWidth() * 0.6f);
+			transform.position = attackStartPos;
 			
 			string easeType = "easeInSine";
 			

@@ -274,13 +274,16 @@ public class HUDParentScript_DR : BaseObjectScript
 		}
 		floatingTextInfos[lastFloatingTextPos].textMesh.text = theText;
 		floatingTextInfos[lastFloatingTextPos].lifetime = floatingTextInfos[lastFloatingTextPos].lifetimeMax;
+		// A move given to the slot's earlier text ends with it, so the new text drifts by its speed.
+		iTween.Stop( floatingTextInfos[lastFloatingTextPos].textMesh.gameObject );
+		floatingTextInfos[lastFloatingTextPos].moveToActive = false;
 		// Depth comes from the HUD camera, one unit in front of it, whatever z the caller passes.
 		pos.z = theCameraScript.cam_hudObj.transform.position.z + 1.0f;
 		floatingTextInfos[lastFloatingTextPos].textMesh.transform.position = new Vector3(pos.x, pos.y, pos.z);
 
 		// Clears the rotation before applying rot degrees about the view axis, so reused slots do
 		// not add up earlier rotations.
-		floatingTextInfos[lastFloatingTextPos].textMesh.transform.localRotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+		floatingTextInfos[lastFloatingTextPos].textMesh.transform.localRotation = Quaternion.identity;
 		floatingTextInfos[lastFloatingTextPos].textMesh.transform.Rotate( Vector3.forward, rot );
 
 		floatingTextInfos[lastFloatingTextPos].textMesh.scale = new Vector3( scale, scale, scale );

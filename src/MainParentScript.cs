@@ -187,6 +187,7 @@ public class MainParentScript : BaseObjectScript
             if ( musicEnabled && musicVolume <= 0.01f )
             {
                 musicVolume = 0.1f;
+                SetAudioLevels();
             }
             SaveOptions();
         }
@@ -203,6 +204,7 @@ public class MainParentScript : BaseObjectScript
             if ( soundEnabled && soundVolume <= 0.01f )
             {
                 soundVolume = 0.1f;
+                SetAudioLevels();
             }
             SaveOptions();
         }
@@ -777,10 +779,14 @@ public class MainParentScript : BaseObjectScript
 	public void StartTypingSound()
 	{
         numTypingCalls++;
-		if ( GetSoundEnabled() && soundObj_typing != null && soundObj_typing.audio != null && !soundObj_typing.audio.isPlaying )
+		if ( GetSoundEnabled() && soundObj_typing != null && soundObj_typing.audio != null )
 		{
+			// A last pass still playing from StopTypingSound loops again.
 			soundObj_typing.audio.loop = true;
-			soundObj_typing.audio.Play();
+			if ( !soundObj_typing.audio.isPlaying )
+			{
+				soundObj_typing.audio.Play();
+			}
 		}
 	}
 

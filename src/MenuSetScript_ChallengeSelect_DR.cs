@@ -64,11 +64,10 @@ public class MenuSetScript_ChallengeSelect_DR : MenuSetScript_DR
 			}
 		}
 
-		// The null check guards only the reveal branch; ClearVisibleText still runs when
-		// textScript_continueWarning is null.
+		// Both branches need textScript_continueWarning; without it neither runs.
 		if( P31Prefs.getInt( "challenge_in_progress" ) == 44 && textScript_continueWarning != null )
 			textScript_continueWarning.StartCoroutine( "RevealText_TypingStyle" );
-		else
+		else if( textScript_continueWarning != null )
 			textScript_continueWarning.ClearVisibleText( false );
 	}
 

@@ -86,7 +86,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 			{
 				startColor = BaseObjectScript.miscFuncs.GetColorForModType( highlightedOption.type );
 			}
-			else if( BaseObjectScript.thePlayerScript.IsSkillOwned( highlightedOption.type ) )
+			else if( !BaseObjectScript.theHudScript.IsAModHighlighted() && BaseObjectScript.thePlayerScript.IsSkillOwned( highlightedOption.type ) )
 			{
 				startColor = BaseObjectScript.miscFuncs.GetColorForSkillType( highlightedOption.type );
 			}
@@ -216,9 +216,11 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 	
 	IEnumerator SetupItemSelectorObjects( float delayBetweenButtonReveals )
 	{
-		if( itemSelectorObjs == null )
+		// Until the grid's first slot has loaded, this waits for it. Slot 0 is never filled, so
+		// slot 1 is the one watched.
+		if( itemSelectorObjs == null || !itemSelectorObjs[ 1 ].doneLoading )
 		{
-			while( !itemSelectorObjs[ 0 ].doneLoading )
+			while( itemSelectorObjs == null || !itemSelectorObjs[ 1 ].doneLoading )
 			{
 				yield return new WaitForEndOfFrame();
 			}
@@ -227,7 +229,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 
 			// This scale is the base for the highlight pulse and for every reset of item scale
 			// below.
-			originalItemScale = itemSelectorObjs[ 0 ].sprite.scale;
+			originalItemScale = itemSelectorObjs[ 1 ].sprite.scale;
 		}
 		
 		if( itemSelectorObjs != null && itemSelectorObjs.Length > 0 )

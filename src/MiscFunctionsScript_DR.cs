@@ -988,13 +988,13 @@
 					switch(level)
 					{
 						case 2:
-							retVal = 10;
+							retVal = 5;
 							break;
 						case 3:
-							retVal = 15;
+							retVal = 10;
 							break;
 						case 4:
-							retVal = 20;
+							retVal = 15;
 							break;
 						case 5:
 							retVal = 25;

@@ -3,12 +3,17 @@ using UnityEngine;
 public class MissileScript_DR : BaseObjectScript
 {
     public bool playSound = true;
+    private bool wasReset = false;
 
     protected override void Start()
     {
         base.Start();
-        // Stays hidden after base setup until ResetObject reactivates it for reuse.
-        Deactivate();
+        // Stays hidden after base setup until ResetObject reactivates it for reuse; a missile that
+        // ResetObject first activated is in use and stays shown.
+        if (!wasReset)
+        {
+            Deactivate();
+        }
     }
 
     public void MissileUpdate()
@@ -20,6 +25,7 @@ public class MissileScript_DR : BaseObjectScript
 
     public override void ResetObject()
     {
+        wasReset = true;
         gameObject.SetActive(true);
         base.ResetObject();
     }

@@ -187,7 +187,7 @@ public class ObjectsController_DR : BaseObjectScript {
 
 		// Damage above 16 produces the large explosion, so 16 is small and 17 is large.
 		bool largeExplosion = (damage > 16) ? true : false;
-		StartCoroutine (theGlobeObj.ShowTrail(true, delay, largeExplosion));
+		theGlobeObj.StartCoroutine (theGlobeObj.ShowTrail(true, delay, largeExplosion));
 		
 		yield return new WaitForSeconds(delay);
 		BaseObjectScript.theOpponentScript.Damage (damage, damageType);
@@ -198,7 +198,7 @@ public class ObjectsController_DR : BaseObjectScript {
 	public IEnumerator DamagePlayer(int damage, int damageType, float delay) {
 
 		bool largeExplosion = (damage > 16) ? true : false;
-		StartCoroutine (theGlobeObj.ShowTrail(false, delay, largeExplosion));
+		theGlobeObj.StartCoroutine (theGlobeObj.ShowTrail(false, delay, largeExplosion));
 		
 		yield return new WaitForSeconds(delay);
 		
@@ -285,11 +285,10 @@ public class ObjectsController_DR : BaseObjectScript {
 
 	public void DoLevelEndTasks() {
 		
-		// These string-based stops only affect coroutines started by name on this object. The
-		// StartCoroutine calls in this file start them from an IEnumerator instead.
-		StopCoroutine("AdvanceTurn");
-		StopCoroutine("DamagePlayer");
-		StopCoroutine("DamageOpponent");
+		// The turn's steps and the pending hits this object runs are started from an IEnumerator,
+		// which a stop by name does not reach, so all of them are stopped. The globe runs the
+		// trails itself.
+		StopAllCoroutines();
 		advanceTurnActive = false;
 		
 		BaseObjectScript.theBoardScript.DoLevelEndTasks();

@@ -183,10 +183,13 @@ public class OpponentScript_DR : CompetitorScript
 		portraitSprite.spriteId = BaseObjectScript.miscFuncs.GetSpriteIDForEnemyType(BaseObjectScript.theHudScript.GetCurrentEnemyNum());
 		currentChallengeLevel = 0;
 		increasingDifficultyForTurnsModifier = 1f;
-		// A saved endless run restores its state over the fresh defaults computed above. Otherwise
-		// the first endless enemy is set up, with challenge level 0 becoming 1.
+		// A saved endless run takes its tile tables from its saved challenge level, then restores
+		// its state over the fresh defaults. Otherwise the first endless enemy is set up, with
+		// challenge level 0 becoming 1.
 		if (BaseObjectScript.theHudScript.IsEndlessLevel() && P31Prefs.getInt("challenge_in_progress") > 0)
 		{
+			currentChallengeLevel = P31Prefs.getInt("boardstateopponent_currentChallengeLevel");
+			SetDefaultTileStats();
 			RestoreOpponentState();
 			ComputeHealthMeter();
 			UpdateMoneyText();

@@ -570,12 +570,13 @@ public class PlayerScript_DR : CompetitorScript
 		// levelEnded is set in DoLevelEndTasks, so a second win or loss in the same battle is
 		// ignored.
 		if(!levelEnded){
+			// The death is counted before the end tasks save the stats.
+			numDeaths++;
 			DoLevelEndTasks();
 			
 			// health is forced to 0 after the end tasks, so an overkill below zero is not kept.
 			isDead = true;
 			health = 0;
-			numDeaths++;
 			
 			BaseObjectScript.theHudScript.ShowLoseBanner( Random.Range(0,5) );
 			BaseObjectScript.theHudScript.StartCoroutine( "LevelFinished", false );
@@ -652,11 +653,14 @@ public class PlayerScript_DR : CompetitorScript
 				break;
 		}
 		
-		// The flag is set only by a recognised item, so only those play the sound and count as
-		// used; unknown types fall to the default case and neither play sound 13 nor count.
-		if(dontPlaySound == true)
+		// The flag is set only by a recognised item, so only those count as used; unknown types
+		// fall to the default case and play sound 13 instead.
+		if(dontPlaySound == false)
 		{
 			BaseObjectScript.theMainScript.PlayThisSound( soundToCall, true) ;
+		}
+		else
+		{
 			numInstantUseItemsUsed ++;
 			// The count is capped at six so the radar XP multiplier cannot fall below 2.02.
 			numInstantUseItemsUsed = Mathf.Clamp(numInstantUseItemsUsed, 0, 6);
@@ -846,15 +850,14 @@ public class PlayerScript_DR : CompetitorScript
 	private int GetNumUpgrades()
 	{
 		int num = 0;
-		// Index 0 is counted here, though slot values 1 to 12 are the valid ids elsewhere; id 12
-		// is never counted by these loops.
-		for(int i=0;i<MAX_SKILLS_MODS;i++){
+		// Ids run from 1 to MAX_SKILLS_MODS, so id 12 is counted too.
+		for(int i=1;i<(MAX_SKILLS_MODS+1);i++){
 			// Level 1 means only unlocked, so only levels from 2 up count as upgrades.
 			if(GetSkillLevel(i) >= 2){
 				num += (GetSkillLevel(i) - 1);
 			}
 		}
-		for(int i=0;i<MAX_SKILLS_MODS;i++){
+		for(int i=1;i<(MAX_SKILLS_MODS+1);i++){
 			if(GetModLevel(i) >= 2){
 				num += (GetModLevel(i) - 1);
 			}

@@ -323,8 +323,13 @@ public class TileScript : BaseObjectScript
 			this.targetColor = new Color(0.5f, 0.2f, 0.2f, 0.9f);
 		}
 		
-		// Stops any running tween on this object, including a spawn pop, before the color tween
-		// starts.
+		// Stops any running tween on this object before the color tween starts. A spawn pop cut
+		// short here is finished at once: full size, flag cleared and texts shown.
+		if (tileIsSpawning)
+		{
+			SpawnScaleUpdate(new Vector3(BaseObjectScript.theBoardScript.GetTileWidth(), BaseObjectScript.theBoardScript.GetTileWidth(), BaseObjectScript.theBoardScript.GetTileWidth()));
+			SpawnScaleUpdateComplete();
+		}
 		iTween.Stop(gameObject);
 
 		if (!BaseObjectScript.theBoardScript.GetTilesLocked())
