@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -69,7 +70,34 @@ public class ChallengeTests
 		Assert.Equal(before, after.Substring(after.IndexOf("board")));
 		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
 		Assert.Equal(2, opponent.GetCurrentChallengeLevel());
+		// Its new tiles come from the tables of challenge level 2: a missile's base is 22 to 24.
+		Assert.InRange(opponent.GetPotencyForEnemyType(1, 0), 22, 24);
 		Assert.Equal(next.Saved("P31Prefs", "boardstateopponent_spriteId"), opponent.portraitSprite.spriteId);
 		Assert.Equal(1, Play.Find<BoardScript>("Board").skill[0].GetSkillType());
+	}
+
+	[Fact]
+	public void AnEnemyStrikeInsideATurnLeavesTheNextChainsTurnLocked()
+	{
+		// A saved run whose opponent's radar is full: it spends it on strikes (116 damage), and the
+		// player's upgrades give it the health to take one.
+		Play play = new Play();
+		string[] saved = { "challenge_in_progress", "44", "boardstateopponent_currentChallengeLevel", "1", "boardstateopponent_health", "30", "boardstateopponent_healthMax", "30",
+			"boardstateopponent_xp_radars", "100", "boardstateplayer_health", "122", "skillLevels1", "9", "skillLevels2", "9", "skillLevels3", "9" };
+		for (int i = 0; i < saved.Length; i += 2)
+			P31Prefs.setInt(saved[i], int.Parse(saved[i + 1]));
+		play.Do("wait 3", "tap button_GoToMain", "wait 2", "tap button_Challenges", "wait 3", "tap button_ContinueGame", "wait 6");
+		Func<string[]> choose = () => Play.Chain(3, tileTypeEnum.MONEY, tileTypeEnum.DEFENSE, tileTypeEnum.HEALTH, tileTypeEnum.MISSILE);
+		play.Turns(() => Play.Tiles().Any(t => t.GetTileType() == (int)tileTypeEnum.POWERUP_BOMBER && t.potency > 0 && t.powerTokenLifetime == 1), choose);
+
+		// The chain whose enemy turn fires the strike, then the next one as soon as the board takes
+		// it: the board takes no other until that chain's turn has refilled it.
+		play.UntilUnlocked();
+		play.Do("drag " + string.Join(" ", choose()));
+		play.UntilUnlocked();
+		Assert.Equal(122 - 116, Play.Find<PlayerScript_DR>("Player").GetHealth());
+		play.Do("drag " + string.Join(" ", choose()));
+		play.UntilUnlocked();
+		Assert.DoesNotContain(Play.Tiles(), t => t.GetTileType() == (int)tileTypeEnum.NONE);
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,5 +48,25 @@ public class LevelTests
 		Assert.Equal(120, play.Saved("P31Prefs", "ram"));
 		Assert.Equal(2, play.Saved("P31Prefs", "level1"));
 		Assert.Equal(0, play.Saved("P31Prefs", "level2"));
+	}
+
+	[Fact]
+	public void EachUpgradeLevelOfAnyItemAddsThreeMaxHealth()
+	{
+		TacticsTests.StartLevel("skillLevels12", "2", "modLevels12", "3");
+		Assert.Equal(50 + 3 * 3, Play.Find<PlayerScript_DR>("Player").GetHealthMax());
+	}
+
+	[Fact]
+	public void ATileTouchedWhileItPopsInGetsItsFullSizeAndCanPopAgain()
+	{
+		Play play = TacticsTests.StartLevel();
+		BoardScript board = Play.Find<BoardScript>("Board");
+		play.Turns(() => board.GetTilesLocked(), () => Play.Chain(3, tileTypeEnum.MISSILE, tileTypeEnum.MONEY, tileTypeEnum.HEALTH, tileTypeEnum.DEFENSE));
+		play.UntilUnlocked();
+		TileScript popping = Play.Tiles().First(t => t.tileIsSpawning);
+		play.Do("drag " + popping.GetTileRow() + "," + popping.GetTileCol(), "wait 1");
+		Assert.False(popping.tileIsSpawning);
+		Assert.Equal(board.GetTileWidth(), popping.spriteAnimObj.scale.x);
 	}
 }

@@ -117,6 +117,19 @@ public sealed class Play
 		}
 	}
 
+	/// <summary>Runs frames until the board takes a chain again.</summary>
+	public void UntilUnlocked()
+	{
+		BoardScript board = Find<BoardScript>("Board");
+		for (int step = 0; board.GetTilesLocked(); step++)
+		{
+			Assert.True(step < 400);
+			Do("wait 0.05");
+		}
+	}
+
+	public static TileScript[] Tiles() { return UnityEngine.Object.FindObjectsOfType(typeof(TileScript)).Cast<TileScript>().ToArray(); }
+
 	/// <summary>The prefs that the game saved, as the data folder holds them.</summary>
 	public int Saved(string file, string key)
 	{

@@ -53,4 +53,16 @@ public class StatsTests
 		Assert.Equal(2, Play.Find<HUDScript_DR>("HUD").GetCurrentLevelNum());
 		Assert.False(Play.Find<MenuSetScript_Stats_Manager_DR>("MenuSet_Stats_Manager").allowButtonClicks);
 	}
+
+	[Fact]
+	public void EachDamagingTacticDealsTheDamageItsLevelShows()
+	{
+		new Play();
+		MiscFunctionsScript_DR misc = Play.Find<MiscFunctionsScript_DR>("MiscFunctions");
+		for (int type = 1; type <= 8; type++)
+		{
+			for (int level = 2; level <= 9; level++)
+				Assert.StartsWith("^0" + misc.GetSkillPower(type, level) + " ", misc.GetSkillModifierText(type, level));
+		}
+	}
 }

@@ -6,7 +6,7 @@ public class TacticsTests
 {
 	// Level 2 (1-1) from the level select, through the stats manager, with these prefs (tactics
 	// owned and equipped) preset; its story is skipped and the board has come in.
-	static Play StartLevel(params string[] keysAndValues)
+	internal static Play StartLevel(params string[] keysAndValues)
 	{
 		Play play = Play.AtStatsManager(keysAndValues);
 		play.Do("tap button_Next", "wait 3", "tap button_Skip", "wait 6");
@@ -39,7 +39,7 @@ public class TacticsTests
 	{
 		Play play = StartLevel("skillLevels7", "2", "activeSkills0", "7");
 		PlayerScript_DR player = Play.Find<PlayerScript_DR>("Player");
-		TileScript enemy = Object.FindObjectsOfType(typeof(TileScript)).Cast<TileScript>().Single(t => t.IsEnemy());
+		TileScript enemy = Play.Tiles().Single(t => t.IsEnemy());
 		int enemyRow = enemy.GetTileRow(), enemyCol = enemy.GetTileCol();
 		string target = "drag " + enemyRow + "," + enemyCol;
 
@@ -53,7 +53,7 @@ public class TacticsTests
 		int[][] before = Enumerable.Range(0, 6).Select(Column).ToArray();
 		shown = play.Do("skill 0", "wait 1", target, "wait 3", "show");
 		Assert.DoesNotContain("menu MenuSet_Destroy", shown);
-		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(TileScript)).Cast<TileScript>(), t => t.IsEnemy());
+		Assert.DoesNotContain(Play.Tiles(), t => t.IsEnemy());
 		for (int col = 0; col < 6; col++)
 		{
 			int[] kept = before[col].Where((type, row) => System.Math.Abs(col - enemyCol) > 1 || System.Math.Abs(row - enemyRow) > 1).ToArray();
