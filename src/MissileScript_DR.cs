@@ -37,7 +37,7 @@ public class MissileScript_DR : BaseObjectScript
 
     void Explode()
     {
-        theMainScript.PlayThisSound(5, true);
+        theMainScript.PlayThisSound((int)soundEnum.EXPLODE, true);
         // Exploded missiles stay hidden until the next ResetObject.
         Deactivate();
     }

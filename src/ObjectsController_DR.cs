@@ -211,19 +211,19 @@ public class ObjectsController_DR : BaseObjectScript {
 	IEnumerator GiveOpponentHealth(int amount, float delay) {
 		yield return new WaitForSeconds(delay);
 		BaseObjectScript.theOpponentScript.GiveHealth (amount);
-		BaseObjectScript.theMainScript.PlayThisSound (1, false);
+		BaseObjectScript.theMainScript.PlayThisSound ((int)soundEnum.POTION_PICKUP, false);
 	}
 
 	IEnumerator GiveOpponentDefense(int amount, float delay) {
 		yield return new WaitForSeconds(delay);
 		BaseObjectScript.theOpponentScript.GiveRadarXp (amount);
-		BaseObjectScript.theMainScript.PlayThisSound (11, false);
+		BaseObjectScript.theMainScript.PlayThisSound ((int)soundEnum.COMP_INFO, false);
 	}
 
 	IEnumerator GiveOpponentMoney(int amount, float delay) {
 		yield return new WaitForSeconds(delay);
 		BaseObjectScript.theOpponentScript.GiveMoney (amount);
-		BaseObjectScript.theMainScript.PlayThisSound (3, false);
+		BaseObjectScript.theMainScript.PlayThisSound ((int)soundEnum.MONEY_PICKUP, false);
 	}
 
 	void CreateFxIfNeeded() {

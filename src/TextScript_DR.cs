@@ -237,11 +237,11 @@ public class TextScript_DR : BaseObjectScript
 		{
 			if (name == "text_shallWePlay")
 			{
-				theMainScript.PlayThisSound_NormalPitch(3);
+				theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_PLAY_GAME);
 			}
 			else if (name == "text_greetings")
 			{
-				theMainScript.PlayThisSound_NormalPitch(5);
+				theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_GREETINGS);
 			}
 		}
 	}
