@@ -99,20 +99,20 @@ public class ObjectsController_DR : BaseObjectScript {
 		SpawnFX (startingPos, targetPos, type, time, delay);
 		// Damage lands at time+delay, when the effect reaches its target. Type 4 is passed as the
 		// damage type.
-		StartCoroutine (DamagePlayer (damage, 4, time+delay));
+		StartCoroutine (DamagePlayer (damage, (int)damageTypeEnum.EXPLODE, time+delay));
 	}
  
 	/// <summary>
 	/// Applies damage with no effect spawned, but DamageOpponent still shows a globe trail.
 	/// </summary>
 	public void AttackOpponent(int damage, float time, float delay) {
-		StartCoroutine (DamageOpponent (damage, 4, time+delay));
+		StartCoroutine (DamageOpponent (damage, (int)damageTypeEnum.EXPLODE, time+delay));
 	}
 
 	public void AttackOpponent(Vector3 startingPos, int type, int damage, float time, float delay) {
 		Vector3 targetPos = BaseObjectScript.theOpponentScript.marker_mainTargetPos.transform.position;
 		SpawnFX (startingPos, targetPos, type, time, delay);
-		StartCoroutine (DamageOpponent (damage, 4, time+delay));
+		StartCoroutine (DamageOpponent (damage, (int)damageTypeEnum.EXPLODE, time+delay));
 	}
 
 	public void HealOpponent(Vector3 startingPos, int type, int amount, float time, float delay) {
