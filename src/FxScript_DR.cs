@@ -67,7 +67,7 @@ public class FxScript_DR : BaseObjectScript
 			string easeType = "easeInSine";
 			
 			// Type 1 always uses easeInSine. Other types pick one of two in-out eases at random.
-			if(newType != 1)
+			if(newType != (int)tileTypeEnum.MISSILE)
 			{	
 				float xorVal = Random.value;
 				if(xorVal > 0.5f)

@@ -123,13 +123,13 @@ public class ObjectsController_DR : BaseObjectScript {
 
 	public void OpponentDefenseActivated(Vector3 startingPos, int amount, float time, float delay) {
 		Vector3 targetPos = BaseObjectScript.theOpponentScript.marker_mainTargetPos.transform.position;
-		SpawnFX (startingPos, targetPos, 3, time, delay);
+		SpawnFX (startingPos, targetPos, (int)tileTypeEnum.DEFENSE, time, delay);
 		StartCoroutine (GiveOpponentDefense (amount, time+delay));
 	}
 
 	public void OpponentMoneyActivated(Vector3 startingPos, int amount, float time, float delay) {
 		Vector3 targetPos = BaseObjectScript.theOpponentScript.marker_mainTargetPos.transform.position;
-		SpawnFX (startingPos, targetPos, 4, time, delay);
+		SpawnFX (startingPos, targetPos, (int)tileTypeEnum.MONEY, time, delay);
 		StartCoroutine (GiveOpponentMoney (amount, time+delay));
 	}
 
