@@ -235,17 +235,17 @@ public class Clickable : BaseObjectScript
 
         switch (inputType)
         {
-            case 0:
+            case (int)InputEnum.NONE:
                 OnInputHoverExit();
                 break;
-            case 1:
+            case (int)InputEnum.NEWLYDOWN:
                 OnInputDown();
                 break;
-            case 3:
+            case (int)InputEnum.NEWLYUP:
                 OnInputUp();
                 break;
-            case 2:
-                if (objState == 1)
+            case (int)InputEnum.HELD:
+                if (objState == (int)ClickStateEnum.INPUT_HOVER)
                 {
                     OnInputHoverStay();
                 }
@@ -279,25 +279,25 @@ public class Clickable : BaseObjectScript
 
     void OnInputHoverEnter()
     {
-        if (objState != 1)
+        if (objState != (int)ClickStateEnum.INPUT_HOVER)
         {
-            objState = 1;
+            objState = (int)ClickStateEnum.INPUT_HOVER;
             SetHoverActive(true);
         }
     }
 
     void OnInputHoverStay()
     {
-        if (objState == 1)
+        if (objState == (int)ClickStateEnum.INPUT_HOVER)
         {
         }
     }
 
     void OnInputHoverExit()
     {
-        if (objState == 1)
+        if (objState == (int)ClickStateEnum.INPUT_HOVER)
         {
-            objState = 0;
+            objState = (int)ClickStateEnum.NONE;
             SetHoverActive(false);
         }
     }
@@ -321,7 +321,7 @@ public class Clickable : BaseObjectScript
             //Kill / interaction
             activateTime = PunchButton();
 
-            if (objState == 1)
+            if (objState == (int)ClickStateEnum.INPUT_HOVER)
             {
                 SetHoverActive(false);
             }
@@ -413,7 +413,7 @@ public class Clickable : BaseObjectScript
     void ResetElement()
     {
         isActive = false;
-        objState = 0;
+        objState = (int)ClickStateEnum.NONE;
 
         Vector3 newScale = originalScale;
         iTween.ScaleTo(gameObject,

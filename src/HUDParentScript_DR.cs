@@ -139,7 +139,7 @@ public class HUDParentScript_DR : BaseObjectScript
 		// NameToLayer returns a layer index, so it is shifted into a bit mask for the raycast.
 		int layerMask = LayerMask.NameToLayer( "Clickable" );
 		int mask = ( 1 << layerMask );
-		int inputState = 0;
+		int inputState = (int)InputEnum.NONE;
 		bool gotInput = false;
 		Vector2 newPos = new Vector2( 0.0f, 0.0f );
 
@@ -151,16 +151,16 @@ public class HUDParentScript_DR : BaseObjectScript
 			//Begun, or held down
 			if ( Input.touches[0].phase == TouchPhase.Began )
 			{
-				inputState = 1;
+				inputState = (int)InputEnum.NEWLYDOWN;
 			}
 			else if ( Input.touches[0].phase == TouchPhase.Moved || Input.touches[0].phase == TouchPhase.Stationary )
 			{
-				inputState = 2;
+				inputState = (int)InputEnum.HELD;
 			}
 			//Canceled or ended
 			else if ( Input.touches[0].phase == TouchPhase.Canceled || Input.touches[0].phase == TouchPhase.Ended )
 			{
-				inputState = 3;
+				inputState = (int)InputEnum.NEWLYUP;
 			}
 		}
 
@@ -182,7 +182,7 @@ public class HUDParentScript_DR : BaseObjectScript
 					if ( lastInputObject != null && lastInputObject.GetInstanceID() != hitInfo.transform.gameObject.GetInstanceID() )
 					{
 						Clickable lastClickableObj = lastInputObject.GetComponent<Clickable>();
-						lastClickableObj.ComputeInput(0);
+						lastClickableObj.ComputeInput((int)InputEnum.NONE);
 					}
 					lastInputObject = hitInfo.transform.gameObject;
 				}
@@ -197,7 +197,7 @@ public class HUDParentScript_DR : BaseObjectScript
 			if ( lastInputObject != null )
 			{
 				Clickable lastClickableObj = lastInputObject.GetComponent<Clickable>();
-				lastClickableObj.ComputeInput(0);
+				lastClickableObj.ComputeInput((int)InputEnum.NONE);
 				lastInputObject = null;
 			}
 		}
