@@ -17,7 +17,7 @@ public class ClickableLevelSelect_DR : Clickable {
 		
 		// A stored value above 0 for "level" + num unlocks the button. Otherwise the lock shows
 		// and blank text is typed.
-		if(P31Prefs.getInt ("level" + associatedlevelNum) > 0)
+		if(P31Prefs.getInt ("level" + associatedlevelNum) > (int)levelStatusEnum.LOCKED)
 		{
 			lockSprite.renderer.enabled = false;
 			textScript.SetFullText(theText);
@@ -35,20 +35,20 @@ public class ClickableLevelSelect_DR : Clickable {
 		// icon.
 		switch(P31Prefs.getInt ("level" + associatedlevelNum))
 		{
-			case 3:
-			case 4:
+			case (int)levelStatusEnum.FINISHED:
+			case (int)levelStatusEnum.FINISHED_BRONZE:
 				EnableStarSprite_Bronze();
 				break;
 			
-			case 5:
+			case (int)levelStatusEnum.FINISHED_SILVER:
 				EnableStarSprite_Silver();
 				break;
 			
-			case 6:
+			case (int)levelStatusEnum.FINISHED_GOLD:
 				EnableStarSprite_Gold();
 				break;
 			
-			case 7:
+			case (int)levelStatusEnum.FINISHED_MASTER:
 				EnableStarSprite_Master();
 				break;
 			
