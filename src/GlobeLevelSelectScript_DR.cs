@@ -89,30 +89,30 @@ public class GlobeLevelSelectScript_DR : BaseObjectScript
 		
 		switch (currentEnemyNum)
 		{
-			case 0:
+			case (int)enemyEnum.TUTORIAL:
 				this.globeObj.animation.CrossFade("level_select_globe_enemy0", 1.0f);
 				this.crossHairParentObj = this.marker_enemy0;
 				break;
-			case 1:
+			case (int)enemyEnum.ONE:
 				this.globeObj.animation.CrossFade("level_select_globe_enemy1", 1.0f);
 				this.crossHairParentObj = this.marker_enemy1;
 				break;
-			case 2:
+			case (int)enemyEnum.TWO:
 				this.globeObj.animation.CrossFade("level_select_globe_enemy2", 1.0f);
 				this.crossHairParentObj = this.marker_enemy2;
 				break;
-			case 3:
+			case (int)enemyEnum.THREE:
 				// Enemies 3 to 5 cross-fade in half the time of enemies 0 to 2.
 				this.globeObj.animation.CrossFade("level_select_globe_enemy3", 0.5f);
 				this.crossHairParentObj = this.marker_enemy3;
 				break;
-			case 4:
+			case (int)enemyEnum.FOUR:
 				this.globeObj.animation.CrossFade("level_select_globe_enemy4", 0.5f);
 				this.crossHairParentObj = this.marker_enemy4;
 				break;
-			case 5:
+			case (int)enemyEnum.FIVE:
 			// Enemy 6 reuses enemy 5's rotation and marker.
-			case 6:
+			case (int)enemyEnum.SIX:
 				this.globeObj.animation.CrossFade("level_select_globe_enemy5", 0.5f);
 				this.crossHairParentObj = this.marker_enemy5;
 				break;

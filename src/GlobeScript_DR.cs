@@ -177,21 +177,21 @@ public class GlobeScript_DR : BaseObjectScript
 		// equal.
 		switch (currentEnemyNum)
 		{
-			case 0:
-			case 5:
+			case (int)enemyEnum.TUTORIAL:
+			case (int)enemyEnum.FIVE:
 				minYRot = 155;
 				maxYRot = 225;
 				break;
-			case 1:
-			case 2:
+			case (int)enemyEnum.ONE:
+			case (int)enemyEnum.TWO:
 				minYRot = 90;
 				maxYRot = 140;
 				break;
-			case 3:
+			case (int)enemyEnum.THREE:
 				minYRot = 160;
 				maxYRot = 210;
 				break;
-			case 4:
+			case (int)enemyEnum.FOUR:
 				minYRot = 185;
 				maxYRot = 245;
 				break;
@@ -258,23 +258,23 @@ public class GlobeScript_DR : BaseObjectScript
 			switch (currentEnemyNum)
 			{
 				// USA or Russia
-				case 0:
-				case 5:
-				case 6:
+				case (int)enemyEnum.TUTORIAL:
+				case (int)enemyEnum.FIVE:
+				case (int)enemyEnum.SIX:
 					endTrailNum = (isPlayerAttacking == true) ? 7 : 8;
 					anim_a = (isPlayerAttacking == true) ? "nuke_trail_to_russia_a" : "nuke_trail_from_russia_a";
 					anim_b = (isPlayerAttacking == true) ? "nuke_trail_to_russia_b" : "nuke_trail_from_russia_b";
 					break;
 				
 				// UK
-				case 1:
+				case (int)enemyEnum.ONE:
 					endTrailNum = (isPlayerAttacking == true) ? 5 : 6;
 					anim_a = (isPlayerAttacking == true) ? "nuke_trail_to_uk_a" : "nuke_trail_from_uk_a";
 					anim_b = (isPlayerAttacking == true) ? "nuke_trail_to_uk_b" : "nuke_trail_from_uk_b";
 					break;
 				
 				// France
-				case 2:
+				case (int)enemyEnum.TWO:
 					// Player-side and enemy-side segment counts are equal for France, India and
 					// China.
 					endTrailNum = (isPlayerAttacking == true) ? 6 : 6;
@@ -283,14 +283,14 @@ public class GlobeScript_DR : BaseObjectScript
 					break;
 				
 				// India
-				case 3:
+				case (int)enemyEnum.THREE:
 					endTrailNum = (isPlayerAttacking == true) ? 10 : 10;
 					anim_a = (isPlayerAttacking == true) ? "nuke_trail_to_india_a" : "nuke_trail_from_india_a";
 					anim_b = (isPlayerAttacking == true) ? "nuke_trail_to_india_b" : "nuke_trail_from_india_b";
 					break;
 				
 				// China
-				case 4:
+				case (int)enemyEnum.FOUR:
 					endTrailNum = (isPlayerAttacking == true) ? 9 : 9;
 					anim_a = (isPlayerAttacking == true) ? "nuke_trail_to_china_a" : "nuke_trail_from_china_a";
 					anim_b = (isPlayerAttacking == true) ? "nuke_trail_to_china_b" : "nuke_trail_from_china_b";
