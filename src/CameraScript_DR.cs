@@ -71,7 +71,7 @@ public class CameraScript_DR : CameraParentScript
 	
 	void SetBlackBorders_TopBottom()
 	{
-		float screenAspect = (float)Screen.width / (float)Screen.height;
+		float screenAspect = (float)Screen.width / Screen.height;
 		// Only screens narrower than 0.66 width/height get blockers.
 		if(screenAspect < 0.66f)
 		{
@@ -81,7 +81,7 @@ public class CameraScript_DR : CameraParentScript
 			float topY = camera.WorldToScreenPoint(theBoardScript.marker_boardCorner.transform.position).y;
 			// Fraction of the screen height above the board corner. For example, topY 900 on a
 			// 1000 px screen gives 0.1.
-			float heightAmount = (float)(Screen.height - topY) / (float)Screen.height;
+			float heightAmount = (Screen.height - topY) / Screen.height;
 			 
 			Rect theRect = cam_screenBlockerObj_left.camera.rect;
 			theRect.height = heightAmount;

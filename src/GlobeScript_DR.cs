@@ -89,8 +89,8 @@ public class GlobeScript_DR : BaseObjectScript
 		
 		// Both ratios are integer health divided by max health, cast first so they don't truncate
 		// to 0.
-		float playerHealthPerc = (float)thePlayerScript.GetHealth() / (float)thePlayerScript.GetHealthMax();
-		float enemyHealthPerc = (float)theOpponentScript.GetHealth() / (float)theOpponentScript.GetHealthMax();
+		float playerHealthPerc = (float)thePlayerScript.GetHealth() / thePlayerScript.GetHealthMax();
+		float enemyHealthPerc = (float)theOpponentScript.GetHealth() / theOpponentScript.GetHealthMax();
 		
 		// Worked numbers: health below 10% gives 20, below 33% gives 14, below 66% gives 6,
 		// otherwise 3.
