@@ -79,15 +79,15 @@ public class Clickable : BaseObjectScript
         {
             if (_textMesh == null)
             {
-                tk2dTextMesh testTextNesh = gameObject.GetComponent<tk2dTextMesh>();
-                if (testTextNesh == null)
+                tk2dTextMesh testTextMesh = gameObject.GetComponent<tk2dTextMesh>();
+                if (testTextMesh == null)
                 {
                     //Look in the child for the sprite...
-                    testTextNesh = gameObject.GetComponentInChildren<tk2dTextMesh>();
+                    testTextMesh = gameObject.GetComponentInChildren<tk2dTextMesh>();
                 }
-                if (testTextNesh != null && testTextNesh.tag != "Special")
+                if (testTextMesh != null && testTextMesh.tag != "Special")
                 {
-                    _textMesh = testTextNesh;
+                    _textMesh = testTextMesh;
                 }
             }
             return _textMesh;
