@@ -69,8 +69,7 @@ public class FxScript_DR : BaseObjectScript
 			// Type 1 always uses easeInSine. Other types pick one of two in-out eases at random.
 			if(newType != (int)tileTypeEnum.MISSILE)
 			{	
-				float xorVal = Random.value;
-				if(xorVal > 0.5f)
+				if(Random.value > 0.5f)
 				{
 					easeType = "easeInOutSine";
 				}
