@@ -137,8 +137,8 @@ public class HUDParentScript_DR : BaseObjectScript
 		//Check touch input
 		RaycastHit hitInfo = new RaycastHit();
 		// NameToLayer returns a layer index, so it is shifted into a bit mask for the raycast.
-		int layerMask = LayerMask.NameToLayer( "Clickable" );
-		int mask = ( 1 << layerMask );
+		int clickableLayer = LayerMask.NameToLayer( "Clickable" );
+		int mask = ( 1 << clickableLayer );
 		int inputState = (int)InputEnum.NONE;
 		bool gotInput = false;
 		Vector2 newPos = new Vector2( 0.0f, 0.0f );
