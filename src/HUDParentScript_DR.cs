@@ -124,7 +124,7 @@ public class HUDParentScript_DR : BaseObjectScript
 			fpsCounter = 0;
 		}
 
-		UpdatefloatingText();
+		UpdateFloatingText();
 	}
 
 	/// <summary>
@@ -213,7 +213,7 @@ public class HUDParentScript_DR : BaseObjectScript
 	/// Counts down each live text. Alpha is 2 * remaining / max, capped at 0.95, so a text stays
 	/// near full until about its halfway point and then fades to 0.
 	/// </summary>
-	void UpdatefloatingText()
+	void UpdateFloatingText()
 	{
 		for (int i=0; i < maxFloatingTexts; i++)
 		{
