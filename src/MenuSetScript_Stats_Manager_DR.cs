@@ -890,7 +890,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 			BaseObjectScript.theHudScript.SetLastFloatingTextGradients( Color.red, new Color( 1.0f, 0.6f, 0.6f ) );
 			BaseObjectScript.theHudScript.SetLastFloatingTextSpeed( new Vector2( 0.0f, 0.75f ) );
 			BaseObjectScript.theHudScript.SetLastFloatingTextLifetime( 3.5f );
-			BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemURLBlock, false );
+			BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.COMP_ERR, false );
 			
 			if( BaseObjectScript.theHudScript.IsIAPEnabled() )
 			{
@@ -931,16 +931,16 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 					BaseObjectScript.thePlayerScript.SetModActive( highlightedOption.type, equippedSlotIndex );
 					// The slot icon animates in from the grid item's position.
 					equippedObjs[ equippedSlotIndex ].MoveSpriteFromSuppliedPositionToHome( highlightedOption.transform.position );
-					BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemModEquip, false );
+					BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SKILL_ACTIVATED, false );
 				}
 				else
 				{
-					BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemPowerUp, false );
+					BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SHIELD_ACTIVATED, false );
 				}
 			}
 			else
 			{
-				BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemPowerUp, false );
+				BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SHIELD_ACTIVATED, false );
 			}
 		}
 		else if( BaseObjectScript.theHudScript.IsASkillHighlighted() )
@@ -955,16 +955,16 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 				{
 					BaseObjectScript.thePlayerScript.SetSkillActive( highlightedOption.type, equippedSlotIndex );
 					equippedObjs[ equippedSlotIndex ].MoveSpriteFromSuppliedPositionToHome( highlightedOption.transform.position );
-					BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemModEquip, false );
+					BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SKILL_ACTIVATED, false );
 				}
 				else
 				{
-					BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemPowerUp, false );
+					BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SHIELD_ACTIVATED, false );
 				}
 			}
 			else
 			{
-				BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemPowerUp, false );
+				BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SHIELD_ACTIVATED, false );
 			}
 		}
 		
@@ -1024,7 +1024,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 				{
 					BaseObjectScript.thePlayerScript.SetModActive( highlightedOption.type, result );
 					equippedObjs[ result ].MoveSpriteFromSuppliedPositionToHome( highlightedOption.transform.position );
-					BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemModEquip, false );
+					BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SKILL_ACTIVATED, false );
 				}
 				else
 				{
@@ -1053,7 +1053,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 				{
 					BaseObjectScript.thePlayerScript.SetSkillActive( highlightedOption.type, result );
 					equippedObjs[ result ].MoveSpriteFromSuppliedPositionToHome( highlightedOption.transform.position );
-					BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemModEquip, false );
+					BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.SKILL_ACTIVATED, false );
 				}
 				else
 				{
@@ -1075,6 +1075,6 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 		BaseObjectScript.theHudScript.SetLastFloatingTextGradients( Color.red, new Color( 1.0f, 0.6f, 0.6f ) );
 		BaseObjectScript.theHudScript.SetLastFloatingTextSpeed( new Vector2( 0.0f, 0.4f ) );
 		BaseObjectScript.theHudScript.SetLastFloatingTextLifetime( 3.5f );	
-		BaseObjectScript.theMainScript.PlayThisSound( (int)Sound.SystemURLBlock, false );
+		BaseObjectScript.theMainScript.PlayThisSound( (int)soundEnum.COMP_ERR, false );
 	}
 }
