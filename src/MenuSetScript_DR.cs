@@ -238,7 +238,7 @@ public class MenuSetScript_DR : BaseObjectScript
 		{
 			yield return new WaitForSeconds( textRevealdelay );
 			tempText += valueText;
-			theMainScript.PlayThisSound( 10, true );
+			theMainScript.PlayThisSound( (int)soundEnum.COMP_BLIP_B, true );
 			// The value is added after the label in one step, with no typing.
 			textScriptObj.InstantlySetAndShowText( tempText );
 		}
