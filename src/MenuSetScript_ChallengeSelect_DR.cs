@@ -22,7 +22,7 @@ public class MenuSetScript_ChallengeSelect_DR : MenuSetScript_DR
 		base.ShowAnimFinished();
 
 		// Once the menu has appeared, the screen always opens on challenge 44.
-		ChallengeSelected( 44 );
+		ChallengeSelected( (int)levelEnum.ENDLESS_POINTS );
 	}
 
 	public void ChallengeSelected( int levelNum )
@@ -31,7 +31,7 @@ public class MenuSetScript_ChallengeSelect_DR : MenuSetScript_DR
 		{
 		// Only levels 44 and 45 fill in text; any other number leaves the description and score
 		// unchanged.
-		case 44:
+		case (int)levelEnum.ENDLESS_POINTS:
 			textScript_description.SetFullText( "^0Destroy as many opponents\nas possible with your\ncurrent tactics and mods" );
 			textScript_description.StartCoroutine( "RevealText_TypingStyle" );
 
@@ -41,7 +41,7 @@ public class MenuSetScript_ChallengeSelect_DR : MenuSetScript_DR
 			textScript_highScore.StartCoroutine( "RevealText_TypingStyle" );
 			break;
 
-		case 45:
+		case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
 			textScript_description.SetFullText( "^3SCORCHED EARTH:\n^0Start with no tactics\nor mods. Gain tactics\nand mods during battle" );
 			textScript_description.StartCoroutine( "RevealText_TypingStyle" );
 
@@ -54,7 +54,7 @@ public class MenuSetScript_ChallengeSelect_DR : MenuSetScript_DR
 		if( button_continue != null && button_continue.textScript != null )
 		{
 			// Continue is offered only when the saved in-progress challenge is 44, not 45.
-			if( P31Prefs.getInt( "challenge_in_progress" ) == 44 )
+			if( P31Prefs.getInt( "challenge_in_progress" ) == (int)levelEnum.ENDLESS_POINTS )
 			{
 				button_continue.textScript.StartCoroutine( "RevealText_TypingStyle" );
 			}
@@ -65,7 +65,7 @@ public class MenuSetScript_ChallengeSelect_DR : MenuSetScript_DR
 		}
 
 		// Both branches need textScript_continueWarning; without it neither runs.
-		if( P31Prefs.getInt( "challenge_in_progress" ) == 44 && textScript_continueWarning != null )
+		if( P31Prefs.getInt( "challenge_in_progress" ) == (int)levelEnum.ENDLESS_POINTS && textScript_continueWarning != null )
 			textScript_continueWarning.StartCoroutine( "RevealText_TypingStyle" );
 		else if( textScript_continueWarning != null )
 			textScript_continueWarning.ClearVisibleText( false );
