@@ -171,7 +171,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 					// Each bonus raises the sound pitch by 0.075 so the rewards sound like a
 					// rising scale; in fast mode there is no pause and no sound.
 					rewardsSoundPitch += 0.075f;
-					theMainScript.PlayThisSound( 10, rewardsSoundPitch );
+					theMainScript.PlayThisSound( (int)soundEnum.COMP_BLIP_B, rewardsSoundPitch );
 				}
 				
 				// A first win doubles the base RAM, e.g. 40kB becomes 80kB.
@@ -188,7 +188,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 				{
 					yield return new WaitForSeconds( 0.45f );
 					rewardsSoundPitch += 0.075f;
-					theMainScript.PlayThisSound( 10, rewardsSoundPitch );
+					theMainScript.PlayThisSound( (int)soundEnum.COMP_BLIP_B, rewardsSoundPitch );
 				}
 				
 				ramGained += theHudScript.GetChainLengthBonusRamAmount();
@@ -205,7 +205,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 				{
 					yield return new WaitForSeconds( 0.45f );
 					rewardsSoundPitch += 0.075f;
-					theMainScript.PlayThisSound( 10, rewardsSoundPitch );
+					theMainScript.PlayThisSound( (int)soundEnum.COMP_BLIP_B, rewardsSoundPitch );
 				}
 				
 				// Full health adds a tenth of the base RAM, using integer division, e.g. 45kB
@@ -219,15 +219,15 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 		}
 
 		// show bonus RAM if the player started with an equipped mod that does that
-		if( thePlayerScript.IsModActive( 11 ) == true && ramGained > 0 )
+		if( thePlayerScript.IsModActive( (int)modTypeEnum.BONUS_CREDITS ) == true && ramGained > 0 )
 		{
 			yield return new WaitForSeconds( 0.45f );
 			rewardsSoundPitch += 0.075f;
-			theMainScript.PlayThisSound( 10, rewardsSoundPitch );
+			theMainScript.PlayThisSound( (int)soundEnum.COMP_BLIP_B, rewardsSoundPitch );
 
 			// The percentage is applied to the running total including bonuses; multiplying before
 			// dividing keeps integer precision, e.g. 80*25/100 = 20.
-			int bonusRamFromMod = ramGained*miscFuncs.GetModPower( 11 )/100;
+			int bonusRamFromMod = ramGained*miscFuncs.GetModPower( (int)modTypeEnum.BONUS_CREDITS )/100;
 
 			string theText = "Mod\nBonus\n+" + bonusRamFromMod + "kB";
 
@@ -274,7 +274,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 		}
 
 		// show the Next Text (for levels below 45)
-		if( theHudScript.levelWon == true && theHudScript.GetCurrentLevelNum() < 45 )
+		if( theHudScript.levelWon == true && theHudScript.GetCurrentLevelNum() < (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT )
 		{
 			StartCoroutine( button_nextLevel.textScript.RevealText_TypingStyle() );
 		}
@@ -300,7 +300,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 			if( itemNum == 999 )
 			{
 				// this is the Challenge Mode unlock
-				if( theHudScript.GetCurrentLevelNum() == 41 )
+				if( theHudScript.GetCurrentLevelNum() == (int)levelEnum.FIVE_END )
 				{
 					theText = "You Completed\nThe Entire\n^2Launch Code^3!";
 				}
@@ -359,7 +359,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 				if( waitForTextReveal )
 				{
 					yield return new WaitForSeconds( 0.66f );
-					theMainScript.PlayThisSound( 19, true );
+					theMainScript.PlayThisSound( (int)soundEnum.SHIELD_ACTIVATED, true );
 				}
 				
 				// show the unlock icon
@@ -409,7 +409,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 
 			if( waitForTextReveal )
 			{
-				theMainScript.PlayThisSound( 3, true );
+				theMainScript.PlayThisSound( (int)soundEnum.MONEY_PICKUP, true );
 			}
 		}
 	}
@@ -429,25 +429,25 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 			{
 				theText = "Master!";
 				sprite_star.color = new Color( 1.0f, 1.0f, 0.2f );
-				sprite_star.spriteId = miscFuncs.GetSpriteIDForModType( 1 );
+				sprite_star.spriteId = miscFuncs.GetSpriteIDForModType( (int)modTypeEnum.BONUS_TILES );
 			}
 			else if( theHudScript.lastLevelAwardType == 6 )
 			{
 				theText = "Gold Star!";
 				sprite_star.color = new Color( 1.0f, 1.0f, 0.2f );
-				sprite_star.spriteId = miscFuncs.GetSpriteIDForModType( 11 );
+				sprite_star.spriteId = miscFuncs.GetSpriteIDForModType( (int)modTypeEnum.BONUS_CREDITS );
 			}
 			else if( theHudScript.lastLevelAwardType == 5 )
 			{
 				theText = "Gold!";
 				sprite_star.color = new Color( 1.0f, 1.0f, 0.2f );
-				sprite_star.spriteId = miscFuncs.GetSpriteIDForSkillType( 10 );
+				sprite_star.spriteId = miscFuncs.GetSpriteIDForSkillType( (int)skillTypeEnum.MONEY_TO_MISSILE );
 			}
 			else if( theHudScript.lastLevelAwardType == 4 )
 			{
 				theText = "Silver!";
 				sprite_star.color = new Color( 0.7f, 0.7f, 0.7f );
-				sprite_star.spriteId = miscFuncs.GetSpriteIDForSkillType( 10 );
+				sprite_star.spriteId = miscFuncs.GetSpriteIDForSkillType( (int)skillTypeEnum.MONEY_TO_MISSILE );
 			}
 		}
 		else
@@ -470,7 +470,7 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 			
 			if( waitForTextReveal )
 			{
-				theMainScript.PlayThisSound( 3, true );
+				theMainScript.PlayThisSound( (int)soundEnum.MONEY_PICKUP, true );
 				yield return new WaitForSeconds( 0.66f );
 			}
 		}
