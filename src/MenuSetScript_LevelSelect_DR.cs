@@ -206,11 +206,11 @@ public class MenuSetScript_LevelSelect_DR : MenuSetScript_DR {
 		
 		button_next.specialSprite.renderer.enabled = false;
 		
-		if(enemyNum > 0) {
+		if(enemyNum > (int)enemyEnum.TUTORIAL) {
 			yield return new WaitForSeconds(delay);
 			button_prev.SetActiveAndVisible(true);
 		}
-		if(enemyNum < 6) {
+		if(enemyNum < (int)enemyEnum.SIX) {
 			yield return new WaitForSeconds(delay);
 			button_next.SetActiveAndVisible(true);
 			
@@ -233,7 +233,7 @@ public class MenuSetScript_LevelSelect_DR : MenuSetScript_DR {
 		} //end if
 		
 		// Tutorial page: all slots are hidden and only slot 1 shows level 1, labelled "0-1".
-		if(enemyNum == 0) {
+		if(enemyNum == (int)enemyEnum.TUTORIAL) {
 			for(int i=0; i<NUM_LEVELS_PER_PAGE; i++) {
 				levelSelectButtons[i].HideStarSprite();
 				levelSelectButtons[i].lockSprite.renderer.enabled = false;
@@ -244,7 +244,7 @@ public class MenuSetScript_LevelSelect_DR : MenuSetScript_DR {
 			}
 			
 			levelSelectButtons[1].name = "button_Level1";
-			levelSelectButtons[1].SetButtonInfoAndMakeVisible(1, "0-1");
+			levelSelectButtons[1].SetButtonInfoAndMakeVisible((int)levelEnum.TUTORIAL_A, "0-1");
 			levelSelectButtons[1].specialTextMesh.gameObject.SetActive(true);
 			// The text mesh is activated a frame before it is rescaled and committed.
 			yield return new WaitForEndOfFrame();
@@ -252,7 +252,7 @@ public class MenuSetScript_LevelSelect_DR : MenuSetScript_DR {
 			levelSelectButtons[1].specialTextMesh.scale = new Vector3(0.3f, 0.3f, 1f);
 			levelSelectButtons[1].specialTextMesh.text = "Tutorial";
 			levelSelectButtons[1].specialTextMesh.Commit();
-		} else if(enemyNum == 6) {
+		} else if(enemyNum == (int)enemyEnum.SIX) {
 			for(int i=0; i<NUM_LEVELS_PER_PAGE; i++) {
 				levelSelectButtons[i].HideStarSprite();
 				levelSelectButtons[i].lockSprite.renderer.enabled = false;
@@ -264,11 +264,11 @@ public class MenuSetScript_LevelSelect_DR : MenuSetScript_DR {
 			
 			levelSelectButtons[1].name = "button_Level42";
 			
-			levelSelectButtons[1].SetButtonInfoAndMakeVisible(42, "6-1");
+			levelSelectButtons[1].SetButtonInfoAndMakeVisible((int)levelEnum.FINALE_A, "6-1");
 			levelSelectButtons[1].specialTextMesh.gameObject.SetActive(false);
 			yield return new WaitForEndOfFrame();
 			// A stored value of 1 under "level42" shows the "New" label.
-			if(levelSelectButtons[1].specialTextMesh != null && P31Prefs.getInt("level" + 42) == 1) {
+			if(levelSelectButtons[1].specialTextMesh != null && P31Prefs.getInt("level" + 42) == (int)levelStatusEnum.NEWLYUNLOCKED) {
 				levelSelectButtons[1].specialTextMesh.gameObject.SetActive(true);
 				yield return new WaitForEndOfFrame();
 				
@@ -302,7 +302,7 @@ public class MenuSetScript_LevelSelect_DR : MenuSetScript_DR {
 					levelSelectButtons[slotNum].SetButtonInfoAndMakeVisible(newButtonNum, visibleText);
 					
 					if(levelSelectButtons[slotNum].specialTextMesh != null) {
-						if(P31Prefs.getInt("level" + newButtonNum) == 1) {
+						if(P31Prefs.getInt("level" + newButtonNum) == (int)levelStatusEnum.NEWLYUNLOCKED) {
 							levelSelectButtons[slotNum].specialTextMesh.gameObject.SetActive(true);
 							yield return new WaitForEndOfFrame();
 							
