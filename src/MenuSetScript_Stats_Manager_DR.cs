@@ -356,7 +356,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 					equippedObjs[ i ].sprite.spriteId = BaseObjectScript.miscFuncs.GetSpriteIDForSkillType( equippedObjs[ i ].type );
 					// An empty skill slot (type 0) is treated as not equipped without asking the
 					// player script.
-					if( equippedObjs[ i ].type != 0 )
+					if( equippedObjs[ i ].type != (int)skillTypeEnum.NONE )
 					{
 						isEquipped = BaseObjectScript.thePlayerScript.IsSkillActive( equippedObjs[ i ].type );
 					}
@@ -372,7 +372,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 					{
 						equippedObjs[ i ].sprite.color = BaseObjectScript.miscFuncs.GetColorForModType( equippedObjs[ i ].type );
 						// The type != 0 test keeps empty slots from matching the highlighted item.
-						if( highlightedOption != null && highlightedOption.type != 0 && highlightedOption.type == equippedObjs[ i ].type )
+						if( highlightedOption != null && highlightedOption.type != (int)modTypeEnum.NONE && highlightedOption.type == equippedObjs[ i ].type )
 						{
 							highlightedEquipmentSlot = equippedObjs[ i ];
 						}
@@ -380,7 +380,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 					else 
 					{
 						equippedObjs[ i ].sprite.color = BaseObjectScript.miscFuncs.GetColorForSkillType( equippedObjs[ i ].type );
-						if( highlightedOption != null && highlightedOption.type != 0 && highlightedOption.type == equippedObjs[ i ].type )
+						if( highlightedOption != null && highlightedOption.type != (int)skillTypeEnum.NONE && highlightedOption.type == equippedObjs[ i ].type )
 						{
 							highlightedEquipmentSlot = equippedObjs[ i ];
 						}
@@ -1009,7 +1009,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 				{
 					// Type 0 makes the slot show the empty sprite and colour, and dropping the
 					// equip-slot link stops it pulsing.
-					equippedObjs[ result ].type = 0;
+					equippedObjs[ result ].type = (int)modTypeEnum.NONE;
 					equippedObjs[ result ].sprite.spriteId = BaseObjectScript.miscFuncs.GetSpriteIDForModType( equippedObjs[ result ].type );
 					equippedObjs[ result ].sprite.color = BaseObjectScript.miscFuncs.GetColorForModType( equippedObjs[ result ].type );
 					highlightedEquipmentSlot = null;
@@ -1040,7 +1040,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 				result = BaseObjectScript.thePlayerScript.RemoveActiveSkill( highlightedOption.type );
 				if( result >= 0 )
 				{
-					equippedObjs[ result ].type = 0;
+					equippedObjs[ result ].type = (int)skillTypeEnum.NONE;
 					equippedObjs[ result ].sprite.spriteId = BaseObjectScript.miscFuncs.GetSpriteIDForSkillType( equippedObjs[ result ].type );
 					equippedObjs[ result ].sprite.color = BaseObjectScript.miscFuncs.GetColorForSkillType( equippedObjs[ result ].type );
 					highlightedEquipmentSlot = null;
