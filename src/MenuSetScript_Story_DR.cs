@@ -97,28 +97,28 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 		HideAllElements();
 		switch(BaseObjectScript.theHudScript.GetCurrentStoryNum())
 		{
-			case 1:			StartCoroutine("Story_WOPR_Intro");					break;
-			case 2:			StartCoroutine("Story_WOPR_Intro_B");				break;
-			case 3:			StartCoroutine("Story_EnemyONE_Intro");				break;
-			case 4:			StartCoroutine("Story_FirstPokerGame");				break;
-			case 5:			StartCoroutine("Story_FirstCodeStolen");			break;
-			case 6:			StartCoroutine("Story_EnemyONE_BeginLastFight");	break;
-			case 7:			StartCoroutine("Story_SecondCodeStolen");			break;
-			case 8:			StartCoroutine("Story_SecondPokerGame");			break;
-			case 9:			StartCoroutine("Story_ThirdCodeStolen");			break;
-			case 10:		StartCoroutine("Story_FourthCodeStolen");			break;
-			case 11:		StartCoroutine("Story_EnemyTHREE_Intro");			break;
-			case 12:		StartCoroutine("Story_FifthCodeStolen");			break;
-			case 13:		StartCoroutine("Story_SixthCodeStolen");			break;
-			case 14:		StartCoroutine("Story_EnemyFOUR_Intro");			break;
-			case 15:		StartCoroutine("Story_SeventhCodeStolen");			break;
-			case 16:		StartCoroutine("Story_EighthCodeStolen");			break;
-			case 17:		StartCoroutine("Story_EnemyFIVE_Intro");			break;
-			case 19:		StartCoroutine("Story_NinthCodeStolen");			break;
-			case 18:		StartCoroutine("Story_LastChance");					break;
-			case 20:		StartCoroutine("Story_TenthCodeStolen");			break;
-			case 21:		StartCoroutine("Story_BeginFinale");				break;
-			case 22:		StartCoroutine("Story_End");						break;
+			case (int)storyEnum.WOPR_INTRO:			StartCoroutine("Story_WOPR_Intro");					break;
+			case (int)storyEnum.WOPR_INTRO_B:			StartCoroutine("Story_WOPR_Intro_B");				break;
+			case (int)storyEnum.ENEMY_ONE_INTRO:			StartCoroutine("Story_EnemyONE_Intro");				break;
+			case (int)storyEnum.ENEMY_ONE_POKER:			StartCoroutine("Story_FirstPokerGame");				break;
+			case (int)storyEnum.ENEMY_ONE_FIRST_CODE_STOLEN:			StartCoroutine("Story_FirstCodeStolen");			break;
+			case (int)storyEnum.ENEMY_ONE_LAST_FIGHT:			StartCoroutine("Story_EnemyONE_BeginLastFight");	break;
+			case (int)storyEnum.ENEMY_ONE_SECOND_CODE_STOLEN:			StartCoroutine("Story_SecondCodeStolen");			break;
+			case (int)storyEnum.ENEMY_TWO_POKER:			StartCoroutine("Story_SecondPokerGame");			break;
+			case (int)storyEnum.ENEMY_TWO_FIRST_CODE_STOLEN:			StartCoroutine("Story_ThirdCodeStolen");			break;
+			case (int)storyEnum.ENEMY_TWO_SECOND_CODE_STOLEN:		StartCoroutine("Story_FourthCodeStolen");			break;
+			case (int)storyEnum.ENEMY_THREE_INTRO:		StartCoroutine("Story_EnemyTHREE_Intro");			break;
+			case (int)storyEnum.ENEMY_THREE_FIRST_CODE_STOLEN:		StartCoroutine("Story_FifthCodeStolen");			break;
+			case (int)storyEnum.ENEMY_THREE_SECOND_CODE_STOLEN:		StartCoroutine("Story_SixthCodeStolen");			break;
+			case (int)storyEnum.ENEMY_FOUR_INTRO:		StartCoroutine("Story_EnemyFOUR_Intro");			break;
+			case (int)storyEnum.ENEMY_FOUR_FIRST_CODE_STOLEN:		StartCoroutine("Story_SeventhCodeStolen");			break;
+			case (int)storyEnum.ENEMY_FOUR_SECOND_CODE_STOLEN:		StartCoroutine("Story_EighthCodeStolen");			break;
+			case (int)storyEnum.ENEMY_FIVE_INTRO:		StartCoroutine("Story_EnemyFIVE_Intro");			break;
+			case (int)storyEnum.ENEMY_FIVE_FIRST_CODE_STOLEN:		StartCoroutine("Story_NinthCodeStolen");			break;
+			case (int)storyEnum.ENEMY_FIVE_DO_SOMETHING:		StartCoroutine("Story_LastChance");					break;
+			case (int)storyEnum.ENEMY_FIVE_SECOND_CODE_STOLEN:		StartCoroutine("Story_TenthCodeStolen");			break;
+			case (int)storyEnum.ENEMY_FINALE_INTRO:		StartCoroutine("Story_BeginFinale");				break;
+			case (int)storyEnum.ENEMY_FINALE_END:		StartCoroutine("Story_End");						break;
 			default:		BaseObjectScript.theHudScript.CloseStoryWindow();	break;
 		}
 	}
@@ -402,7 +402,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 		// A fixed pause lets the idle phone image show before it switches to dialing.
 		yield return new WaitForSeconds(1f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("phone_dialing");
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(2);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.MODEM);
 
 
 		textScript_playerName.ClearVisibleText();
@@ -441,7 +441,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 			yield return new WaitForEndOfFrame();
 		}
 		continueStory = false;
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(4);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_EXCELLENT);
 		BaseObjectScript.theOpponentScript.Reveal();
 		BaseObjectScript.theHudScript.CloseStoryWindow();
 
@@ -1407,7 +1407,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 		{
 			yield return new WaitForEndOfFrame();
 		}
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(6);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_GOAL_NOT_ACHIEVED);
 
 
 		SetAndRevealStoryText(textScript_story, "^4Primary goal has not yet\nbeen achieved.");
@@ -1424,7 +1424,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 
 		sprite_enemy.renderer.enabled = true;
 		SetEnemyPortraitAndName(1);
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(11);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_DAVID_WHAT_IS_THE_PRIMARY_GOAL);
 		SetAndRevealStoryText(textScript_story, "^4What is the primary goal?");
 		while(!continueStory)
 		{
@@ -1441,7 +1441,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 
 		sprite_enemy.renderer.enabled = false;
 		textScript_enemyName.ClearVisibleText();
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(7);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_TO_WIN_THE_GAME);
 		SetAndRevealStoryText(textScript_story, "^4To win the game!");
 		while(!continueStory)
 		{
@@ -1484,7 +1484,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 		{
 			yield return new WaitForEndOfFrame();
 		}
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(0);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN);
 
 
 		SetAndRevealStoryText(textScript_story, "^4It's got the code.\nIt's going to launch!");
@@ -1603,7 +1603,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 		BaseObjectScript.theObjectsControllerScript.theGlobeObj.RevealGlobe();
 
 		yield return new WaitForSeconds(3f);
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(0);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN);
 		// The drawing loop is stopped by name before the clear, so it cannot add marks after the
 		// board is wiped. The clear also turns the board another 90 degrees.
 		StopCoroutine("Draw_Tic_Tac_Toe");
@@ -1623,67 +1623,67 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 		yield return new WaitForSeconds(2.25f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("wopr_1");
 		nukeDelay = 0.5f;
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "\n^0Winner: NONE");
 
 		yield return new WaitForSeconds(2f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("missile_warning");
 		nukeDelay = 0.4f;
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "\n\n^0Winner: NONE");
 
 		yield return new WaitForSeconds(1.75f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("wopr_1");
 		nukeDelay = 0.3f;
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "\n^0Winner: NONE");
 
 		yield return new WaitForSeconds(1.5f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("missile_warning");
 		nukeDelay = 0.25f;
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "\n^0Winner: NONE");
 
 		yield return new WaitForSeconds(1.25f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("wopr_1");
 		nukeDelay = 0.2f;
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "\n^0Winner: NONE");
 
 		yield return new WaitForSeconds(1f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("missile_warning");
 		nukeDelay = 0.15f;
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "\n^0Winner: NONE");
 
 		yield return new WaitForSeconds(0.7f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("wopr_1");
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "^0Winner: NONE");
 
 		yield return new WaitForSeconds(0.6f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("missile_warning");
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "^0Winner: NONE");
 
 		yield return new WaitForSeconds(0.5f);
 		sprite_player.spriteId = BaseObjectScript.thePlayerScript.moneySprite.GetSpriteIdByName("wopr_1");
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "^0Winner: NONE");
 
 		yield return new WaitForSeconds(0.4f);
 		textScript_story.ClearVisibleText();
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "^0Winner: NONE");
 
 		yield return new WaitForSeconds(4f);
 		nukeDelay = 0.1f;
-		BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+		BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 		SetAndRevealStoryText(textScript_story, "^0Winner: NONE\n^0Winner: NONE\n^0Winner: NONE\n^2Winner: NONE");
 
 		yield return new WaitForSeconds(4f);
 		BaseObjectScript.theMainScript.PauseAllMusic();
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(1);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN_B);
 		HideAllElements();
 		// Stopping the launcher ends new trails. Trail coroutines already started on the globe
 		// belong to that object and are not stopped here.
@@ -1708,7 +1708,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 			yield return new WaitForEndOfFrame();
 		}
 		continueStory = false;
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(8);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_STRANGE_GAME);
 
 
 		SetAndRevealStoryText(textScript_story, "^4A Strange Game.\n\nThe only winning move is\nnot to play.");
@@ -1717,7 +1717,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 			yield return new WaitForEndOfFrame();
 		}
 		continueStory = false;
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(9);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_HOW_ABOUT_CHESS);
 
 
 		SetAndRevealStoryText(textScript_story, "^4How about a nice game of chess?");
@@ -1730,7 +1730,7 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 
 		sprite_player.renderer.enabled = false;
 		textScript_playerName.ClearVisibleText();
-		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(10);
+		BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.CHEERS);
 
 
 		SetAndRevealStoryText(textScript_story, "^0\n* CHEERS *");
@@ -1837,20 +1837,20 @@ public class MenuSetScript_Story_DR : MenuSetScript_DR {
 			for(int i = 0; i < 4; i++)
 			{
 				yield return new WaitForSeconds(ticTacToeDelay);
-				BaseObjectScript.theMainScript.PlayThisSound(18, 1f);
+				BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.TILE_DROP_D, 1f);
 				TicTacToe_Add_X();
 
 				// The reply comes after half the delay. With a delay of 1 that is 1 second to the
 				// first mark, then 0.5 to the second.
 				yield return new WaitForSeconds(ticTacToeDelay * 0.5f);
-				BaseObjectScript.theMainScript.PlayThisSound(15, 1f);
+				BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.TILE_DROP_A, 1f);
 				TicTacToe_Add_O();
 			}
 
 			yield return new WaitForSeconds(ticTacToeDelay);
-			BaseObjectScript.theMainScript.PlayThisSound(17, 1f);
+			BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.TILE_DROP_C, 1f);
 			TicTacToe_Add_X();
-			BaseObjectScript.theMainScript.PlayThisSound(13, 1f);
+			BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, 1f);
 
 			// Holds the full board for twice the delay before the next clear. For example, at 0.05
 			// that is 0.1 seconds.
