@@ -36,10 +36,10 @@ public class MenuSetScript_Tooltip_DR : MenuSetScript_DR
 		// Stepping back skips 11, so the skills panel is never reached by paging; below 1 wraps to
 		// 15, e.g. 12 goes to 10 and 1 goes to 15.
 		tipType --;
-		if (tipType == 11)
+		if (tipType == (int)tooltipEnum.SKILLS_A)
 			tipType --;
 		if (tipType <= 0)
-			tipType = 15;
+			tipType = (int)tooltipEnum.SKILLS_REPLAY;
 		
 		HideAllTooltips();
 		RevealCurrentTooltip();
@@ -50,10 +50,10 @@ public class MenuSetScript_Tooltip_DR : MenuSetScript_DR
 		// Stepping forward also skips 11 and wraps past 15 to 1, e.g. 10 goes to 12 and 15 goes to
 		// 1.
 		tipType ++;
-		if (tipType == 11)
+		if (tipType == (int)tooltipEnum.SKILLS_A)
 			tipType ++;
 		if (tipType >= 16)
-			tipType = 1;
+			tipType = (int)tooltipEnum.CARDS;
 		
 		HideAllTooltips();
 		RevealCurrentTooltip();
@@ -121,23 +121,23 @@ public class MenuSetScript_Tooltip_DR : MenuSetScript_DR
 		// A tipType with no case reveals no panel, yet the tiles below are still faded out.
 		switch(tipType)
 		{
-			case 1:	SetObjectsActive(instructionsObj_howToPlayCards);	break;
-			case 2:	SetObjectsActive(instructionsObj_howToPlayCards_tactics);	break;
-			case 3:	SetObjectsActive(instructionsObj_howToDrag);	break;
-			case 4:	SetObjectsActive(instructionsObj_tile_function_health);	break;
-			case 6:	SetObjectsActive(instructionsObj_tile_function_money);	break;
-			case 7:	SetObjectsActive(instructionsObj_tile_function_radar);	break;
-			case 5:	SetObjectsActive(instructionsObj_missiles);	break;
-			case 8:	SetObjectsActive(instructionsObj_enemyTilesA);	break;
-			case 9:	SetObjectsActive(instructionsObj_enemyTilesB);	break;
-			case 10:	SetObjectsActive(instructionsObj_enemyTiles_damaged);	break;
-			case 12:	SetObjectsActive(instructionsObj_enemyTiles_health);	break;
-			case 13:	SetObjectsActive(instructionsObj_enemyTiles_money);	break;
-			case 14:	SetObjectsActive(instructionsObj_enemyTiles_radar);	break;
-			case 11:	SetObjectsActive(instructionsObj_skillsA);	break;
-			case 15:	SetObjectsActive(instructionsObj_skills_replay);	break;
+			case (int)tooltipEnum.CARDS:	SetObjectsActive(instructionsObj_howToPlayCards);	break;
+			case (int)tooltipEnum.CARDS_TACTICS:	SetObjectsActive(instructionsObj_howToPlayCards_tactics);	break;
+			case (int)tooltipEnum.CONNECT_3:	SetObjectsActive(instructionsObj_howToDrag);	break;
+			case (int)tooltipEnum.HEALTH:	SetObjectsActive(instructionsObj_tile_function_health);	break;
+			case (int)tooltipEnum.MONEY:	SetObjectsActive(instructionsObj_tile_function_money);	break;
+			case (int)tooltipEnum.RADAR:	SetObjectsActive(instructionsObj_tile_function_radar);	break;
+			case (int)tooltipEnum.MISSILES:	SetObjectsActive(instructionsObj_missiles);	break;
+			case (int)tooltipEnum.ENEMY_TILES_A:	SetObjectsActive(instructionsObj_enemyTilesA);	break;
+			case (int)tooltipEnum.ENEMY_TILES_B:	SetObjectsActive(instructionsObj_enemyTilesB);	break;
+			case (int)tooltipEnum.ENEMY_TILES_DAMAGED:	SetObjectsActive(instructionsObj_enemyTiles_damaged);	break;
+			case (int)tooltipEnum.ENEMY_TILES_HEALTH:	SetObjectsActive(instructionsObj_enemyTiles_health);	break;
+			case (int)tooltipEnum.ENEMY_TILES_MONEY:	SetObjectsActive(instructionsObj_enemyTiles_money);	break;
+			case (int)tooltipEnum.ENEMY_TILES_RADAR:	SetObjectsActive(instructionsObj_enemyTiles_radar);	break;
+			case (int)tooltipEnum.SKILLS_A:	SetObjectsActive(instructionsObj_skillsA);	break;
+			case (int)tooltipEnum.SKILLS_REPLAY:	SetObjectsActive(instructionsObj_skills_replay);	break;
 		}
-		BaseObjectScript.theBoardScript.FadeTilesOut(0.1f, 0, true, true);
+		BaseObjectScript.theBoardScript.FadeTilesOut(0.1f, (int)tileTypeEnum.NONE, true, true);
 	}
 
 	public void SetNavigationButtonsVisible(bool enabled)
@@ -152,9 +152,9 @@ public class MenuSetScript_Tooltip_DR : MenuSetScript_DR
 		// tiles back in and showing the pause button again.
 		switch(tipType)
 		{
-			case 3: BaseObjectScript.theHudScript.StartCoroutine(BaseObjectScript.theHudScript.ShowTooltip(5, false)); break;
-			case 8: BaseObjectScript.theHudScript.StartCoroutine(BaseObjectScript.theHudScript.ShowTooltip(9, false)); break;
-			case 1: BaseObjectScript.theHudScript.StartCoroutine(BaseObjectScript.theHudScript.ShowTooltip(2, false)); break;
+			case (int)tooltipEnum.CONNECT_3: BaseObjectScript.theHudScript.StartCoroutine(BaseObjectScript.theHudScript.ShowTooltip((int)tooltipEnum.MISSILES, false)); break;
+			case (int)tooltipEnum.ENEMY_TILES_A: BaseObjectScript.theHudScript.StartCoroutine(BaseObjectScript.theHudScript.ShowTooltip((int)tooltipEnum.ENEMY_TILES_B, false)); break;
+			case (int)tooltipEnum.CARDS: BaseObjectScript.theHudScript.StartCoroutine(BaseObjectScript.theHudScript.ShowTooltip((int)tooltipEnum.CARDS_TACTICS, false)); break;
 			default:	BaseObjectScript.theBoardScript.FadeTilesIn();	BaseObjectScript.theBoardScript.pauseButton.SetActiveAndVisible(true);		break;
 		}
 	}
