@@ -21,19 +21,19 @@ public class MenuSetScript_Upgrades_DR : MenuSetScript_DR
 		{
 			for (int i = 0; i < menuOptionObjs.Length; i++)
 			{
-				menuOptionObjs[i].type = 0;
+				menuOptionObjs[i].type = (int)instantUseItemEnum.NONE;
 				if (name == "MenuSet_Offense" || name == "MenuSet_Defense")
 				{
 					// Draws again until the type differs from all earlier slots, so there must be
 					// at least as many item types as slots or this never ends.
-					while (menuOptionObjs[i].type == 0)
+					while (menuOptionObjs[i].type == (int)instantUseItemEnum.NONE)
 					{
 						menuOptionObjs[i].type = BaseObjectScript.theBoardScript.GetInstantUseItemType();
 						//make sure hasn't been chosen already
 						for (int j = 0; j < i; j++)
 							if (menuOptionObjs[i].type == menuOptionObjs[j].type)
 						{
-							menuOptionObjs[i].type = 0;
+							menuOptionObjs[i].type = (int)instantUseItemEnum.NONE;
 						}
 					}
 					menuOptionObjs[i].sprite.spriteId = BaseObjectScript.miscFuncs.GetSpriteIDForInstantUseItemType(menuOptionObjs[i].type);
@@ -77,7 +77,7 @@ public class MenuSetScript_Upgrades_DR : MenuSetScript_DR
 
 	public override int GetAcceptedMenuOptionType()
 	{
-		int type = 0;
+		int type = (int)instantUseItemEnum.NONE;
 		// Gives 0, meaning no choice, while the window is still animating.
 		if (animation.isPlaying)
 			return type;
