@@ -23,7 +23,7 @@ public class MenuSetScript_DR : BaseObjectScript
 	/// Pause between a label and its value; a tap drops it to zero so the remaining text appears at
 	/// once.
 	/// </summary>
-	float textRevealdelay = 0.35f;
+	float textRevealDelay = 0.35f;
 
 	// ===================================================
 	// ===================================================
@@ -35,7 +35,7 @@ public class MenuSetScript_DR : BaseObjectScript
 			// Only the first key press or tap matters; after that the reveal stays in fast mode
 			// for this menu.
 			waitForTextReveal = false;
-			textRevealdelay = 0.0f;
+			textRevealDelay = 0.0f;
 		}
 
 		if( pulsingTextScripts != null )
@@ -236,7 +236,7 @@ public class MenuSetScript_DR : BaseObjectScript
 		// if there is a value attached, wait a sec, then display that
 		if( valueText != string.Empty )
 		{
-			yield return new WaitForSeconds( textRevealdelay );
+			yield return new WaitForSeconds( textRevealDelay );
 			tempText += valueText;
 			theMainScript.PlayThisSound( (int)soundEnum.COMP_BLIP_B, true );
 			// The value is added after the label in one step, with no typing.
@@ -245,7 +245,7 @@ public class MenuSetScript_DR : BaseObjectScript
 		
 		if( waitForTextReveal )
 		{
-			yield return new WaitForSeconds( textRevealdelay );
+			yield return new WaitForSeconds( textRevealDelay );
 		}
 		else
 		{
