@@ -57,19 +57,19 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 			// Scale swings between 90% and 110% of the original as the curve runs from 0 to 1.
 			sprite_unlockedItem.scale = (0.9f + 0.2f*tempDelta)*originalUnlockItemScale;
 			
-			Color tempStarColor = originalUnlockItemColor;
+			Color tempItemColor = originalUnlockItemColor;
 			
 			Color maxColorDelta = Color.white;
 			
 			// Each channel moves toward 0.9 by the curve amount, e.g. red 0.3 peaks at 0.3 + 0.6 =
 			// 0.9.
-			maxColorDelta.r = 0.9f - tempStarColor.r;
-			maxColorDelta.g = 0.9f - tempStarColor.g;
-			maxColorDelta.b = 0.9f - tempStarColor.b;
+			maxColorDelta.r = 0.9f - tempItemColor.r;
+			maxColorDelta.g = 0.9f - tempItemColor.g;
+			maxColorDelta.b = 0.9f - tempItemColor.b;
 			
-			tempStarColor += maxColorDelta*tempDelta;
+			tempItemColor += maxColorDelta*tempDelta;
 			
-			sprite_unlockedItem.color = tempStarColor;
+			sprite_unlockedItem.color = tempItemColor;
 		}
 	}
 	
