@@ -47,7 +47,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 			spriteSkillsContainer_left.color = spriteSkillsContainer_right.color;
 		}
 		
-		StartCoroutine( CreateLevelButtons() );
+		StartCoroutine( CreateItemSelectorButtons() );
 		
 		BaseObjectScript.theHudScript.SetStatsManagerMenu( this );
 		SetPurchaseButtonEnabled( false );
@@ -147,7 +147,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 	}
 	
 	
-	IEnumerator CreateLevelButtons()
+	IEnumerator CreateItemSelectorButtons()
 	{
 		GameObject clone = null;
 		MenuOptionScript_DR newItem = null;
@@ -241,7 +241,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 			
 			// Equip slots are refreshed before the grid, so highlightedEquipmentSlot is current
 			// before the grid loop runs.
-			SetupEquipedItemsButtons();
+			SetupEquippedItemsButtons();
 			
 			for( int i = 1; i < itemSelectorObjs.Length; i++ )
 			{
@@ -334,7 +334,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 	}
 
 
-	void SetupEquipedItemsButtons()
+	void SetupEquippedItemsButtons()
 	{
 		if( equippedObjs != null && equippedObjs.Length > 0 )
 		{
@@ -411,19 +411,19 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 			return;
 		}
 
-		MenuOptionScript_DR water = option.GetComponent<MenuOptionScript_DR>();
-		if( water != null )
+		MenuOptionScript_DR clickedOption = option.GetComponent<MenuOptionScript_DR>();
+		if( clickedOption != null )
 		{
 			// Clicking the equip slot that holds the highlighted item toggles it, which here means
 			// unequip.
-			if( water.name.Contains( "equip" ) && highlightedEquipmentSlot != null && water.type == highlightedEquipmentSlot.type )
+			if( clickedOption.name.Contains( "equip" ) && highlightedEquipmentSlot != null && clickedOption.type == highlightedEquipmentSlot.type )
 			{
 				ComputeEquipItem();
 			}
-			else if( highlightedOption != null && highlightedOption.name == water.name )
+			else if( highlightedOption != null && highlightedOption.name == clickedOption.name )
 			{
-				if( ( BaseObjectScript.theHudScript.IsAModHighlighted() && BaseObjectScript.thePlayerScript.GetModLevel( water.type ) >= 2 ) ||
-				    ( BaseObjectScript.theHudScript.IsASkillHighlighted() && BaseObjectScript.thePlayerScript.GetSkillLevel( water.type ) >= 2 ) )
+				if( ( BaseObjectScript.theHudScript.IsAModHighlighted() && BaseObjectScript.thePlayerScript.GetModLevel( clickedOption.type ) >= 2 ) ||
+				    ( BaseObjectScript.theHudScript.IsASkillHighlighted() && BaseObjectScript.thePlayerScript.GetSkillLevel( clickedOption.type ) >= 2 ) )
 				{
 					ComputeEquipItem();
 				}
@@ -432,9 +432,9 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 					SetPurchaseButtonEnabled( true );
 				}
 			}
-			else if( water.type > 0 )
+			else if( clickedOption.type > 0 )
 			{
-				highlightedOption = water;
+				highlightedOption = clickedOption;
 				highlightedOption.isHighlighted = true;
 				
 				SetupEquipButton();
@@ -452,7 +452,7 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 				
 				// This flag stays true only when no equip slot holds the highlighted type, and
 				// then the equip-slot link is cleared.
-				bool isEquipped = true;
+				bool isNotEquipped = true;
 				
 				for( int i = 0; i < equippedObjs.Length; i++ )
 				{
@@ -462,11 +462,11 @@ public class MenuSetScript_Stats_Manager_DR : MenuSetScript_DR
 						highlightedOption = itemSelectorObjs[ highlightedOption.type ];
 						highlightedEquipmentSlot = equippedObjs[ i ];
 						
-						isEquipped = false;
+						isNotEquipped = false;
 					}
 				}
 				
-				if( isEquipped )
+				if( isNotEquipped )
 				{
 					highlightedEquipmentSlot = null;
 				}
