@@ -15,55 +15,55 @@
 			
 			switch(theType)
 			{
-				case 1:	// Damage
+				case (int)tileTypeEnum.MISSILE:	// Damage
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("missile_turn1");
 					break;
-				case 2:	// Health
+				case (int)tileTypeEnum.HEALTH:	// Health
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("health_turn1");
 					break;
-				case 3:	// Radar
+				case (int)tileTypeEnum.DEFENSE:	// Radar
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("radardish_turn1");
 					break;
-				case 4:	// Money
+				case (int)tileTypeEnum.MONEY:	// Money
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("money_turn1");
 					break;
-				case 11:
+				case (int)tileTypeEnum.POWER_TOKEN:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("crosshairs");
 					break;
-				case 12:
+				case (int)tileTypeEnum.DOUBLER:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("hyphen");	
 					break;
 					
-				case 5:	// Clubs Suit
+				case (int)tileTypeEnum.CLUB:	// Clubs Suit
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("club_turn1");
 					break;
-				case 6:	// Diamonds Suit
+				case (int)tileTypeEnum.DIAMOND:	// Diamonds Suit
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("diamond_turn1");
 					break;
-				case 7:	// Hearts Suit
+				case (int)tileTypeEnum.HEART:	// Hearts Suit
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("heart_turn1");	
 					break;
-				case 8:	// Spades Suit
+				case (int)tileTypeEnum.SPADE:	// Spades Suit
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("spade_turn1");	
 					break;
-				case 9:	// X icon
+				case (int)tileTypeEnum.X_TILE:	// X icon
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("X_turn1");	
 					break;
-				case 10:	// O Icon
+				case (int)tileTypeEnum.O_TILE:	// O Icon
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("O_turn1");	
 					break;
-                case 13:
+                case (int)tileTypeEnum.POWERUP_BIOHAZARD:
                     // Each alias points to one tactic's sprite: 13 to skill 11, 14 to skill 2, 15
                     // to skill 7 and 16 to skill 8.
                     retVal = GetSpriteIDForSkillType(11);
                     break;
-                case 14:
+                case (int)tileTypeEnum.POWERUP_BOMBER:
                     retVal = GetSpriteIDForSkillType(2);
                     break;
-                case 15:
+                case (int)tileTypeEnum.POWERUP_DESTROY_3_X_3:
                     retVal = GetSpriteIDForSkillType(7);
                     break;
-                case 16:
+                case (int)tileTypeEnum.POWERUP_DESTROY_ROW:
                     retVal = GetSpriteIDForSkillType(8);
                     break;
 			
@@ -96,16 +96,16 @@
 				case 3:	// Missile Extraction
 					// Extraction tactics reuse the matching tile sprite. The recursion ends
 					// because tile types 1 to 4 look up their sprite names directly.
-					retVal = GetSpriteIDForTileType(1);
+					retVal = GetSpriteIDForTileType((int)tileTypeEnum.MISSILE);
 					break;
 				case 4:	// Health Extraction
-					retVal = GetSpriteIDForTileType(2);
+					retVal = GetSpriteIDForTileType((int)tileTypeEnum.HEALTH);
 					break;
 				case 5:	// Radar Boost
-					retVal = GetSpriteIDForTileType(3);
+					retVal = GetSpriteIDForTileType((int)tileTypeEnum.DEFENSE);
 					break;
 				case 6:	// Money Funnel
-					retVal = GetSpriteIDForTileType(4);
+					retVal = GetSpriteIDForTileType((int)tileTypeEnum.MONEY);
 					break;
 				case 7:	// Grenade
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("grenade");
@@ -165,7 +165,7 @@
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("floppy_disk");
 					break;
 				case 3:	// Funding
-					retVal = GetSpriteIDForTileType(4);
+					retVal = GetSpriteIDForTileType((int)tileTypeEnum.MONEY);
 					break;
 				case 4:	// Recharge
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("spade_turn1");
@@ -250,53 +250,53 @@
 			
 			switch(theType)
 			{
-				case 11: // Red and Blue
+				case (int)tileTypeEnum.POWER_TOKEN: // Red and Blue
 					retVal = new Color(1.0f, 0.0f, 0.4f);
 					break;
-				case 3:	// Blue - Radar
+				case (int)tileTypeEnum.DEFENSE:	// Blue - Radar
 					retVal = new Color(0.05f, 0.25f, 1f, 1f);
 					break;
-				case 2:	// Green - Health
+				case (int)tileTypeEnum.HEALTH:	// Green - Health
 					retVal = new Color(0f, 1f, 0.05f, 1f);
 					break;
-				case 1:	// Red - Attack
+				case (int)tileTypeEnum.MISSILE:	// Red - Attack
 					retVal = new Color(1f, 0f, 0f, 1f);
 					break;
-				case 4: // Yellow - $$$
+				case (int)tileTypeEnum.MONEY: // Yellow - $$$
 					retVal = new Color(0.98f, 0.98f, 0f, 1f);
 					break;
-				case 12: // White
+				case (int)tileTypeEnum.DOUBLER: // White
 					retVal = new Color(1f, 1f, 1f, 1f);
 					break;
 			
-				case 5:	// Club Suit - Blue
+				case (int)tileTypeEnum.CLUB:	// Club Suit - Blue
 					retVal = new Color(0.25f, 0.75f, 1f, 1f);
 					break;
-				case 6:	// Diamond Suit - Orange
+				case (int)tileTypeEnum.DIAMOND:	// Diamond Suit - Orange
 					retVal = new Color(1f, 0.6f, 0.1f, 1f);
 					break;
-				case 7:	// Hearts Suit - Red
+				case (int)tileTypeEnum.HEART:	// Hearts Suit - Red
 					retVal = new Color(1f, 0.0f, 0.0f, 1f);	
 					break;
-				case 8:	// Spades Suit - Green
+				case (int)tileTypeEnum.SPADE:	// Spades Suit - Green
 					retVal = new Color(0.35f, 1f, 0.5f, 1f);
 					break;
-				case 9:	// X icon - Orange
+				case (int)tileTypeEnum.X_TILE:	// X icon - Orange
 					retVal = new Color(1f, 0.5f, 0f, 1f);	
 					break;
-				case 10:	// O Icon - Blue
+				case (int)tileTypeEnum.O_TILE:	// O Icon - Blue
 					retVal = new Color(0f, 0.5f, 1f, 1f);
 					break;
-                case 13:
+                case (int)tileTypeEnum.POWERUP_BIOHAZARD:
                     retVal = Color.cyan;
                     break;
-                case 14:
+                case (int)tileTypeEnum.POWERUP_BOMBER:
                     retVal = Color.cyan;
                     break;
-                case 15:
+                case (int)tileTypeEnum.POWERUP_DESTROY_3_X_3:
                     retVal = Color.cyan;
                     break;
-                case 16:
+                case (int)tileTypeEnum.POWERUP_DESTROY_ROW:
                     retVal = Color.cyan;
                     break;
 				
@@ -331,19 +331,19 @@
 			switch(theType)
 			{
 				case 2:	// Bomber
-					retVal = GetColorForTileType(1);
+					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
 				case 4: // Health Extraction
-					retVal = GetColorForTileType(2);
+					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);
 					break;
 				case 3:	// Missile Extraction
-					retVal = GetColorForTileType(1);
+					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
 				case 5:	// Radar Boost
-					retVal = GetColorForTileType(3);
+					retVal = GetColorForTileType((int)tileTypeEnum.DEFENSE);
 					break;
 				case 6:	// Money Funnel
-					retVal = GetColorForTileType(4);
+					retVal = GetColorForTileType((int)tileTypeEnum.MONEY);
 					break;
 				case 1:	// Peace
 					retVal = new Color(0f, 1f, 0.8f, 1f);
@@ -355,19 +355,19 @@
 					retVal = new Color(1f, 0.75f, 0.2f);
 					break;
 				case 9:	// Radar To Health
-					retVal = GetColorForTileType(2);	
+					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);	
 					break;
 				case 10:	// Money To Missiles
-					retVal = GetColorForTileType(1);
+					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
                 case 15:
-                    retVal = GetColorForTileType(1);
+                    retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
                     break;
 				case 11:	// Biological Warfare
 					retVal = Color.magenta;
 					break;	
 				case 12:
-					retVal = GetColorForTileType(3);
+					retVal = GetColorForTileType((int)tileTypeEnum.DEFENSE);
 					break;	
 				case 0:
 					retVal = Color.grey;
@@ -397,20 +397,20 @@
 					retVal = Color.cyan;
 					break;
 				case 3:	// Funding - Yellow
-					retVal = GetColorForTileType(4);
+					retVal = GetColorForTileType((int)tileTypeEnum.MONEY);
 					break;	
 				case 4:	// Recharge - Blue
 					retVal = new Color(0.3f, 0.7f, 1f);
 					break;
 				case 5:	// Revive - Green
-					retVal = GetColorForTileType(2);
+					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);
 					break;	
 				case 6:	// Defense
 					// Tile type 11 is the red/blue mix (1, 0, 0.4).
-					retVal = GetColorForTileType(11);
+					retVal = GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 					break;	
 				case 7:	// Recon - Blue
-					retVal = GetColorForTileType(3);
+					retVal = GetColorForTileType((int)tileTypeEnum.DEFENSE);
 					break;	
 				case 8:	// Power - Red
 					retVal = Color.red;
@@ -427,7 +427,7 @@
 					break;	
 				case 12:
 					// Tile type 16 maps to Color.cyan in GetColorForTileType.
-					retVal = GetColorForTileType(16);
+					retVal = GetColorForTileType((int)tileTypeEnum.POWERUP_DESTROY_ROW);
 					break;	
 				case 0:
 					retVal = Color.black;
@@ -1332,13 +1332,13 @@
 			switch(theType)
 			{
 				case 1:	// Attack Tile
-					retVal = GetColorForTileType(1);
+					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
 				case 2:	// Health Tile
-					retVal = GetColorForTileType(2);
+					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);
 					break;
 				case 3:	// Money Tile
-					retVal = GetColorForTileType(4);
+					retVal = GetColorForTileType((int)tileTypeEnum.MONEY);
 					break;
 				case 5:	// Grenades
 					retVal = Color.cyan;
@@ -1399,10 +1399,10 @@
 				retVal = GetSpriteIDForSkillType(2);
 				break;
 			case 2:	// Health Tile
-				retVal = GetSpriteIDForTileType(2);
+				retVal = GetSpriteIDForTileType((int)tileTypeEnum.HEALTH);
 				break;
 			case 3:	// Money Tile
-				retVal = GetSpriteIDForTileType(4);
+				retVal = GetSpriteIDForTileType((int)tileTypeEnum.MONEY);
 				break;
 			case 5: // jack in the cactus
 				retVal = GetSpriteIDForSkillType(7);
