@@ -55,16 +55,16 @@
                 case (int)tileTypeEnum.POWERUP_BIOHAZARD:
                     // Each alias points to one tactic's sprite: 13 to skill 11, 14 to skill 2, 15
                     // to skill 7 and 16 to skill 8.
-                    retVal = GetSpriteIDForSkillType(11);
+                    retVal = GetSpriteIDForSkillType((int)skillTypeEnum.BIOHAZARD);
                     break;
                 case (int)tileTypeEnum.POWERUP_BOMBER:
-                    retVal = GetSpriteIDForSkillType(2);
+                    retVal = GetSpriteIDForSkillType((int)skillTypeEnum.DIRECT_DAMAGE_BOMBER);
                     break;
                 case (int)tileTypeEnum.POWERUP_DESTROY_3_X_3:
-                    retVal = GetSpriteIDForSkillType(7);
+                    retVal = GetSpriteIDForSkillType((int)skillTypeEnum.DESTROY_3_X_3);
                     break;
                 case (int)tileTypeEnum.POWERUP_DESTROY_ROW:
-                    retVal = GetSpriteIDForSkillType(8);
+                    retVal = GetSpriteIDForSkillType((int)skillTypeEnum.DESTROY_ROW);
                     break;
 			
 				default:
@@ -90,51 +90,51 @@
 				
 			switch(theType)
 			{
-				case 2:	// Bomber
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER:	// Bomber
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("Bomber");
 					break;
-				case 3:	// Missile Extraction
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES:	// Missile Extraction
 					// Extraction tactics reuse the matching tile sprite. The recursion ends
 					// because tile types 1 to 4 look up their sprite names directly.
 					retVal = GetSpriteIDForTileType((int)tileTypeEnum.MISSILE);
 					break;
-				case 4:	// Health Extraction
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES:	// Health Extraction
 					retVal = GetSpriteIDForTileType((int)tileTypeEnum.HEALTH);
 					break;
-				case 5:	// Radar Boost
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES:	// Radar Boost
 					retVal = GetSpriteIDForTileType((int)tileTypeEnum.DEFENSE);
 					break;
-				case 6:	// Money Funnel
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES:	// Money Funnel
 					retVal = GetSpriteIDForTileType((int)tileTypeEnum.MONEY);
 					break;
-				case 7:	// Grenade
+				case (int)skillTypeEnum.DESTROY_3_X_3:	// Grenade
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("grenade");
 					break;
-				case 1:	// Peace
+				case (int)skillTypeEnum.PEACE:	// Peace
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("peace");
 					break;
-				case 8:	// Tank
+				case (int)skillTypeEnum.DESTROY_ROW:	// Tank
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("tank");
 					break;
-				case 9:	// Radar To Health
+				case (int)skillTypeEnum.RADAR_TO_HEALTH:	// Radar To Health
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("sub");
 					break;
-				case 10: // Money To Missiles
+				case (int)skillTypeEnum.MONEY_TO_MISSILE: // Money To Missiles
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("radioactive_1");
 					break;
-                case 15:
+                case (int)skillTypeEnum.RANDOM_MISSILES:
                     retVal = thePlayerScript.moneySprite.GetSpriteIdByName("radioactive_1");
                     break;
-				case 11: // Biological Warfare
+				case (int)skillTypeEnum.BIOHAZARD: // Biological Warfare
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("biohazard");	
 					break;
-				case 12:
+				case (int)skillTypeEnum.CLEAR_ALL_TILES:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("nuke_1");	
 					break;
-				case 14:
+				case (int)skillTypeEnum.LOCKED:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("lock");	
 					break;
-				case 0:
+				case (int)skillTypeEnum.NONE:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("hyphen");	
 					break;
 			}
@@ -330,46 +330,46 @@
 				
 			switch(theType)
 			{
-				case 2:	// Bomber
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER:	// Bomber
 					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
-				case 4: // Health Extraction
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES: // Health Extraction
 					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);
 					break;
-				case 3:	// Missile Extraction
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES:	// Missile Extraction
 					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
-				case 5:	// Radar Boost
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES:	// Radar Boost
 					retVal = GetColorForTileType((int)tileTypeEnum.DEFENSE);
 					break;
-				case 6:	// Money Funnel
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES:	// Money Funnel
 					retVal = GetColorForTileType((int)tileTypeEnum.MONEY);
 					break;
-				case 1:	// Peace
+				case (int)skillTypeEnum.PEACE:	// Peace
 					retVal = new Color(0f, 1f, 0.8f, 1f);
 					break;
-				case 7:	// Grenade
+				case (int)skillTypeEnum.DESTROY_3_X_3:	// Grenade
 					retVal = new Color(1f, 0.75f, 0.2f);	
 					break;
-				case 8:	// Tank
+				case (int)skillTypeEnum.DESTROY_ROW:	// Tank
 					retVal = new Color(1f, 0.75f, 0.2f);
 					break;
-				case 9:	// Radar To Health
+				case (int)skillTypeEnum.RADAR_TO_HEALTH:	// Radar To Health
 					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);	
 					break;
-				case 10:	// Money To Missiles
+				case (int)skillTypeEnum.MONEY_TO_MISSILE:	// Money To Missiles
 					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
-                case 15:
+                case (int)skillTypeEnum.RANDOM_MISSILES:
                     retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
                     break;
-				case 11:	// Biological Warfare
+				case (int)skillTypeEnum.BIOHAZARD:	// Biological Warfare
 					retVal = Color.magenta;
 					break;	
-				case 12:
+				case (int)skillTypeEnum.CLEAR_ALL_TILES:
 					retVal = GetColorForTileType((int)tileTypeEnum.DEFENSE);
 					break;	
-				case 0:
+				case (int)skillTypeEnum.NONE:
 					retVal = Color.grey;
 					break;
 				
@@ -420,7 +420,7 @@
 					break;	
 				case 10:	// Momentum
 					// Skill 8 (Tank) resolves to the orange (1, 0.75, 0.2).
-					retVal = GetColorForSkillType(8);
+					retVal = GetColorForSkillType((int)skillTypeEnum.DESTROY_ROW);
 					break;	
 				case 11:	// The Startup Kit
 					retVal = new Color(0.4f, 0.2f, 0.8f);
@@ -510,7 +510,7 @@
 			int currLevel = thePlayerScript.GetSkillLevel(type);
 			switch(type)
 			{
-				case 3: // missile extraction
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES: // missile extraction
 					switch(currLevel)
 					{
 						case 0:
@@ -546,18 +546,18 @@
 					}
 					break;
 				
-				case 1: // peace
-				case 2: // bomb
-				case 4: // health extraction
-				case 5: // radar boost
-				case 6: // money funnel
-				case 7: // grenade
-				case 8: // tank
-				case 9: // radar to health
-				case 10: // money to missiles
-				case 11: // biological warfare
-				case 12: // nuke it
-				case 15:
+				case (int)skillTypeEnum.PEACE: // peace
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER: // bomb
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES: // health extraction
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES: // radar boost
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES: // money funnel
+				case (int)skillTypeEnum.DESTROY_3_X_3: // grenade
+				case (int)skillTypeEnum.DESTROY_ROW: // tank
+				case (int)skillTypeEnum.RADAR_TO_HEALTH: // radar to health
+				case (int)skillTypeEnum.MONEY_TO_MISSILE: // money to missiles
+				case (int)skillTypeEnum.BIOHAZARD: // biological warfare
+				case (int)skillTypeEnum.CLEAR_ALL_TILES: // nuke it
+				case (int)skillTypeEnum.RANDOM_MISSILES:
 					switch(currLevel)
 					{
 						case 0:
@@ -664,7 +664,7 @@
 			
 			switch(type)
 			{
-				case 2: // bomb
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER: // bomb
 					switch(level)
 					{
 							
@@ -695,10 +695,10 @@
 					}
 					break;
 				
-				case 3: // missile extraction
-				case 4: // health extraction
-				case 5: // radar boost
-				case 6: // money funnel
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES: // missile extraction
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES: // health extraction
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES: // radar boost
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES: // money funnel
 					switch(level)
 					{
 						case 2:
@@ -728,8 +728,8 @@
 					}		
 					break;
 					
-				case 7: // grenade
-				case 8: // tank
+				case (int)skillTypeEnum.DESTROY_3_X_3: // grenade
+				case (int)skillTypeEnum.DESTROY_ROW: // tank
 					switch(level)
 					{
 						case 2:
@@ -763,7 +763,7 @@
 					break;
 				
 				// peace
-				case 1:
+				case (int)skillTypeEnum.PEACE:
 					switch(level)
 					{
 						case 2:
@@ -794,9 +794,9 @@
 					break;
 				// These conversion tactics cost less as they level up, from 55 at level 2 down to
 				// 41 at level 9.
-				case 9: // radar to health
-				case 10: // money to missiles
-				case 15:
+				case (int)skillTypeEnum.RADAR_TO_HEALTH: // radar to health
+				case (int)skillTypeEnum.MONEY_TO_MISSILE: // money to missiles
+				case (int)skillTypeEnum.RANDOM_MISSILES:
 					switch(level)
 					{
 						case 2:
@@ -827,7 +827,7 @@
 					break;
 				
 				// biological warfare
-				case 11:
+				case (int)skillTypeEnum.BIOHAZARD:
 					switch(level)
 					{
 						case 2:
@@ -858,7 +858,7 @@
 					break;
 				
 				// nuke it
-				case 12:
+				case (int)skillTypeEnum.CLEAR_ALL_TILES:
 					// Board Nuker also gets cheaper with level, falling by 2 per level until level
 					// 7 and by 3 per level after that.
 					switch(level)
@@ -889,7 +889,7 @@
 							break;
 					}
 					break;
-				case 0:
+				case (int)skillTypeEnum.NONE:
 					retVal = 100;
 					break;
 				default:
@@ -919,7 +919,7 @@
 			int retVal = 0;
 			switch(theType)
 			{
-				case 2:
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER:
 					switch(level)
 					{
 						case 2:
@@ -952,9 +952,9 @@
 					}
 					break;
 				
-				case 3: // missile extraction
-				case 5: // radar boost
-				case 6: // money funnel
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES: // missile extraction
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES: // radar boost
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES: // money funnel
 					switch(level)
 					{							
 						case 2:
@@ -984,7 +984,7 @@
 					}
 					break;
 				
-				case 4: // health extraction
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES: // health extraction
 					switch(level)
 					{
 						case 2:
@@ -1014,9 +1014,9 @@
 					}
 					break;
 								
-				case 1: // peace
-				case 7: // grenade
-				case 8: // tank
+				case (int)skillTypeEnum.PEACE: // peace
+				case (int)skillTypeEnum.DESTROY_3_X_3: // grenade
+				case (int)skillTypeEnum.DESTROY_ROW: // tank
 					switch(level)
 					{
 						case 2:
@@ -1049,7 +1049,7 @@
 					}
 					break;
 				
-				case 11: // biological warfare
+				case (int)skillTypeEnum.BIOHAZARD: // biological warfare
 					switch(level)
 					{
 						case 2:
@@ -1345,7 +1345,7 @@
 					break;		
 				case 4:	// Damage to enemy tiles
 					// Skill 1 (Peace) gives the teal colour (0, 1, 0.8).
-					retVal = GetColorForSkillType(1);
+					retVal = GetColorForSkillType((int)skillTypeEnum.PEACE);
 					break;	
 			}
 			
@@ -1396,7 +1396,7 @@
 			switch(theType)
 			{
 			case 1:	// Attack Tile
-				retVal = GetSpriteIDForSkillType(2);
+				retVal = GetSpriteIDForSkillType((int)skillTypeEnum.DIRECT_DAMAGE_BOMBER);
 				break;
 			case 2:	// Health Tile
 				retVal = GetSpriteIDForTileType((int)tileTypeEnum.HEALTH);
@@ -1405,10 +1405,10 @@
 				retVal = GetSpriteIDForTileType((int)tileTypeEnum.MONEY);
 				break;
 			case 5: // jack in the cactus
-				retVal = GetSpriteIDForSkillType(7);
+				retVal = GetSpriteIDForSkillType((int)skillTypeEnum.DESTROY_3_X_3);
 				break;
 			case 4: // peace through war.
-				retVal = GetSpriteIDForSkillType(1);
+				retVal = GetSpriteIDForSkillType((int)skillTypeEnum.PEACE);
 				break;			
 			}
 			
@@ -1464,7 +1464,7 @@
 				case 5: // jack in the cactus
 					// The grenade item uses the player's current Grenade tactic power (skill type
 					// 7), so it grows as that tactic is upgraded.
-					retVal = GetSkillPower(7);
+					retVal = GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3);
 					break;
 				case 4: // peace through war.
 					// This branch has no clamp, unlike damage and money. Challenge 10 gives 30 +
@@ -2066,46 +2066,46 @@
 			string retVal = string.Empty;
 			switch(theType)
 			{
-				case 2:	// bomb
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER:	// bomb
 					retVal = "Bomber";
 					break;
-				case 3:
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES:
 					retVal = "Missile Extraction";
 					break;
-				case 4:
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES:
 					retVal = "Health Extraction";
 					break;
-				case 5:
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES:
 					retVal = "Radar Boost";
 					break;
-				case 6:
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES:
 					retVal = "Money Funnel";
 					break;
-				case 7:
+				case (int)skillTypeEnum.DESTROY_3_X_3:
 					retVal = "Grenade";
 					break;
 				// peace
-				case 1:
+				case (int)skillTypeEnum.PEACE:
 					retVal = "Peace";
 					break;
-				case 8:
+				case (int)skillTypeEnum.DESTROY_ROW:
 					retVal = "Tank";
 					break;
-				case 9:
+				case (int)skillTypeEnum.RADAR_TO_HEALTH:
 					retVal = "Radar To Health";
 					break;
-				case 10:
+				case (int)skillTypeEnum.MONEY_TO_MISSILE:
 					retVal = "Money To Missiles";
 					break;
-				case 15:
+				case (int)skillTypeEnum.RANDOM_MISSILES:
 					retVal = "Random Missiles";
 					break;
-				case 11:
+				case (int)skillTypeEnum.BIOHAZARD:
 					retVal = "Biological Warfare";
 					break;
 					
 				// nuke it
-				case 12:
+				case (int)skillTypeEnum.CLEAR_ALL_TILES:
 					retVal = "Board Nuker";
 					break;
 					
@@ -2125,45 +2125,45 @@
 			string retVal = string.Empty;
 			switch(theType)
 			{
-				case 2:	// bomb
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER:	// bomb
 					retVal = "^4Deals immediate damage to your\nopponent";
 					break;
-				case 3: // missile extraction
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES: // missile extraction
 					retVal = "^4Collect all missile tiles and\ndeal damage to enemy missile tiles";
 					break;
-				case 4: // health extraction
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES: // health extraction
 					retVal = "^4Collect all health tiles and\ndeal damage to enemy health tiles";
 					break;
-				case 5: // radar boost
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES: // radar boost
 					retVal = "^4Collect all radar tiles and\ndeal damage to enemy radar tiles";
 					break;
-				case 6: // money funnel
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES: // money funnel
 					retVal = "^4Collect all money tiles and\ndeal damage to enemy money tiles";
 					break;
-				case 7: // grenade
+				case (int)skillTypeEnum.DESTROY_3_X_3: // grenade
 					retVal = "^4Damage enemy tiles in a 3x3 grid\nand destroy all other tiles caught\nin the blast";
 					break;
 				// peace
-				case 1:
+				case (int)skillTypeEnum.PEACE:
 					retVal = "^4Deal damage to all enemy tiles on\nthe board";
 					break;
-				case 8: // tank
+				case (int)skillTypeEnum.DESTROY_ROW: // tank
 					retVal = "^4Damage enemy tiles and destroy all\nother tiles in the chosen row";
 					break;
-				case 9: // CONVERT RADAR
+				case (int)skillTypeEnum.RADAR_TO_HEALTH: // CONVERT RADAR
 					retVal = "^4Convert all radar tiles to health\ntiles";
 					break;
-				case 10: // CONVERT MONEY
+				case (int)skillTypeEnum.MONEY_TO_MISSILE: // CONVERT MONEY
 					retVal = "^4Convert all money tiles to\nmissiles";
 					break;
-				case 15: // RANDOM MISSILES
+				case (int)skillTypeEnum.RANDOM_MISSILES: // RANDOM MISSILES
 					retVal = "^4Randomly convert 6 tiles to\nmissiles";
 					break;
 				
-				case 11: // biological warfare
+				case (int)skillTypeEnum.BIOHAZARD: // biological warfare
 					retVal = "^4Damage the enemy over multiple turns";
 					break;
-				case 12: // nuke it or kill it
+				case (int)skillTypeEnum.CLEAR_ALL_TILES: // nuke it or kill it
 					retVal = "^4Clear all tiles from the board.\nThe new board will have no enemy\ntiles.";
 					break;
 				default:
@@ -2182,7 +2182,7 @@
 			string retVal = string.Empty;
 			switch(theType)
 			{
-				case 2:	// bomb
+				case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER:	// bomb
 					switch(level)
 					{						
 						case 2:
@@ -2211,9 +2211,9 @@
 							break;
 					}
 					break;
-				case 3: // missile extraction
-				case 5: // radar boost
-				case 6: // money funnel
+				case (int)skillTypeEnum.COLLECT_MISSILE_TILES: // missile extraction
+				case (int)skillTypeEnum.COLLECT_DEFENSE_TILES: // radar boost
+				case (int)skillTypeEnum.COLLECT_MONEY_TILES: // money funnel
 					switch(level)
 					{							
 						case 2:
@@ -2243,7 +2243,7 @@
 					}
 					break;
 				
-				case 4: // health extraction
+				case (int)skillTypeEnum.COLLECT_HEALTH_TILES: // health extraction
 					switch(level)
 					{
 						case 2:
@@ -2273,9 +2273,9 @@
 					}
 					break;
 								
-				case 1: // peace
-				case 7: // grenade
-				case 8: // tank
+				case (int)skillTypeEnum.PEACE: // peace
+				case (int)skillTypeEnum.DESTROY_3_X_3: // grenade
+				case (int)skillTypeEnum.DESTROY_ROW: // tank
 					switch(level)
 					{
 						case 2:
@@ -2304,7 +2304,7 @@
 							break;
 					}
 					break;
-				case 11: // biological warfare
+				case (int)skillTypeEnum.BIOHAZARD: // biological warfare
 					switch(level)
 					{
 						case 2:
@@ -2335,13 +2335,13 @@
 					break;
 					
 				// The conversion tactics have no per-level text, so they return an empty string.
-				case 9: // radar to health
-				case 10: // money to missiles
-				case 15:
+				case (int)skillTypeEnum.RADAR_TO_HEALTH: // radar to health
+				case (int)skillTypeEnum.MONEY_TO_MISSILE: // money to missiles
+				case (int)skillTypeEnum.RANDOM_MISSILES:
 					break;
 					
 				// nuke it
-				case 12:
+				case (int)skillTypeEnum.CLEAR_ALL_TILES:
 					// The cooldown shown drops by one per level and stays at 10 from level 7 on.
 					switch(level)
 					{
