@@ -158,46 +158,46 @@
 				
 			switch(theType)
 			{
-				case 1:	// Devilish bonus
+				case (int)modTypeEnum.BONUS_TILES:	// Devilish bonus
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("wings");
 					break;
-				case 2:	// Base chain
+				case (int)modTypeEnum.BASE_CHAIN_VALUE:	// Base chain
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("floppy_disk");
 					break;
-				case 3:	// Funding
+				case (int)modTypeEnum.MONEY_PER_TURN:	// Funding
 					retVal = GetSpriteIDForTileType((int)tileTypeEnum.MONEY);
 					break;
-				case 4:	// Recharge
+				case (int)modTypeEnum.TACTICS_COST:	// Recharge
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("spade_turn1");
 					break;
-				case 5:	// Revive
+				case (int)modTypeEnum.MAX_HEALTH:	// Revive
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("heart_turn1");
 					break;
-				case 6:	// Defense
+				case (int)modTypeEnum.ENEMY_STARTS_WEAKENED:	// Defense
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("shield_1");
 					break;
-				case 7:	// Recon
+				case (int)modTypeEnum.XP_PER_TURN:	// Recon
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("radio_tower");
 					break;
-				case 8:	// Power
+				case (int)modTypeEnum.BASE_TILE_DAMAGE:	// Power
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("club_turn1");
 					break;
-				case 9:	// Healthy Bonus
+				case (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH:	// Healthy Bonus
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("diamond_turn1");
 					break;
-				case 10:	// Momentum
+				case (int)modTypeEnum.SPAWN_POWERUP:	// Momentum
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("lightning");
 					break;
-				case 11:
+				case (int)modTypeEnum.BONUS_CREDITS:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("star_1");
 					break;
-				case 12:
+				case (int)modTypeEnum.HOARDING:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("O_turn1");
 					break;				
-				case 14:
+				case (int)modTypeEnum.LOCKED:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("lock");	
 					break;
-				case 0:
+				case (int)modTypeEnum.NONE:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("hyphen");	
 					break;
 			}
@@ -390,46 +390,46 @@
 			Color retVal = Color.white;
 			switch(theType)
 			{
-				case 1:	// Devilish bonus
+				case (int)modTypeEnum.BONUS_TILES:	// Devilish bonus
 					retVal = Color.magenta;
 					break;	
-				case 2:	// Base chain
+				case (int)modTypeEnum.BASE_CHAIN_VALUE:	// Base chain
 					retVal = Color.cyan;
 					break;
-				case 3:	// Funding - Yellow
+				case (int)modTypeEnum.MONEY_PER_TURN:	// Funding - Yellow
 					retVal = GetColorForTileType((int)tileTypeEnum.MONEY);
 					break;	
-				case 4:	// Recharge - Blue
+				case (int)modTypeEnum.TACTICS_COST:	// Recharge - Blue
 					retVal = new Color(0.3f, 0.7f, 1f);
 					break;
-				case 5:	// Revive - Green
+				case (int)modTypeEnum.MAX_HEALTH:	// Revive - Green
 					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);
 					break;	
-				case 6:	// Defense
+				case (int)modTypeEnum.ENEMY_STARTS_WEAKENED:	// Defense
 					// Tile type 11 is the red/blue mix (1, 0, 0.4).
 					retVal = GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 					break;	
-				case 7:	// Recon - Blue
+				case (int)modTypeEnum.XP_PER_TURN:	// Recon - Blue
 					retVal = GetColorForTileType((int)tileTypeEnum.DEFENSE);
 					break;	
-				case 8:	// Power - Red
+				case (int)modTypeEnum.BASE_TILE_DAMAGE:	// Power - Red
 					retVal = Color.red;
 					break;	
-				case 9:	// Healthy Bonus - Purple
+				case (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH:	// Healthy Bonus - Purple
 					retVal = new Color(0.4f, 0.2f, 0.8f);
 					break;	
-				case 10:	// Momentum
+				case (int)modTypeEnum.SPAWN_POWERUP:	// Momentum
 					// Skill 8 (Tank) resolves to the orange (1, 0.75, 0.2).
 					retVal = GetColorForSkillType((int)skillTypeEnum.DESTROY_ROW);
 					break;	
-				case 11:	// The Startup Kit
+				case (int)modTypeEnum.BONUS_CREDITS:	// The Startup Kit
 					retVal = new Color(0.4f, 0.2f, 0.8f);
 					break;	
-				case 12:
+				case (int)modTypeEnum.HOARDING:
 					// Tile type 16 maps to Color.cyan in GetColorForTileType.
 					retVal = GetColorForTileType((int)tileTypeEnum.POWERUP_DESTROY_ROW);
 					break;	
-				case 0:
+				case (int)modTypeEnum.NONE:
 					retVal = Color.black;
 					break;	
 				
@@ -449,18 +449,18 @@
 			
 			switch(type)
 			{
-				case 1: // devilish bonus
-				case 2: // base chain
-				case 3: // funding
-				case 4: // reacharge
-				case 5: // wellness recharge
-				case 6: // defense
-				case 7: // recon
-				case 8: // power
-				case 9: // healthy bonus
-				case 10: // momentum (powerups)
-				case 11: // encouragement
-				case 12: // encouragement 2.0
+				case (int)modTypeEnum.BONUS_TILES: // devilish bonus
+				case (int)modTypeEnum.BASE_CHAIN_VALUE: // base chain
+				case (int)modTypeEnum.MONEY_PER_TURN: // funding
+				case (int)modTypeEnum.TACTICS_COST: // reacharge
+				case (int)modTypeEnum.MAX_HEALTH: // wellness recharge
+				case (int)modTypeEnum.ENEMY_STARTS_WEAKENED: // defense
+				case (int)modTypeEnum.XP_PER_TURN: // recon
+				case (int)modTypeEnum.BASE_TILE_DAMAGE: // power
+				case (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH: // healthy bonus
+				case (int)modTypeEnum.SPAWN_POWERUP: // momentum (powerups)
+				case (int)modTypeEnum.BONUS_CREDITS: // encouragement
+				case (int)modTypeEnum.HOARDING: // encouragement 2.0
 					// Level 0 is the first purchase. Levels 1 to 8 are the prices of the following
 					// upgrades, rising to 2500. Any higher level falls back to 1000.
 					switch(currLevel)
@@ -604,7 +604,7 @@
 			int retVal = thePlayerScript.GetSkillLevel(type);
 			int bonus = GetBaseSkillUsageCost(type, retVal);
 
-			if(thePlayerScript.IsModActive(4))
+			if(thePlayerScript.IsModActive((int)modTypeEnum.TACTICS_COST))
 			{
 				int percentage = 0;
 				// Each mod level from 2 to 9 takes another 5% off. Any other mod level, including
@@ -1090,7 +1090,7 @@
 			int currLevel = thePlayerScript.GetModLevel(theType);
 			switch(theType)
 			{
-				case 1: // devilish bonus
+				case (int)modTypeEnum.BONUS_TILES: // devilish bonus
 					switch(currLevel)
 					{
 						case 2:
@@ -1129,10 +1129,10 @@
 							break;
 					}
 					break;
-				case 2: // base chain
-				case 3: // funding
-				case 7: // Recon
-				case 8: // Power
+				case (int)modTypeEnum.BASE_CHAIN_VALUE: // base chain
+				case (int)modTypeEnum.MONEY_PER_TURN: // funding
+				case (int)modTypeEnum.XP_PER_TURN: // Recon
+				case (int)modTypeEnum.BASE_TILE_DAMAGE: // Power
 					switch(currLevel)
 					{
 						case 2:
@@ -1168,7 +1168,7 @@
 							break;
 					}
 					break;
-				case 9: // Healthy Bonus
+				case (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH: // Healthy Bonus
 					switch(currLevel)
 					{
 						case 2:
@@ -1207,7 +1207,7 @@
 				
 				// These numbers match the Wellness max-health text (+15 to +125) in
 				// GetModModifierText.
-				case 5: // Revive
+				case (int)modTypeEnum.MAX_HEALTH: // Revive
 					switch(currLevel)
 					{
 						case 2:
@@ -1245,7 +1245,7 @@
 					break;	
 				// The values step 10, 20, 30, 45, 60, 75, 85, 99, matching the text shown in
 				// GetModModifierText for type 12.
-				case 12: // encouragement 2.0
+				case (int)modTypeEnum.HOARDING: // encouragement 2.0
 					switch(currLevel)
 					{
 						case 2:
@@ -1281,7 +1281,7 @@
 							break;
 					}
 					break;
-				case 11: // encouragement
+				case (int)modTypeEnum.BONUS_CREDITS: // encouragement
 					switch(currLevel)
 					{
 						case 2:
@@ -1496,40 +1496,40 @@
 			string retVal = string.Empty;
 			switch(theType)
 			{
-				case 1: // devilish bonus
+				case (int)modTypeEnum.BONUS_TILES: // devilish bonus
 					retVal = "Bonus Tiles";
 					break;
-				case 2: // base chain
+				case (int)modTypeEnum.BASE_CHAIN_VALUE: // base chain
 					retVal = "Base Chain";
 					break;
-				case 3: // funding
+				case (int)modTypeEnum.MONEY_PER_TURN: // funding
 					retVal = "Funding";
 					break;
-				case 4: // reacharge
+				case (int)modTypeEnum.TACTICS_COST: // reacharge
 					retVal = "Subsidy";
 					break;
-				case 5: // wellness
+				case (int)modTypeEnum.MAX_HEALTH: // wellness
 					retVal = "Wellness";
 					break;
-				case 6: // defense
+				case (int)modTypeEnum.ENEMY_STARTS_WEAKENED: // defense
 					retVal = "Shield";
 					break;
-				case 7: // recon
+				case (int)modTypeEnum.XP_PER_TURN: // recon
 					retVal = "Recon";
 					break;
-				case 8: // power
+				case (int)modTypeEnum.BASE_TILE_DAMAGE: // power
 					retVal = "Power";
 					break;
-				case 9: // healthy bonus
+				case (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH: // healthy bonus
 					retVal = "Healthy Bonus";
 					break;
-				case 10: // momentum (powerups)
+				case (int)modTypeEnum.SPAWN_POWERUP: // momentum (powerups)
 					retVal = "The Creator";
 					break;
-				case 11: // encouragement
+				case (int)modTypeEnum.BONUS_CREDITS: // encouragement
 					retVal = "Quick Fix";
 					break;
-				case 12: // encouragement 2.0
+				case (int)modTypeEnum.HOARDING: // encouragement 2.0
 					retVal = "Hoarding";
 					break;
 				default:
@@ -1549,40 +1549,40 @@
 			string retVal = string.Empty;
 			switch(theType)
 			{
-				case 1: // devilish bonus
+				case (int)modTypeEnum.BONUS_TILES: // devilish bonus
 					retVal = "^4Generate extra damage/health/etc\nwhen completing chains of 8\nor more";  
 					break;
-				case 2: // base chain
+				case (int)modTypeEnum.BASE_CHAIN_VALUE: // base chain
 					retVal = "^4Increases the value of a completed\nchain";
 					break;
-				case 3: // funding
+				case (int)modTypeEnum.MONEY_PER_TURN: // funding
 					retVal = "^4Gain money each turn";
 					break;
-				case 4: // reacharge
+				case (int)modTypeEnum.TACTICS_COST: // reacharge
 					retVal = "^4Reduces the usage cost of tactics";
 					break;
-				case 5: // wellness
+				case (int)modTypeEnum.MAX_HEALTH: // wellness
 					retVal = "^4Increases max health";
 					break;
-				case 6: // defense
+				case (int)modTypeEnum.ENEMY_STARTS_WEAKENED: // defense
 					retVal = "^4Enemy tiles start with less power";
 					break;
-				case 7: // recon
+				case (int)modTypeEnum.XP_PER_TURN: // recon
 					retVal = "^4Add to the radar's bonus meter each\nturn";
 					break;
-				case 8: // power
+				case (int)modTypeEnum.BASE_TILE_DAMAGE: // power
 					retVal = "^4Deal extra damage to enemy tiles\nfor each tile that's added to\nthe chain";
 					break;
-				case 9: // healthy bonus
+				case (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH: // healthy bonus
 					retVal = "^4Gain money instead of health when\nhealth is already at 100%";
 					break;
-				case 10: // momentum (powerups)
+				case (int)modTypeEnum.SPAWN_POWERUP: // momentum (powerups)
 					retVal = "^4Spawn a powerup tile when clearing\nchains of 12 or more tiles";
 					break;
-				case 11: // encouragement
+				case (int)modTypeEnum.BONUS_CREDITS: // encouragement
 					retVal = "^4Gain extra RAM after each\nbattle";
 					break;
-				case 12: // encouragement 2.0
+				case (int)modTypeEnum.HOARDING: // encouragement 2.0
 					retVal = "^4Start battles with extra money\nand slightly fill the bonus meter";
 					break;
 				default:
@@ -1603,7 +1603,7 @@
 			string retVal = string.Empty;
 			switch(theType)
 			{
-				case 1: // devilish bonus
+				case (int)modTypeEnum.BONUS_TILES: // devilish bonus
 					// These percentages (10 to 70) mirror GetModPower for type 1. If you change
 					// one table, change the other.
 					switch(level)
@@ -1641,7 +1641,7 @@
 							break;
 					}	
 					break;
-				case 10: // momentum (powerups)
+				case (int)modTypeEnum.SPAWN_POWERUP: // momentum (powerups)
 					switch(level)
 					{
 						case 2:
@@ -1677,7 +1677,7 @@
 							break;
 					}
 					break;
-				case 2: // base chain
+				case (int)modTypeEnum.BASE_CHAIN_VALUE: // base chain
 					switch(level)
 					{
 						case 2:
@@ -1714,7 +1714,7 @@
 					}
 					break;
 				
-				case 3: // funding
+				case (int)modTypeEnum.MONEY_PER_TURN: // funding
 					switch(level)
 					{
 						case 2:
@@ -1751,7 +1751,7 @@
 					}
 					break;
 				
-				case 4: // reacharge
+				case (int)modTypeEnum.TACTICS_COST: // reacharge
 					// These percentages mirror the discount in GetModifiedSkillUsageCost, where
 					// level 2 takes 5% off and level 9 takes 40% off.
 					switch(level)
@@ -1790,7 +1790,7 @@
 					}
 					break;
 				
-				case 5: // wellness
+				case (int)modTypeEnum.MAX_HEALTH: // wellness
 					switch(level)
 					{
 						case 2:
@@ -1827,7 +1827,7 @@
 					}
 					break;
 				
-				case 6: // defense
+				case (int)modTypeEnum.ENEMY_STARTS_WEAKENED: // defense
 					switch(level)
 					{
 						case 2:
@@ -1864,7 +1864,7 @@
 					}
 					break;
 				
-				case 7: // recon
+				case (int)modTypeEnum.XP_PER_TURN: // recon
 					switch(level)
 					{
 						case 2:
@@ -1901,7 +1901,7 @@
 					}
 					break;
 				
-				case 8: // power
+				case (int)modTypeEnum.BASE_TILE_DAMAGE: // power
 					switch(level)
 					{
 						case 2:
@@ -1938,7 +1938,7 @@
 					}
 					break;
 				
-				case 9: // healthy bonus
+				case (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH: // healthy bonus
 					switch(level)
 					{
 						case 2:
@@ -1975,7 +1975,7 @@
 					}
 					break;
 				
-				case 11: // encouragement
+				case (int)modTypeEnum.BONUS_CREDITS: // encouragement
 					switch(level)
 					{
 						case 2:
@@ -2012,7 +2012,7 @@
 					}
 					break;
 				
-				case 12: // encouragement 2.0
+				case (int)modTypeEnum.HOARDING: // encouragement 2.0
 					switch(level)
 					{
 						case 2:
@@ -2439,51 +2439,51 @@
 						break;
 						
 					case 3:
-						unlockType = 3;
+						unlockType = (int)modTypeEnum.MONEY_PER_TURN;
 						break;
 
 					case 6:
-						unlockType = 1;
+						unlockType = (int)modTypeEnum.BONUS_TILES;
 						break;
 
 					case 8:
-						unlockType = 10;
+						unlockType = (int)modTypeEnum.SPAWN_POWERUP;
 						break;
 
 					case 11:
-						unlockType = 9;
+						unlockType = (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH;
 						break;
 
 					case 14:
-						unlockType = 8;
+						unlockType = (int)modTypeEnum.BASE_TILE_DAMAGE;
 						break;
 
 					case 16:
-						unlockType = 2;
+						unlockType = (int)modTypeEnum.BASE_CHAIN_VALUE;
 						break;
 
 					case 19:
-						unlockType = 5;
+						unlockType = (int)modTypeEnum.MAX_HEALTH;
 						break;
 
 					case 23:
-						unlockType = 4;
+						unlockType = (int)modTypeEnum.TACTICS_COST;
 						break;
 
 					case 27:
-						unlockType = 7;
+						unlockType = (int)modTypeEnum.XP_PER_TURN;
 						break;
 
 					case 31:
-						unlockType = 12;
+						unlockType = (int)modTypeEnum.HOARDING;
 						break;
 
 					case 35:
-						unlockType = 6;
+						unlockType = (int)modTypeEnum.ENEMY_STARTS_WEAKENED;
 						break;
 
 					case 39:
-						unlockType = 11;
+						unlockType = (int)modTypeEnum.BONUS_CREDITS;
 						break;
 
 					// empty space
