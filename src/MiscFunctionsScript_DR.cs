@@ -1331,19 +1331,19 @@
 
 			switch(theType)
 			{
-				case 1:	// Attack Tile
+				case (int)instantUseItemEnum.DAMAGE:	// Attack Tile
 					retVal = GetColorForTileType((int)tileTypeEnum.MISSILE);
 					break;
-				case 2:	// Health Tile
+				case (int)instantUseItemEnum.HEALTH:	// Health Tile
 					retVal = GetColorForTileType((int)tileTypeEnum.HEALTH);
 					break;
-				case 3:	// Money Tile
+				case (int)instantUseItemEnum.MONEY:	// Money Tile
 					retVal = GetColorForTileType((int)tileTypeEnum.MONEY);
 					break;
-				case 5:	// Grenades
+				case (int)instantUseItemEnum.DESTROY_3_X_3:	// Grenades
 					retVal = Color.cyan;
 					break;		
-				case 4:	// Damage to enemy tiles
+				case (int)instantUseItemEnum.PEACE:	// Damage to enemy tiles
 					// Skill 1 (Peace) gives the teal colour (0, 1, 0.8).
 					retVal = GetColorForSkillType((int)skillTypeEnum.PEACE);
 					break;	
@@ -1363,19 +1363,19 @@
 			
 			switch(theType)
 			{
-				case 1: // damage
+				case (int)instantUseItemEnum.DAMAGE: // damage
 					retVal = "Deal " + power + " damage to the enemy";
 					break;
-				case 2: // health
+				case (int)instantUseItemEnum.HEALTH: // health
 					retVal = "Regain " + power + " health";
 					break;
-				case 3: // money
+				case (int)instantUseItemEnum.MONEY: // money
 					retVal = "Gain " + power + " money";
 					break;
-				case 5: // jack in the cactus
+				case (int)instantUseItemEnum.DESTROY_3_X_3: // jack in the cactus
 					retVal = "Deploy grenades";
 					break;
-				case 4: // peace through war.
+				case (int)instantUseItemEnum.PEACE: // peace through war.
 					retVal = "Deal " + power + " damage to enemy tiles";
 					break;
 				default:
@@ -1395,19 +1395,19 @@
 			
 			switch(theType)
 			{
-			case 1:	// Attack Tile
+			case (int)instantUseItemEnum.DAMAGE:	// Attack Tile
 				retVal = GetSpriteIDForSkillType((int)skillTypeEnum.DIRECT_DAMAGE_BOMBER);
 				break;
-			case 2:	// Health Tile
+			case (int)instantUseItemEnum.HEALTH:	// Health Tile
 				retVal = GetSpriteIDForTileType((int)tileTypeEnum.HEALTH);
 				break;
-			case 3:	// Money Tile
+			case (int)instantUseItemEnum.MONEY:	// Money Tile
 				retVal = GetSpriteIDForTileType((int)tileTypeEnum.MONEY);
 				break;
-			case 5: // jack in the cactus
+			case (int)instantUseItemEnum.DESTROY_3_X_3: // jack in the cactus
 				retVal = GetSpriteIDForSkillType((int)skillTypeEnum.DESTROY_3_X_3);
 				break;
-			case 4: // peace through war.
+			case (int)instantUseItemEnum.PEACE: // peace through war.
 				retVal = GetSpriteIDForSkillType((int)skillTypeEnum.PEACE);
 				break;			
 			}
@@ -1421,7 +1421,7 @@
 			
 			switch(theType)
 			{
-				case 1: // damage
+				case (int)instantUseItemEnum.DAMAGE: // damage
 					// In endless levels the power scales with the challenge level; otherwise it
 					// scales with the opponent's max health. Integer division truncates: challenge
 					// 20 gives 5 + 20/4 = 10, and max health 100 gives 5 + 100/8 = 17.
@@ -1438,13 +1438,13 @@
 					// 8, so max health 16 gives 5 + 2 = 7, which becomes 8.
 					retVal = Mathf.Clamp(retVal, 8, 250);
 					break;
-				case 2: // health
+				case (int)instantUseItemEnum.HEALTH: // health
 					// This is 20% of the player's max health, held between 10 and 64. Max health
 					// 200 gives 40; max health 400 gives 80, which is capped at 64.
 					retVal = thePlayerScript.GetHealthMax() * 20 / 100;
 					retVal = Mathf.Clamp(retVal, 10, 64);
 					break;
-				case 3: // money
+				case (int)instantUseItemEnum.MONEY: // money
 					if(theHudScript.IsEndlessLevel())
 					{
 						// The endless formula starts at 30 and the normal one at 35. With the
@@ -1461,12 +1461,12 @@
 					retVal = Mathf.Clamp(retVal, 30, 250);
 
 					break;
-				case 5: // jack in the cactus
+				case (int)instantUseItemEnum.DESTROY_3_X_3: // jack in the cactus
 					// The grenade item uses the player's current Grenade tactic power (skill type
 					// 7), so it grows as that tactic is upgraded.
 					retVal = GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3);
 					break;
-				case 4: // peace through war.
+				case (int)instantUseItemEnum.PEACE: // peace through war.
 					// This branch has no clamp, unlike damage and money. Challenge 10 gives 30 +
 					// 40 = 70, and level 10 gives 40 + 20 = 60.
 					if(theHudScript.IsEndlessLevel())
