@@ -215,25 +215,25 @@
 			
 			switch(enemyNum)
 			{
-				case 0:
+				case (int)enemyEnum.TUTORIAL:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("falken_normal");
 					break;
-				case 1:
+				case (int)enemyEnum.ONE:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("david_normal");
 					break;
-				case 2:
+				case (int)enemyEnum.TWO:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("jennifer_normal");	
 					break;
-				case 3:
+				case (int)enemyEnum.THREE:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("richter_normal");	
 					break;
-				case 4:
+				case (int)enemyEnum.FOUR:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("nigan_normal");	
 					break;
-				case 5:
+				case (int)enemyEnum.FIVE:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("McKittrick_normal");	
 					break;
-				case 6:
+				case (int)enemyEnum.SIX:
 					retVal = thePlayerScript.moneySprite.GetSpriteIdByName("david_normal");
 					break;
 				default:
