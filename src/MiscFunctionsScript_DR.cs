@@ -2394,109 +2394,109 @@
 			{
 				switch(theHudScript.GetCurrentLevelNum())
 				{
-					case 4:
+					case (int)levelEnum.ONE_C:
 						unlockType = 109;
 						break;
 
-					case 7:
+					case (int)levelEnum.ONE_E:
 						unlockType = 103;
 						break;
 
-					case 10:
+					case (int)levelEnum.TWO_A:
 						unlockType = 105;
 						break;
 
-					case 12:
+					case (int)levelEnum.TWO_C:
 						unlockType = 108;
 						break;
 
-					case 15:
+					case (int)levelEnum.TWO_E:
 						unlockType = 112;
 						break;
 
-					case 18:
+					case (int)levelEnum.THREE_A:
 						unlockType = 110;
 						break;
 
-					case 22:
+					case (int)levelEnum.THREE_D:
 						unlockType = 106;
 						break;
 
-					case 26:
+					case (int)levelEnum.FOUR_A:
 						unlockType = 111;
 						break;
 
-					case 30:
+					case (int)levelEnum.FOUR_D:
 						unlockType = 107;
 						break;
 
-					case 34:
+					case (int)levelEnum.FIVE_A:
 						unlockType = 113;
 						break;
 						
-					case 38:
+					case (int)levelEnum.FIVE_D:
 						unlockType = 102;
 						break;
 						
-					case 3:
+					case (int)levelEnum.ONE_B:
 						unlockType = (int)modTypeEnum.MONEY_PER_TURN;
 						break;
 
-					case 6:
+					case (int)levelEnum.ONE_D:
 						unlockType = (int)modTypeEnum.BONUS_TILES;
 						break;
 
-					case 8:
+					case (int)levelEnum.ONE_F:
 						unlockType = (int)modTypeEnum.SPAWN_POWERUP;
 						break;
 
-					case 11:
+					case (int)levelEnum.TWO_B:
 						unlockType = (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH;
 						break;
 
-					case 14:
+					case (int)levelEnum.TWO_D:
 						unlockType = (int)modTypeEnum.BASE_TILE_DAMAGE;
 						break;
 
-					case 16:
+					case (int)levelEnum.TWO_F:
 						unlockType = (int)modTypeEnum.BASE_CHAIN_VALUE;
 						break;
 
-					case 19:
+					case (int)levelEnum.THREE_B:
 						unlockType = (int)modTypeEnum.MAX_HEALTH;
 						break;
 
-					case 23:
+					case (int)levelEnum.THREE_E:
 						unlockType = (int)modTypeEnum.TACTICS_COST;
 						break;
 
-					case 27:
+					case (int)levelEnum.FOUR_B:
 						unlockType = (int)modTypeEnum.XP_PER_TURN;
 						break;
 
-					case 31:
+					case (int)levelEnum.FOUR_E:
 						unlockType = (int)modTypeEnum.HOARDING;
 						break;
 
-					case 35:
+					case (int)levelEnum.FIVE_B:
 						unlockType = (int)modTypeEnum.ENEMY_STARTS_WEAKENED;
 						break;
 
-					case 39:
+					case (int)levelEnum.FIVE_E:
 						unlockType = (int)modTypeEnum.BONUS_CREDITS;
 						break;
 
 					// empty space
-					case 5:
-					case 9:
-					case 13:
-					case 17:
-					case 21:
-					case 25:
-					case 29:
-					case 33:
-					case 37:
-					case 41:
+					case (int)levelEnum.ONE_CARDS:
+					case (int)levelEnum.ONE_END:
+					case (int)levelEnum.TWO_CARDS:
+					case (int)levelEnum.TWO_END:
+					case (int)levelEnum.THREE_CARDS:
+					case (int)levelEnum.THREE_END:
+					case (int)levelEnum.FOUR_CARDS:
+					case (int)levelEnum.FOUR_END:
+					case (int)levelEnum.FIVE_CARDS:
+					case (int)levelEnum.FIVE_END:
 						unlockType = 999;
 						break;
 				}
