@@ -601,8 +601,8 @@
 		{
 			// The player's current skill level picks the base cost. The modLevel argument only
 			// picks the discount, and only while mod 4 (Subsidy / cheaper tactics) is active.
-			int retVal = thePlayerScript.GetSkillLevel(type);
-			int bonus = GetBaseSkillUsageCost(type, retVal);
+			int currLevel = thePlayerScript.GetSkillLevel(type);
+			int baseCost = GetBaseSkillUsageCost(type, currLevel);
 
 			if(thePlayerScript.IsModActive((int)modTypeEnum.TACTICS_COST))
 			{
@@ -645,11 +645,11 @@
 
 				// Integer division truncates the discounted cost. A base cost of 26 at 90% gives
 				// 2340 / 100 = 23, and a base cost of 20 at 95% gives 19.
-				return (bonus*percentage)/100;
+				return (baseCost*percentage)/100;
 			}
 			else
 			{
-				return bonus;
+				return baseCost;
 			}
 		}
 		
