@@ -144,9 +144,7 @@
 		
 		public int GetSpriteIDForPowerTokenFx(int lifetime)
 		{
-			int retVal = 17;
-			
-			return retVal;
+			return 17;
 		}
 		
 		/// <summary>
@@ -905,9 +903,7 @@
 			// This uses the player's current level. Call the two-argument overload to preview
 			// another level.
 			int currLevel = thePlayerScript.GetSkillLevel(theType);
-			int retVal = GetSkillPower(theType, currLevel);
-			
-			return retVal;
+			return GetSkillPower(theType, currLevel);
 		}
 		
 		
