@@ -131,7 +131,7 @@ public class TileScript : BaseObjectScript
 	 */
 	public bool IsEnemy()
 	{
-		// Any nonzero enemy type counts as an enemy; a reset stores TILE_TYPE_EMPTY in enemyType,
+		// Any nonzero enemy type counts as an enemy; a reset stores NONE in enemyType,
 		// and this check treats that value as "not an enemy".
 		return _enemyType > 0 ? true : false;
 	}
@@ -200,7 +200,7 @@ public class TileScript : BaseObjectScript
 	 */
 	public bool IsMultiplierTile()
 	{
-		if (type == Constants.TILE_TYPE_SPECIAL_MULTIPLIER)
+		if (type == (int)tileTypeEnum.DOUBLER)
 		{
 			return true;
 		}
@@ -307,7 +307,7 @@ public class TileScript : BaseObjectScript
 
 		// Empty tiles still change chain state and animation above, but get no scale, color or
 		// text change.
-		if (type == Constants.TILE_TYPE_EMPTY) return;
+		if (type == (int)tileTypeEnum.NONE) return;
 		
 		if (isIncluded)
 		{
@@ -573,7 +573,7 @@ public class TileScript : BaseObjectScript
 	
 	public void TriggerFadeIn()
 	{
-		if (type == Constants.TILE_TYPE_EMPTY) return;
+		if (type == (int)tileTypeEnum.NONE) return;
 
 		// Stops any fade that is running so two fades never change alpha together.
 		StopCoroutine("FadeUpdate");
@@ -728,7 +728,7 @@ public class TileScript : BaseObjectScript
 		type = newType;
 		
 		// The type is stored even when out of range; the check only logs an error.
-		if (type < 0 || type >= Constants.NUM_TILE_TYPES)
+		if (type < 0 || type >= (int)tileTypeEnum.MAX_OPTIONS)
 		{
 			Debug.LogError("TileScript.SetTileType(): type out of range");	
 		}
@@ -747,7 +747,7 @@ public class TileScript : BaseObjectScript
 	{
 		if (fxPowerTokenObj != null)
 		{
-			fxPowerTokenObj.startColor = BaseObjectScript.miscFuncs.GetColorForTileType(Constants.TILE_TYPE_POWER_UP_TOKEN);
+			fxPowerTokenObj.startColor = BaseObjectScript.miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 			fxPowerTokenObj.Play();
 		}
 	}
@@ -759,53 +759,53 @@ public class TileScript : BaseObjectScript
 		string animName = string.Empty;
 		switch (type)
 		{
-		case Constants.TILE_TYPE_SPECIAL_ATTACK: 
+		case (int)tileTypeEnum.MISSILE: 
 			animName = "missile_spin";
 			break;
 
-		case Constants.TILE_TYPE_SPECIAL_HEALTH: 
+		case (int)tileTypeEnum.HEALTH: 
 			animName = "health_spin";
 			break;
 			
-		case Constants.TILE_TYPE_SPECIAL_DEFENSE: 
+		case (int)tileTypeEnum.DEFENSE: 
 			animName = "defense_spin";
 			break;
 			
-		case Constants.TILE_TYPE_SPECIAL_COIN: 
+		case (int)tileTypeEnum.MONEY: 
 			animName = "money_spin";
 			break;
 			
-		case Constants.TILE_TYPE_POWER_UP_TOKEN: 
+		case (int)tileTypeEnum.POWER_TOKEN: 
 			// Power-up tokens and multipliers have no spin clip, so they keep their current
 			// sprite.
 			isSpecial = false;
 			break;
 			
-		case Constants.TILE_TYPE_SPECIAL_MULTIPLIER: 
+		case (int)tileTypeEnum.DOUBLER: 
 			isSpecial = false;
 			break;
 			
-		case Constants.TILE_TYPE_CLUB:
+		case (int)tileTypeEnum.CLUB:
 			animName = "club_spin";
 			break;
 			
-		case Constants.TILE_TYPE_DIAMOND:
+		case (int)tileTypeEnum.DIAMOND:
 			animName = "diamond_spin";
 			break;
 			
-		case Constants.TILE_TYPE_HEART:
+		case (int)tileTypeEnum.HEART:
 			animName = "heart_spin";
 			break;
 			
-		case Constants.TILE_TYPE_SPADE:
+		case (int)tileTypeEnum.SPADE:
 			animName = "spade_spin";
 			break;
 			
-		case Constants.TILE_TYPE_X: 
+		case (int)tileTypeEnum.X_TILE: 
 			animName = "x_spin";
 			break;
 			
-		case Constants.TILE_TYPE_O: 
+		case (int)tileTypeEnum.O_TILE: 
 			animName = "o_spin";
 			break;
 
@@ -842,51 +842,51 @@ public class TileScript : BaseObjectScript
 		string animName = string.Empty;
 		switch (type)
 		{
-		case Constants.TILE_TYPE_SPECIAL_ATTACK: 
+		case (int)tileTypeEnum.MISSILE: 
 			animName = "missile_idle";
 			break;
 
-		case Constants.TILE_TYPE_SPECIAL_HEALTH: 
+		case (int)tileTypeEnum.HEALTH: 
 			animName = "health_idle";
 			break;
 			
-		case Constants.TILE_TYPE_SPECIAL_DEFENSE: 
+		case (int)tileTypeEnum.DEFENSE: 
 			animName = "defense_idle";
 			break;
 			
-		case Constants.TILE_TYPE_SPECIAL_COIN: 
+		case (int)tileTypeEnum.MONEY: 
 			animName = "money_idle";
 			break;
 			
-		case Constants.TILE_TYPE_POWER_UP_TOKEN: 
+		case (int)tileTypeEnum.POWER_TOKEN: 
 			isSpecial = false;
 			break;
 			
-		case Constants.TILE_TYPE_SPECIAL_MULTIPLIER: 
+		case (int)tileTypeEnum.DOUBLER: 
 			isSpecial = false;
 			break;
 			
-		case Constants.TILE_TYPE_CLUB:
+		case (int)tileTypeEnum.CLUB:
 			animName = "club_idle";
 			break;
 			
-		case Constants.TILE_TYPE_DIAMOND:
+		case (int)tileTypeEnum.DIAMOND:
 			animName = "diamond_idle";
 			break;
 			
-		case Constants.TILE_TYPE_HEART:
+		case (int)tileTypeEnum.HEART:
 			animName = "heart_idle";
 			break;
 			
-		case Constants.TILE_TYPE_SPADE:
+		case (int)tileTypeEnum.SPADE:
 			animName = "spade_idle";
 			break;
 			
-		case Constants.TILE_TYPE_X: 
+		case (int)tileTypeEnum.X_TILE: 
 			animName = "x_idle";
 			break;
 			
-		case Constants.TILE_TYPE_O: 
+		case (int)tileTypeEnum.O_TILE: 
 			animName = "o_idle";
 			break;
 
@@ -938,8 +938,8 @@ public class TileScript : BaseObjectScript
 		// Puts the tile back in its board cell, undoing any drop or move offset.
 		this.transform.position = BaseObjectScript.theBoardScript.GetTilePosition(GetTileRow(), GetTileCol());
 		
-		this.SetTileType(Constants.TILE_TYPE_EMPTY);
-		enemyType = Constants.TILE_TYPE_EMPTY;
+		this.SetTileType((int)tileTypeEnum.NONE);
+		enemyType = (int)tileTypeEnum.NONE;
 		
 		spriteAnimObj.Stop();
 		spriteAnimObj.scale = new Vector3(BaseObjectScript.theBoardScript.GetTileWidth(), BaseObjectScript.theBoardScript.GetTileWidth(), 1.0f);
@@ -1276,25 +1276,25 @@ public class TileScript : BaseObjectScript
 	{
 		// Cycles attack, health, defense, coin, multiplier and back to attack; any other type is
 		// left as is.
-		if (type == Constants.TILE_TYPE_SPECIAL_ATTACK)
+		if (type == (int)tileTypeEnum.MISSILE)
 		{
-			SetTileType(Constants.TILE_TYPE_SPECIAL_HEALTH);
+			SetTileType((int)tileTypeEnum.HEALTH);
 		}
-		else if (type == Constants.TILE_TYPE_SPECIAL_HEALTH)
+		else if (type == (int)tileTypeEnum.HEALTH)
 		{
-			SetTileType(Constants.TILE_TYPE_SPECIAL_DEFENSE);
+			SetTileType((int)tileTypeEnum.DEFENSE);
 		}
-		else if (type == Constants.TILE_TYPE_SPECIAL_DEFENSE)
+		else if (type == (int)tileTypeEnum.DEFENSE)
 		{
-			SetTileType(Constants.TILE_TYPE_SPECIAL_COIN);
+			SetTileType((int)tileTypeEnum.MONEY);
 		}
-		else if (type == Constants.TILE_TYPE_SPECIAL_COIN)
+		else if (type == (int)tileTypeEnum.MONEY)
 		{
-			SetTileType(Constants.TILE_TYPE_SPECIAL_MULTIPLIER);
+			SetTileType((int)tileTypeEnum.DOUBLER);
 		}
-		else if (type == Constants.TILE_TYPE_SPECIAL_MULTIPLIER)
+		else if (type == (int)tileTypeEnum.DOUBLER)
 		{
-			SetTileType(Constants.TILE_TYPE_SPECIAL_ATTACK);
+			SetTileType((int)tileTypeEnum.MISSILE);
 		}
 		
 		// Update view
