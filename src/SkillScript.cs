@@ -11,7 +11,7 @@ public class SkillScript : BaseObjectScript
 	public tk2dTextMesh textObj_cooldown;				// from Hudtext02
 	public ParticleSystem activationParticleSystem;
 	
-	private int type;									// types defined in DataScript
+	private int type;									// types defined in skillTypeEnum
 	private int rechargeTime;
 	private bool lockColor;
 	private bool _isPressedDown;
@@ -78,11 +78,11 @@ public class SkillScript : BaseObjectScript
 		
 		switch (type)
 		{
-		case DataScript.SKILL_COVERT_OPS:
+		case (int)skillTypeEnum.COLLECT_HEALTH_TILES:
 			// nothing; always usable
 			break;
 			
-		case DataScript.SKILL_VIRUS:
+		case (int)skillTypeEnum.BIOHAZARD:
 			if (theOpponentScript.biohazardTurns > 0)
 			{
 				theBool = false;
@@ -139,7 +139,7 @@ public class SkillScript : BaseObjectScript
 		
 		// On the card tile mode every real skill shows its cost, even if the player has not
 		// activated that skill.
-		if (theBoardScript.IsTileModeCard() && type != DataScript.SKILL_NOTHING)
+		if (theBoardScript.IsTileModeCard() && type != (int)skillTypeEnum.NONE)
 		{
 			canUpdate = true;
 		}
@@ -192,8 +192,8 @@ public class SkillScript : BaseObjectScript
 		
 		switch (type)
 		{
-		case DataScript.SKILL_FRICTION:
-			switch (thePlayerScript.GetSkillLevel(DataScript.SKILL_FRICTION))
+		case (int)skillTypeEnum.CLEAR_ALL_TILES:
+			switch (thePlayerScript.GetSkillLevel((int)skillTypeEnum.CLEAR_ALL_TILES))
 			{
 			case 2:
 				val = 15;
@@ -229,8 +229,8 @@ public class SkillScript : BaseObjectScript
 			}
 			break;
 			
-		case DataScript.SKILL_ADD_BONDS:
-		case DataScript.SKILL_MOVE_AROUND_MONEY:
+		case (int)skillTypeEnum.RADAR_TO_HEALTH:
+		case (int)skillTypeEnum.MONEY_TO_MISSILE:
 			// These two skills always get an 8 turn cooldown, whatever their level.
 			val = 8;
 			break;
@@ -275,8 +275,8 @@ public class SkillScript : BaseObjectScript
 		{
 			switch (type)
 			{
-			case DataScript.SKILL_NUKE:
-				var damageAmountNuke = miscFuncs.GetSkillPower(DataScript.SKILL_NUKE);
+			case (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER:
+				var damageAmountNuke = miscFuncs.GetSkillPower((int)skillTypeEnum.DIRECT_DAMAGE_BOMBER);
 				
 				theBoardScript.StartCoroutine(theBoardScript.LaunchDirectDamageTactic(false, damageAmountNuke, transform.position));
 				
@@ -284,7 +284,7 @@ public class SkillScript : BaseObjectScript
 				activationSuccessful = true;
 				break;
 			
-			case DataScript.SKILL_BONUS:
+			case (int)skillTypeEnum.COLLECT_MISSILE_TILES:
 				if (theBoardScript.PickUpAllTilesOfType(1, transform.position))
 				{
 					theMainScript.PlayThisSound(0, true);
@@ -292,7 +292,7 @@ public class SkillScript : BaseObjectScript
 				}
 				break;
 				
-			case DataScript.SKILL_COVERT_OPS:
+			case (int)skillTypeEnum.COLLECT_HEALTH_TILES:
 				if (theBoardScript.PickUpAllTilesOfType(2, transform.position))
 				{
 					theMainScript.PlayThisSound(1, true);
@@ -300,7 +300,7 @@ public class SkillScript : BaseObjectScript
 				}
 				break;
 				
-			case DataScript.SKILL_MANDATE:
+			case (int)skillTypeEnum.COLLECT_DEFENSE_TILES:
 				if (theBoardScript.PickUpAllTilesOfType(3, transform.position))
 				{
 					theMainScript.PlayThisSound(2, true);
@@ -308,7 +308,7 @@ public class SkillScript : BaseObjectScript
 				}
 				break;
 				
-			case DataScript.SKILL_SEIZURE:
+			case (int)skillTypeEnum.COLLECT_MONEY_TILES:
 				if (theBoardScript.PickUpAllTilesOfType(4, transform.position))
 				{
 					theMainScript.PlayThisSound(3, true);
@@ -319,20 +319,20 @@ public class SkillScript : BaseObjectScript
 			// Airstrike and missile spread hand control to a player prompt and return here. They
 			// skip the charge, the cooldown and every animation below, so the prompt has to charge
 			// for them.
-			case DataScript.SKILL_AIRSTRIKE:
+			case (int)skillTypeEnum.DESTROY_3_X_3:
 				theBoardScript.StartCoroutine("PromptToClear3x3");
 				theMainScript.PlayThisSound(21, true);
 				return;
 				
-			case DataScript.SKILL_MISSILE_SPREAD:
+			case (int)skillTypeEnum.DESTROY_ROW:
 				theBoardScript.StartCoroutine("PromptToClearRow");
 				theMainScript.PlayThisSound(21, true);
 				return;
 				
-			case DataScript.SKILL_COUNTER_INTEL:	// Disrupt Signals
+			case (int)skillTypeEnum.PEACE:	// Disrupt Signals
 				if (theBoardScript.numEnemiesActive > 0)
 				{
-					var damageAmountDisrupt = miscFuncs.GetSkillPower(DataScript.SKILL_COUNTER_INTEL);
+					var damageAmountDisrupt = miscFuncs.GetSkillPower((int)skillTypeEnum.PEACE);
 					
 					theBoardScript.StartCoroutine(theBoardScript.DamageEnemyTiles(transform.position, damageAmountDisrupt));
 					theMainScript.PlayThisSound(21, true);
@@ -340,7 +340,7 @@ public class SkillScript : BaseObjectScript
 				}
 				break;
 				
-			case DataScript.SKILL_ADD_BONDS:	// Redeem Checks
+			case (int)skillTypeEnum.RADAR_TO_HEALTH:	// Redeem Checks
 				if (theBoardScript.CheckIfTileTypeIsOnBoard(3))
 				{
 					theBoardScript.StartCoroutine("ConvertRadarsToHealth", transform.position);
@@ -349,7 +349,7 @@ public class SkillScript : BaseObjectScript
 				}
 				break;
 				
-			case DataScript.SKILL_MOVE_AROUND_MONEY:	// Increase Income
+			case (int)skillTypeEnum.MONEY_TO_MISSILE:	// Increase Income
 				if (theBoardScript.CheckIfTileTypeIsOnBoard(4))
 				{
 					theBoardScript.StartCoroutine("ConvertMoneyToMissiles", transform.position);
@@ -358,19 +358,19 @@ public class SkillScript : BaseObjectScript
 				}
 				break;
 				
-			case DataScript.SKILL_REMOVE_BONDS:
+			case (int)skillTypeEnum.RANDOM_MISSILES:
 				theBoardScript.StartCoroutine("ConvertRandomTilesToMissiles", transform.position);
 				theMainScript.PlayThisSound(21, true);
 				activationSuccessful = true;
 				break;
 				
-			case DataScript.SKILL_VIRUS:
+			case (int)skillTypeEnum.BIOHAZARD:
 				theOpponentScript.ActivateBiohazard(transform.position);
 				theMainScript.PlayThisSound_NormalPitch(1);
 				activationSuccessful = true;
 				break;
 				
-			case DataScript.SKILL_FRICTION:
+			case (int)skillTypeEnum.CLEAR_ALL_TILES:
 				theBoardScript.StartCoroutine("ClearAllTiles");
 				// Only friction turns on the cooldown text object here.
 				textObj_cooldown.gameObject.SetActive(true);
@@ -476,8 +476,8 @@ public class SkillScript : BaseObjectScript
 	{
 		base.ResetObject();
 		
-		// A type of SKILL_NOTHING or lower is a blank slot that cannot be pressed.
-		if (type > DataScript.SKILL_NOTHING)
+		// A type of NONE or lower is a blank slot that cannot be pressed.
+		if (type > (int)skillTypeEnum.NONE)
 		{
 			// Skill/tactic
 			rechargeTime = 0;
@@ -541,8 +541,8 @@ public class SkillScript : BaseObjectScript
 		// Hidden slots keep their renderer on and show the empty-skill sprite and colour instead
 		// of vanishing.
 		meshObj.renderer.enabled = true;
-		meshObj.spriteId = miscFuncs.GetSpriteIDForSkillType(DataScript.SKILL_NOTHING);
-		meshObj.color = miscFuncs.GetColorForSkillType(DataScript.SKILL_NOTHING);
+		meshObj.spriteId = miscFuncs.GetSpriteIDForSkillType((int)skillTypeEnum.NONE);
+		meshObj.color = miscFuncs.GetColorForSkillType((int)skillTypeEnum.NONE);
 		
 		textObj_cost.renderer.enabled = false;
 	}
