@@ -218,7 +218,7 @@ public class CompetitorScript : BaseObjectScript
 		originalMoneySpriteScale = moneySprite.scale;
 		originalHealthMeterScale = healthMeterSprite.scale;
 		originalHealthMeterColor = healthMeterSprite.color;
-		originalHealthOutlineColor = miscFuncs.GetColorForTileType( Tile.Type.HEALTH );
+		originalHealthOutlineColor = miscFuncs.GetColorForTileType( (int)tileTypeEnum.HEALTH );
 		// Starts off screen; Reveal slides it back into place.
 		transform.position = hidePos;							// Hide the player for now
 		healthMax = 50; // Set initial health 
@@ -469,7 +469,7 @@ public class CompetitorScript : BaseObjectScript
 		Vector3 floatPos = marker_health.transform.position;
 		floatPos.x += Random.Range(0.1f,0.3f);
 		theHudScript.AddFloatingText(text, floatPos, 0, 0.8f);
-		Color from = miscFuncs.GetColorForTileType( Tile.Type.HEALTH );
+		Color from = miscFuncs.GetColorForTileType( (int)tileTypeEnum.HEALTH );
 		Color to = new Color(  from.r+0.5f, from.g+0.5f, from.b+0.5f, 1f );
 		theHudScript.SetLastFloatingTextGradients( from, to );
 		theHudScript.SetLastFloatingTextSpeed( new Vector2( 0f, 0.15f ) );
@@ -509,7 +509,7 @@ public class CompetitorScript : BaseObjectScript
 		
 		if( amount > 0 ) { theHudScript.AddFloatingText("+"+amount, floatPos, 0, 0.8f); }
 		else { theHudScript.AddFloatingText(""+amount, floatPos, 0, 0.8f); }
-		Color from = miscFuncs.GetColorForTileType( Tile.Type.XP_RADAR );
+		Color from = miscFuncs.GetColorForTileType( (int)tileTypeEnum.DEFENSE );
 		Color to = new Color(  from.r+0.5f, from.g+0.5f, from.b+0.5f, 1f );
 		theHudScript.SetLastFloatingTextGradients( from, to );
 		theHudScript.SetLastFloatingTextSpeed( new Vector2( 0f, 0.15f ) );
@@ -545,7 +545,7 @@ public class CompetitorScript : BaseObjectScript
 		if( isFull ) 				{ theHudScript.AddFloatingText( "FULL", floatPos, 0, 0.8f); }
 		else if( amount > 0 )		{ theHudScript.AddFloatingText( "+"+amount, floatPos, 0, 0.8f); }
 		else 						{ theHudScript.AddFloatingText(""+amount, floatPos, 0, 0.8f); }
-		Color from = miscFuncs.GetColorForTileType( Tile.Type.MONEY );
+		Color from = miscFuncs.GetColorForTileType( (int)tileTypeEnum.MONEY );
 		Color to = new Color(  from.r+0.5f, from.g+0.5f, from.b+0.5f, 1f );
 		theHudScript.SetLastFloatingTextGradients( from, to );
 		theHudScript.SetLastFloatingTextSpeed( new Vector2( 0f, 0.15f ) );
