@@ -437,7 +437,7 @@ public class PlayerScript_DR : CompetitorScript
 	{
 		base.MyUpdate();
 		
-		if(BaseObjectScript.theMainScript.gameState!=MainScript.GAME_STATE.INGAME)
+		if(BaseObjectScript.theMainScript.gameState!=(int)GAMESTATE.MAIN_GAME)
 			return;
 		
 		// Checked every in-game frame; LevelLost guards on levelEnded so the loss runs once.
