@@ -134,7 +134,7 @@ public class MainParentScript : BaseObjectScript
 
 	public bool IsMainGameActive()
 	{
-		if ( gameState == (int)GAMESTATE.GAME )
+		if ( gameState == (int)GAMESTATE.MAIN_GAME )
 		{
 			return true;
 		}
@@ -143,7 +143,7 @@ public class MainParentScript : BaseObjectScript
 
 	public bool IsMainGameResuming()
 	{
-		if ( gameState == (int)GAMESTATE.RESUMING )
+		if ( gameState == (int)GAMESTATE.RESUME_GAME )
 		{
 			return true;
 		}
@@ -161,7 +161,7 @@ public class MainParentScript : BaseObjectScript
 	}
 
 	/// <summary>
-	/// While paused, only the flag changes; music is left to resume in GoToState(RESUMING).
+	/// While paused, only the flag changes; music is left to resume in GoToState(RESUME_GAME).
 	/// </summary>
 	public void SetMusicEnabled( bool enable )
     {
@@ -313,7 +313,7 @@ public class MainParentScript : BaseObjectScript
             soundVolume = PlayerPrefs.GetFloat("soundVolume");
         }
 
-        gameState = (int)GAMESTATE.MENU;
+        gameState = (int)GAMESTATE.MAIN_MENU;
         musicState = 0;
 
         // audioLoaded turns true only after this coroutine finishes; StartMenuMusic does nothing
@@ -531,7 +531,7 @@ public class MainParentScript : BaseObjectScript
 	{
 		switch( state )
 		{
-		case (int)GAMESTATE.MENU:	//MAIN MENU
+		case (int)GAMESTATE.MAIN_MENU:	//MAIN MENU
 			gameState = state;
 			//Main music loop
             if ( musicEnabled && !musicObj_menus.audio.isPlaying )
@@ -542,13 +542,13 @@ public class MainParentScript : BaseObjectScript
 			mainTimeScale = 1.0f;
 			break;
 		
-		case (int)GAMESTATE.GAME:	//MAIN GAME
+		case (int)GAMESTATE.MAIN_GAME:	//MAIN GAME
 			gameState = state;
 			mainTimeScale = 1.0f;
 			break;
 		
-		case (int)GAMESTATE.INIT_NEW_GAME:	//INITIALIZE A NEW GAME
-			gameState = (int)GAMESTATE.GAME;
+		case (int)GAMESTATE.NEW_GAME:	//INITIALIZE A NEW GAME
+			gameState = (int)GAMESTATE.MAIN_GAME;
             PauseAllMusic();
 			StartRandomGameMusic();
             StartNewGame();
@@ -573,7 +573,7 @@ public class MainParentScript : BaseObjectScript
 			mainTimeScale = 1.0f;
 			break;
 
-		case (int)GAMESTATE.RESUMING:
+		case (int)GAMESTATE.RESUME_GAME:
 			gameState = state;
             // Resumes the track paused by PAUSED or by a fade; it does not pick a new one.
             if ( musicEnabled && !currentSource.isPlaying )
@@ -585,7 +585,7 @@ public class MainParentScript : BaseObjectScript
 
 		// Any unknown state falls back to the menu without touching the music.
 		default:
-			gameState = (int)GAMESTATE.MENU;
+			gameState = (int)GAMESTATE.MAIN_MENU;
 			break;
 		}
 	}
