@@ -145,7 +145,7 @@ public class TileScript : BaseObjectScript
 		bool result = false;
 		
 		// Currently 13, 14, and 15 are enemy tactics
-		if (_enemyType == 13 || _enemyType == 14 || _enemyType == 15)
+		if (_enemyType == (int)tileTypeEnum.POWERUP_BIOHAZARD || _enemyType == (int)tileTypeEnum.POWERUP_BOMBER || _enemyType == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3)
 		{
 			result = true;
 		}
@@ -184,10 +184,10 @@ public class TileScript : BaseObjectScript
 	 */
 	public bool IsPowerUp()
 	{
-		if (type == 13 || 
-		    type == 14 || 
-		    type == 15 || 
-		    type == 16)
+		if (type == (int)tileTypeEnum.POWERUP_BIOHAZARD || 
+		    type == (int)tileTypeEnum.POWERUP_BOMBER || 
+		    type == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3 || 
+		    type == (int)tileTypeEnum.POWERUP_DESTROY_ROW)
 		{
 			return true;
 		}
@@ -1233,7 +1233,7 @@ public class TileScript : BaseObjectScript
 			
 			// The token is tinted with the color for type 11, the token type in the GetTileType
 			// list.
-			spritePowerTokenObj.color = BaseObjectScript.miscFuncs.GetColorForTileType(11);
+			spritePowerTokenObj.color = BaseObjectScript.miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 		}
 	}
 
