@@ -102,7 +102,7 @@ public class SkillScript : BaseObjectScript
 		type = newType;
 		
 		// Valid types are 0 to 12. An out-of-range value is only logged and is kept anyway.
-		if (type < 0 || type >= 13)
+		if (type < 0 || type >= (int)skillTypeEnum.MAX_OPTIONS)
 		{
 			Debug.LogError("TileScript.SetTileType(): type out of range");
 		}
@@ -280,38 +280,38 @@ public class SkillScript : BaseObjectScript
 				
 				theBoardScript.StartCoroutine(theBoardScript.LaunchDirectDamageTactic(false, damageAmountNuke, transform.position));
 				
-				theMainScript.PlayThisSound(0, true);
+				theMainScript.PlayThisSound((int)soundEnum.MISSILE_LAUNCH, true);
 				activationSuccessful = true;
 				break;
 			
 			case (int)skillTypeEnum.COLLECT_MISSILE_TILES:
-				if (theBoardScript.PickUpAllTilesOfType(1, transform.position))
+				if (theBoardScript.PickUpAllTilesOfType((int)tileTypeEnum.MISSILE, transform.position))
 				{
-					theMainScript.PlayThisSound(0, true);
+					theMainScript.PlayThisSound((int)soundEnum.MISSILE_LAUNCH, true);
 					activationSuccessful = true;
 				}
 				break;
 				
 			case (int)skillTypeEnum.COLLECT_HEALTH_TILES:
-				if (theBoardScript.PickUpAllTilesOfType(2, transform.position))
+				if (theBoardScript.PickUpAllTilesOfType((int)tileTypeEnum.HEALTH, transform.position))
 				{
-					theMainScript.PlayThisSound(1, true);
+					theMainScript.PlayThisSound((int)soundEnum.POTION_PICKUP, true);
 					activationSuccessful = true;
 				}
 				break;
 				
 			case (int)skillTypeEnum.COLLECT_DEFENSE_TILES:
-				if (theBoardScript.PickUpAllTilesOfType(3, transform.position))
+				if (theBoardScript.PickUpAllTilesOfType((int)tileTypeEnum.DEFENSE, transform.position))
 				{
-					theMainScript.PlayThisSound(2, true);
+					theMainScript.PlayThisSound((int)soundEnum.RADAR_PICKUP, true);
 					activationSuccessful = true;
 				}
 				break;
 				
 			case (int)skillTypeEnum.COLLECT_MONEY_TILES:
-				if (theBoardScript.PickUpAllTilesOfType(4, transform.position))
+				if (theBoardScript.PickUpAllTilesOfType((int)tileTypeEnum.MONEY, transform.position))
 				{
-					theMainScript.PlayThisSound(3, true);
+					theMainScript.PlayThisSound((int)soundEnum.MONEY_PICKUP, true);
 					activationSuccessful = true;
 				}
 				break;
@@ -321,12 +321,12 @@ public class SkillScript : BaseObjectScript
 			// for them.
 			case (int)skillTypeEnum.DESTROY_3_X_3:
 				theBoardScript.StartCoroutine("PromptToClear3x3");
-				theMainScript.PlayThisSound(21, true);
+				theMainScript.PlayThisSound((int)soundEnum.SKILL_ACTIVATED, true);
 				return;
 				
 			case (int)skillTypeEnum.DESTROY_ROW:
 				theBoardScript.StartCoroutine("PromptToClearRow");
-				theMainScript.PlayThisSound(21, true);
+				theMainScript.PlayThisSound((int)soundEnum.SKILL_ACTIVATED, true);
 				return;
 				
 			case (int)skillTypeEnum.PEACE:	// Disrupt Signals
@@ -335,38 +335,38 @@ public class SkillScript : BaseObjectScript
 					var damageAmountDisrupt = miscFuncs.GetSkillPower((int)skillTypeEnum.PEACE);
 					
 					theBoardScript.StartCoroutine(theBoardScript.DamageEnemyTiles(transform.position, damageAmountDisrupt));
-					theMainScript.PlayThisSound(21, true);
+					theMainScript.PlayThisSound((int)soundEnum.SKILL_ACTIVATED, true);
 					activationSuccessful = true;
 				}
 				break;
 				
 			case (int)skillTypeEnum.RADAR_TO_HEALTH:	// Redeem Checks
-				if (theBoardScript.CheckIfTileTypeIsOnBoard(3))
+				if (theBoardScript.CheckIfTileTypeIsOnBoard((int)tileTypeEnum.DEFENSE))
 				{
 					theBoardScript.StartCoroutine("ConvertRadarsToHealth", transform.position);
-					theMainScript.PlayThisSound(21, true);
+					theMainScript.PlayThisSound((int)soundEnum.SKILL_ACTIVATED, true);
 					activationSuccessful = true;
 				}
 				break;
 				
 			case (int)skillTypeEnum.MONEY_TO_MISSILE:	// Increase Income
-				if (theBoardScript.CheckIfTileTypeIsOnBoard(4))
+				if (theBoardScript.CheckIfTileTypeIsOnBoard((int)tileTypeEnum.MONEY))
 				{
 					theBoardScript.StartCoroutine("ConvertMoneyToMissiles", transform.position);
-					theMainScript.PlayThisSound(21, true);
+					theMainScript.PlayThisSound((int)soundEnum.SKILL_ACTIVATED, true);
 					activationSuccessful = true;
 				}
 				break;
 				
 			case (int)skillTypeEnum.RANDOM_MISSILES:
 				theBoardScript.StartCoroutine("ConvertRandomTilesToMissiles", transform.position);
-				theMainScript.PlayThisSound(21, true);
+				theMainScript.PlayThisSound((int)soundEnum.SKILL_ACTIVATED, true);
 				activationSuccessful = true;
 				break;
 				
 			case (int)skillTypeEnum.BIOHAZARD:
 				theOpponentScript.ActivateBiohazard(transform.position);
-				theMainScript.PlayThisSound_NormalPitch(1);
+				theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN_B);
 				activationSuccessful = true;
 				break;
 				
@@ -374,7 +374,7 @@ public class SkillScript : BaseObjectScript
 				theBoardScript.StartCoroutine("ClearAllTiles");
 				// Only friction turns on the cooldown text object here.
 				textObj_cooldown.gameObject.SetActive(true);
-				theMainScript.PlayThisSound(21, true);
+				theMainScript.PlayThisSound((int)soundEnum.SKILL_ACTIVATED, true);
 				activationSuccessful = true;
 				break;
 			}
@@ -390,7 +390,7 @@ public class SkillScript : BaseObjectScript
 		
 		if (!activationSuccessful)
 		{
-			theMainScript.PlayThisSound(13, true);
+			theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, true);
 		}
 		
 		if (activationSuccessful)
@@ -483,7 +483,7 @@ public class SkillScript : BaseObjectScript
 			rechargeTime = 0;
 			// The cost is recomputed on every reset from the type and mod level 4. The starting
 			// value of 25 is used only if a reset never happens.
-			cost = miscFuncs.GetModifiedSkillUsageCost(type, thePlayerScript.GetModLevel(4));
+			cost = miscFuncs.GetModifiedSkillUsageCost(type, thePlayerScript.GetModLevel((int)modTypeEnum.TACTICS_COST));
 			meshObj.spriteId = miscFuncs.GetSpriteIDForSkillType(type);
 			
 			SetEnabled();
