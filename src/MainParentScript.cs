@@ -60,13 +60,13 @@ public class MainParentScript : BaseObjectScript
 	{
 		difficulty = val;
 
-		if ( difficulty >= 2 )
+		if ( difficulty >= (int)difficultyEnum.MAX_OPTIONS )
 		{
-			difficulty = -1;
+			difficulty = (int)difficultyEnum.EASY;
 		}
-		else if ( difficulty < -1 )
+		else if ( difficulty < (int)difficultyEnum.EASY )
 		{
-			difficulty = 1;
+			difficulty = (int)difficultyEnum.HARD;
 		}
 
 		SaveOptions();
@@ -78,15 +78,15 @@ public class MainParentScript : BaseObjectScript
 	public float GetDifficultyModifier()
 	{
 		float modifier = 1.0f;
-		if ( difficulty == -1 )
+		if ( difficulty == (int)difficultyEnum.EASY )
 		{
 			modifier = 0.5f;
 		}
-		else if ( difficulty == 0 )
+		else if ( difficulty == (int)difficultyEnum.NORMAL )
 		{
 			modifier = 1.0f;
 		}
-		else if ( difficulty == 1)
+		else if ( difficulty == (int)difficultyEnum.HARD)
 		{
 			modifier = 1.5f;
 		}
@@ -96,15 +96,15 @@ public class MainParentScript : BaseObjectScript
 	public string GetDifficultyStringName()
 	{
 		string diffString = string.Empty;
-		if ( difficulty == -1 )
+		if ( difficulty == (int)difficultyEnum.EASY )
 		{
 			diffString = "EASY";
 		}
-		else if ( difficulty == 0 )
+		else if ( difficulty == (int)difficultyEnum.NORMAL )
 		{
 			diffString = "NORMAL";
 		}
-		else if (difficulty == 1)
+		else if (difficulty == (int)difficultyEnum.HARD)
 		{
 			diffString = "HARD";
 		}
@@ -314,7 +314,7 @@ public class MainParentScript : BaseObjectScript
         }
 
         gameState = (int)GAMESTATE.MAIN_MENU;
-        musicState = 0;
+        musicState = (int)MUSICSTATE.MAIN_MENU;
 
         // audioLoaded turns true only after this coroutine finishes; StartMenuMusic does nothing
         // until then.
@@ -645,7 +645,7 @@ public class MainParentScript : BaseObjectScript
 			return;
 		}
 
-		theMainScript.PlayThisSound(4, true);
+		theMainScript.PlayThisSound((int)soundEnum.DAMAGE_ENEMY_TILE, true);
 		damageEnemyTileNoPlayTimer = 1.0f;
 	}
 
@@ -689,23 +689,23 @@ public class MainParentScript : BaseObjectScript
 				float rand = UnityEngine.Random.value;
 				if ( rand > 0.8f )
 				{
-					PlayThisSound_NormalPitch(13);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_EXCEPTIONAL);
 				}
 				else if ( rand > 0.6f )
 				{
-					PlayThisSound_NormalPitch(14);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_MAGNIFICENT);
 				}
 				else if ( rand > 0.4f )
 				{
-					PlayThisSound_NormalPitch(15);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_SMASHING);
 				}
 				else if ( rand > 0.2f )
 				{
-					PlayThisSound_NormalPitch(16);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_WELL_DONE);
 				}
 				else
 				{
-					PlayThisSound_NormalPitch(17);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_WONDERFUL);
 				}
 
 				robotVoiceNoPlayTimer = 1.0f;
@@ -750,19 +750,19 @@ public class MainParentScript : BaseObjectScript
 				float rand = UnityEngine.Random.value;
 				if ( rand > 0.75f )
 				{
-					PlayThisSound_NormalPitch(18);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_INCONVENIENT);
 				}
 				else if ( rand > 0.5f )
 				{
-					PlayThisSound_NormalPitch(19);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_NOT_FAVORABLE);
 				}
 				else if ( rand > 0.25f )
 				{
-					PlayThisSound_NormalPitch(20);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_TERRIBLE);
 				}
 				else
 				{
-					PlayThisSound_NormalPitch(21);
+					PlayThisSound_NormalPitch((int)soundEnum_B.COMPUTER_VOICE_UNFORTUNATE);
 				}
 
 				
