@@ -253,7 +253,7 @@ public class CompetitorScript : BaseObjectScript
 		{
 			yield return new WaitForSeconds( 0.3f );
 			biohazardTurns--;
-			Damage( biohazardDamage, 1 );	// ALWAYS does Damage to health
+			Damage( biohazardDamage, (int)damageTypeEnum.BIOHAZARD );	// ALWAYS does Damage to health
 			PulseBiohazard();
 			yield return new WaitForSeconds( 0.3f );
 		}
@@ -318,7 +318,7 @@ public class CompetitorScript : BaseObjectScript
 		Vector3 floatPos;
 		// Type 1 is biohazard damage, whose number floats from the modifier icon. Other types
 		// jitter around the health marker so repeated hits don't stack on one spot.
-		if( damageType == 1 ) // Biohazard
+		if( damageType == (int)damageTypeEnum.BIOHAZARD ) // Biohazard
 		{
 			floatPos = modifierSprite.transform.position;
 		}
@@ -350,14 +350,14 @@ public class CompetitorScript : BaseObjectScript
 			damageSoundDelayTimer = 0.07f;
 			
 			// Type 4 picks one of two damage sounds at random.
-			if( damageType == 4 ) // Damage caused by Resistance Points
+			if( damageType == (int)damageTypeEnum.EXPLODE ) // Damage caused by Resistance Points
 			{
-				if( Random.value > 0.5f )	{ theMainScript.PlayThisSound( 5, false ); } // Damage sound
-				else 						{ theMainScript.PlayThisSound( 26, false ); } // Damage sound
+				if( Random.value > 0.5f )	{ theMainScript.PlayThisSound( (int)soundEnum.EXPLODE, false ); } // Damage sound
+				else 						{ theMainScript.PlayThisSound( (int)soundEnum.EXPLODE_B, false ); } // Damage sound
 			}
 			else
 			{
-				theMainScript.PlayThisSound( 5, false ); // Damage sound
+				theMainScript.PlayThisSound( (int)soundEnum.EXPLODE, false ); // Damage sound
 			}
 			if( damageParticleSystem != null ) { damageParticleSystem.Play(); }
 			if( animObj != null )
@@ -604,7 +604,7 @@ public class CompetitorScript : BaseObjectScript
 	{
 		// Only types 1 to 5 are accepted. Each spends a flat 100 radar XP without checking the
 		// balance.
-		if( upgradeType <= 0 || upgradeType >= 6 ) { return; }
+		if( upgradeType <= (int)instantUseItemEnum.NONE || upgradeType >= (int)instantUseItemEnum.MAX_OPTIONS ) { return; }
 		
 		GiveRadarXp( -100 );
 		UpdateRadarText();
