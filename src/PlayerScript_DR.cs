@@ -330,8 +330,8 @@ public class PlayerScript_DR : CompetitorScript
 	private void InitModsAndSkills()
 	{
 		// Skill 3 is always unlocked at level 1, on first run and after a full reset.
-		if(GetSkillLevel(3)<1){
-			UnlockSkill(3, false);
+		if(GetSkillLevel((int)skillTypeEnum.COLLECT_MISSILE_TILES)<1){
+			UnlockSkill((int)skillTypeEnum.COLLECT_MISSILE_TILES, false);
 		}
 	}
 	
@@ -450,12 +450,12 @@ public class PlayerScript_DR : CompetitorScript
 	{
 		yield return StartCoroutine( base.AdvanceTurn() );
 		
-		if( BaseObjectScript.thePlayerScript.IsModActive( 3 ) ){
-			GiveMoney(BaseObjectScript.miscFuncs.GetModPower( 3));
+		if( BaseObjectScript.thePlayerScript.IsModActive( (int)modTypeEnum.MONEY_PER_TURN ) ){
+			GiveMoney(BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.MONEY_PER_TURN));
 		}
 		
-		if( BaseObjectScript.thePlayerScript.IsModActive( 7 ) ){
-			GiveRadarXp(BaseObjectScript.miscFuncs.GetModPower( 7));
+		if( BaseObjectScript.thePlayerScript.IsModActive( (int)modTypeEnum.XP_PER_TURN ) ){
+			GiveRadarXp(BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.XP_PER_TURN));
 		}
 		
 		yield return null;
@@ -463,7 +463,7 @@ public class PlayerScript_DR : CompetitorScript
 	
 	public int LaunchBonusTile(int theType, int chainLength, float time, float delay)
 	{
-		if(!BaseObjectScript.thePlayerScript.IsModActive(1))
+		if(!BaseObjectScript.thePlayerScript.IsModActive((int)modTypeEnum.BONUS_TILES))
 			return 0;
 		
 		// Only chains of eight or more earn bonus tiles, and only while mod 1 is active; otherwise
@@ -481,22 +481,22 @@ public class PlayerScript_DR : CompetitorScript
 		int floatingTextColorType = 0;
 		
 		switch (theType) {
-			case 1:
+			case (int)tileTypeEnum.MISSILE:
 				destPos = marker_mainTargetPos.transform.position;
 				targetPos = BaseObjectScript.theOpponentScript.transform.position;
 				floatingTextColorType = 1;
 				break;
-			case 2:
+			case (int)tileTypeEnum.HEALTH:
 				destPos = marker_mainTargetPos.transform.position;
 				targetPos = BaseObjectScript.thePlayerScript.marker_health.transform.position;
 				floatingTextColorType = 4;
 				break;
-			case 3:
+			case (int)tileTypeEnum.DEFENSE:
 				destPos = marker_mainTargetPos.transform.position;
 				targetPos = BaseObjectScript.thePlayerScript.defenseXpAnimSprite.transform.position;
 				floatingTextColorType = 3;
 				break;
-			case 4:
+			case (int)tileTypeEnum.MONEY:
 				destPos = marker_mainTargetPos.transform.position;
 				targetPos = BaseObjectScript.thePlayerScript.textMesh_money.transform.position;
 				floatingTextColorType = 2;
@@ -508,7 +508,7 @@ public class PlayerScript_DR : CompetitorScript
 		{
 			// Chain length times mod power as a percent, rounded up: a chain of 10 with power 25
 			// gives 2.5, so 3 tiles launch.
-			float numTiles = ((float)chainLength * BaseObjectScript.miscFuncs.GetModPower(1)) / 100;
+			float numTiles = ((float)chainLength * BaseObjectScript.miscFuncs.GetModPower((int)modTypeEnum.BONUS_TILES)) / 100;
 			numToLaunch = Mathf.CeilToInt(numTiles);
 			
 			for(int i=0;i<numToLaunch;i++){
@@ -621,35 +621,35 @@ public class PlayerScript_DR : CompetitorScript
 		float phase3Time = 0.2f;
 		
 		switch(theType){
-			case 1: // Direct Damage Tactic
+			case (int)instantUseItemEnum.DAMAGE: // Direct Damage Tactic
 				StartCoroutine( BaseObjectScript.theBoardScript.LaunchDirectDamageTactic( false, power, startPos ) );
 				dontPlaySound = true;
 				break;
-			case 2: // Heal 
-				BaseObjectScript.theObjectsControllerScript.SpawnSkillActivationFX( startPos, targetingCameraPos, 4, phase1Time, phase2Time, phase3Time );
+			case (int)instantUseItemEnum.HEALTH: // Heal 
+				BaseObjectScript.theObjectsControllerScript.SpawnSkillActivationFX( startPos, targetingCameraPos, (int)skillTypeEnum.COLLECT_HEALTH_TILES, phase1Time, phase2Time, phase3Time );
 				// The heal lands only when the effect arrives, after the three phase times add up
 				// to one second.
 				BaseObjectScript.thePlayerScript.StartCoroutine( GiveHealth( power, phase1Time+phase2Time+phase3Time ) );
 				
 				dontPlaySound = true;
 				break;
-			case 3: // +$
+			case (int)instantUseItemEnum.MONEY: // +$
 				targetingCameraPos = moneySprite.transform.position;
-				BaseObjectScript.theObjectsControllerScript.SpawnSkillActivationFX( startPos, targetingCameraPos, 6, phase1Time, phase2Time, phase3Time );
+				BaseObjectScript.theObjectsControllerScript.SpawnSkillActivationFX( startPos, targetingCameraPos, (int)skillTypeEnum.COLLECT_MONEY_TILES, phase1Time, phase2Time, phase3Time );
 				BaseObjectScript.thePlayerScript.StartCoroutine( GiveMoney( power, phase1Time+phase2Time+phase3Time )  );
 				
 				dontPlaySound = true;
 				break;
-			case 5: // Change Top Row To Grenades (Lethal Tile 2)
+			case (int)instantUseItemEnum.DESTROY_3_X_3: // Change Top Row To Grenades (Lethal Tile 2)
 				StartCoroutine( BaseObjectScript.theBoardScript.ChangeTopRowToGrenades( startPos ) );
 				dontPlaySound = true;
 				break;
-			case 4: // *Bomb Enemy Tiles
+			case (int)instantUseItemEnum.PEACE: // *Bomb Enemy Tiles
 				StartCoroutine( BaseObjectScript.theBoardScript.DamageEnemyTiles( startPos, power ) );
 				dontPlaySound = true;
 				break;
 			default:
-				soundToCall = 13;//invalid item
+				soundToCall = (int)soundEnum.COMP_ERR;//invalid item
 				break;
 		}
 		
@@ -677,9 +677,9 @@ public class PlayerScript_DR : CompetitorScript
 	
 	public void GiveCardMoney(int numCardTilesCleared, float time, float delay)
 	{
-		int numGiven = BaseObjectScript.thePlayerScript.LaunchBonusTile(4, numCardTilesCleared, time, delay);
-		if(BaseObjectScript.thePlayerScript.IsModActive( 2 ))
-			numGiven += BaseObjectScript.miscFuncs.GetModPower( 2 );
+		int numGiven = BaseObjectScript.thePlayerScript.LaunchBonusTile((int)tileTypeEnum.MONEY, numCardTilesCleared, time, delay);
+		if(BaseObjectScript.thePlayerScript.IsModActive( (int)modTypeEnum.BASE_CHAIN_VALUE ))
+			numGiven += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.BASE_CHAIN_VALUE );
 		
 		// Half of the base tiles plus the bonus, rounded down by integer division: 5 cleared and 3
 		// extra give 4.
@@ -700,11 +700,11 @@ public class PlayerScript_DR : CompetitorScript
 	{
 		int num = base.GiveHealth(amount);
 
-		if(num > 0 && IsModActive( 9 ))
+		if(num > 0 && IsModActive( (int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH ))
 		{
 			// Mod 9 turns a percentage of the health actually gained into money, rounded up: 7
 			// health at power 30 gives 2.1, so 3 money. No money when nothing was healed.
-			float modAmount = (float)num * BaseObjectScript.miscFuncs.GetModPower(9) * 0.01f;
+			float modAmount = (float)num * BaseObjectScript.miscFuncs.GetModPower((int)modTypeEnum.MONEY_INSTEAD_OF_HEALTH) * 0.01f;
 			int cashAmount = Mathf.CeilToInt(modAmount);
 			
 			GiveMoney(cashAmount);
@@ -719,35 +719,35 @@ public class PlayerScript_DR : CompetitorScript
 		int trueGiven = 1;
 		
 		switch(awardType){
-			case 1:
+			case (int)tileTypeEnum.MISSILE:
 				break;
-			case 2:
+			case (int)tileTypeEnum.HEALTH:
 				// Health received is the base amount, plus any bonus tiles launched, plus the flat
 				// mod 2 power.
 				trueGiven = amount + BaseObjectScript.thePlayerScript.LaunchBonusTile(awardType, amount, time, delay);
-				if(BaseObjectScript.thePlayerScript.IsModActive( 2 ))
-					trueGiven += BaseObjectScript.miscFuncs.GetModPower( 2 );
+				if(BaseObjectScript.thePlayerScript.IsModActive( (int)modTypeEnum.BASE_CHAIN_VALUE ))
+					trueGiven += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.BASE_CHAIN_VALUE );
 				
 				GiveHealth(trueGiven);
 				break;
-			case 3:
+			case (int)tileTypeEnum.DEFENSE:
 				trueGiven = amount;
 				// The base amount is scaled by GiveModifiedRadarXp, but the bonus tiles and mod 2
 				// power below are given unscaled.
 				GiveModifiedRadarXp(trueGiven);
 				
 				int anim = BaseObjectScript.thePlayerScript.LaunchBonusTile(awardType, amount, time, delay);
-				if(BaseObjectScript.thePlayerScript.IsModActive( 2 ))
-					anim += BaseObjectScript.miscFuncs.GetModPower( 2 );
+				if(BaseObjectScript.thePlayerScript.IsModActive( (int)modTypeEnum.BASE_CHAIN_VALUE ))
+					anim += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.BASE_CHAIN_VALUE );
 				
 				if(anim>0)
 					GiveRadarXp(anim);
 				
 				break;
-			case 4:
+			case (int)tileTypeEnum.MONEY:
 				trueGiven = amount + BaseObjectScript.thePlayerScript.LaunchBonusTile(awardType, amount, time, delay);
-				if(BaseObjectScript.thePlayerScript.IsModActive( 2 ))
-					trueGiven += BaseObjectScript.miscFuncs.GetModPower( 2 );
+				if(BaseObjectScript.thePlayerScript.IsModActive( (int)modTypeEnum.BASE_CHAIN_VALUE ))
+					trueGiven += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.BASE_CHAIN_VALUE );
 				
 				GiveMoney(trueGiven);
 				break;
@@ -757,7 +757,7 @@ public class PlayerScript_DR : CompetitorScript
 	public override void GiveModifiedRadarXp(int amount)
 	{
 		// Level 1 grants radar XP unscaled.
-		if(BaseObjectScript.theHudScript.GetCurrentLevelNum()==1){
+		if(BaseObjectScript.theHudScript.GetCurrentLevelNum()==(int)levelEnum.TUTORIAL_A){
 			GiveRadarXp(amount);
 		}
 		else{
@@ -801,10 +801,10 @@ public class PlayerScript_DR : CompetitorScript
 		
 		// Mod 12 adds its power to both money and radar XP after any restore, so a restored battle
 		// also gets the bonus.
-		if( IsModActive ( 12 ) )
+		if( IsModActive ( (int)modTypeEnum.HOARDING ) )
 		{
-			money += BaseObjectScript.miscFuncs.GetModPower( 12 );
-			xp_radars += BaseObjectScript.miscFuncs.GetModPower( 12 );
+			money += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.HOARDING );
+			xp_radars += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.HOARDING );
 			
 			UpdateRadarText();
 		}
@@ -835,8 +835,8 @@ public class PlayerScript_DR : CompetitorScript
 		// Every level past 1 on any skill or mod adds 3 max health.
 		healthMax += (GetNumUpgrades()*3);
 		
-		if(IsModActive(5)){
-			healthMax += BaseObjectScript.miscFuncs.GetModPower(5);
+		if(IsModActive((int)modTypeEnum.MAX_HEALTH)){
+			healthMax += BaseObjectScript.miscFuncs.GetModPower((int)modTypeEnum.MAX_HEALTH);
 		}
 		
 		health = healthMax;
