@@ -100,12 +100,12 @@ public class OpponentScript_DR : CompetitorScript
 	{
 		base.Start();
 		SetDefaultTileStats();
-		borderSprite.color = BaseObjectScript.miscFuncs.GetColorForTileType(11);
+		borderSprite.color = BaseObjectScript.miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 		// The counter is switched on only to set its colours, then hidden until UpdateCardText
 		// shows it on card levels.
 		cardCounterSprite.gameObject.SetActive(true);
 		cardCounterText.gameObject.SetActive(true);
-		cardCounterSprite.color = BaseObjectScript.miscFuncs.GetColorForTileType(11);
+		cardCounterSprite.color = BaseObjectScript.miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 		cardCounterText.color = Color.white;
 		cardCounterText.color2 = Color.white;
 		cardCounterSprite.gameObject.SetActive(false);
@@ -115,7 +115,7 @@ public class OpponentScript_DR : CompetitorScript
 	public override void MyUpdate()
 	{
 		base.MyUpdate();
-		if (BaseObjectScript.theMainScript.gameState != 1)
+		if (BaseObjectScript.theMainScript.gameState != (int)GAMESTATE.MAIN_GAME)
 		{
 			return;
 		}
@@ -147,7 +147,7 @@ public class OpponentScript_DR : CompetitorScript
 		if (result)
 		{
 			BaseObjectScript.theObjectsControllerScript.theGlobeObj.ActivateWhiteFx(damage);
-			if (damageType == 4)
+			if (damageType == (int)damageTypeEnum.EXPLODE)
 			{
 				BaseObjectScript.theObjectsControllerScript.theGlobeObj.PunchScale(damage);
 			}
@@ -165,7 +165,7 @@ public class OpponentScript_DR : CompetitorScript
 			if (BaseObjectScript.theHudScript.IsEndlessLevel())
 			{
 				StartCoroutine("SetupNextEndlessEnemy");
-				BaseObjectScript.theMainScript.PlayThisSound(27, 1f);
+				BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.QUICK_LAUNCH, 1f);
 			}
 			else
 			{
@@ -246,15 +246,15 @@ public class OpponentScript_DR : CompetitorScript
 
 	private void ActivateTileMode()
 	{
-		int mode = 0;
+		int mode = (int)tileModeEnum.REGULAR;
 		switch (BaseObjectScript.theHudScript.GetCurrentLevelNum())
 		{
-		case 5:
-		case 13:
-		case 21:
-		case 29:
-		case 37:
-			mode = 1;
+		case (int)levelEnum.ONE_CARDS:
+		case (int)levelEnum.TWO_CARDS:
+		case (int)levelEnum.THREE_CARDS:
+		case (int)levelEnum.FOUR_CARDS:
+		case (int)levelEnum.FIVE_CARDS:
+			mode = (int)tileModeEnum.CARD;
 			break;
 		}
 		BaseObjectScript.theBoardScript.SetTileMode(mode);
@@ -265,19 +265,19 @@ public class OpponentScript_DR : CompetitorScript
 		int result = 99;
 		switch (BaseObjectScript.theHudScript.GetCurrentLevelNum())
 		{
-		case 5:
+		case (int)levelEnum.ONE_CARDS:
 			result = 8;
 			break;
-		case 13:
+		case (int)levelEnum.TWO_CARDS:
 			result = 12;
 			break;
-		case 21:
+		case (int)levelEnum.THREE_CARDS:
 			result = 16;
 			break;
-		case 29:
+		case (int)levelEnum.FOUR_CARDS:
 			result = 20;
 			break;
-		case 37:
+		case (int)levelEnum.FIVE_CARDS:
 			result = 20;
 			break;
 		}
@@ -287,14 +287,14 @@ public class OpponentScript_DR : CompetitorScript
 	private void SetDefaultTileStats()
 	{
 		int currentLevelNum = BaseObjectScript.theHudScript.GetCurrentLevelNum();
-		if (BaseObjectScript.theHudScript.GetCurrentLevelNum() == 44)
+		if (BaseObjectScript.theHudScript.GetCurrentLevelNum() == (int)levelEnum.ENDLESS_POINTS)
 		{
 			// Endless level 44 maps the challenge level onto the normal level tables. Integer
 			// maths: challenge 3 gives 5 + 12/3 = 9, and challenge 4 gives 5 + 16/3 = 10. Level 45
 			// climbs one table level per challenge.
 			currentLevelNum = 5 + 4 * currentChallengeLevel / 3;
 		}
-		else if (BaseObjectScript.theHudScript.GetCurrentLevelNum() == 45)
+		else if (BaseObjectScript.theHudScript.GetCurrentLevelNum() == (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT)
 		{
 			currentLevelNum = 5 + currentChallengeLevel;
 		}
@@ -502,19 +502,19 @@ public class OpponentScript_DR : CompetitorScript
 
 	private void SetMaxHealth(int levelNum)
 	{
-		if (levelNum == 1)
+		if (levelNum == (int)levelEnum.TUTORIAL_A)
 		{
 			healthMax = 20;
 		}
-		else if (levelNum == 2)
+		else if (levelNum == (int)levelEnum.ONE_A)
 		{
 			healthMax = 30;
 		}
-		else if (levelNum == 42)
+		else if (levelNum == (int)levelEnum.FINALE_A)
 		{
 			healthMax = 200;
 		}
-		else if (levelNum == 44 || levelNum == 45)
+		else if (levelNum == (int)levelEnum.ENDLESS_POINTS || levelNum == (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT)
 		{
 			// In endless mode, health equals the challenge level, so it has to be incremented
 			// before SetLevelStats runs.
@@ -531,7 +531,7 @@ public class OpponentScript_DR : CompetitorScript
 		}
 		// The difficulty scale applies only outside endless mode, which has its own rise over
 		// turns.
-		if (BaseObjectScript.theMainScript.difficulty >= 1 && !BaseObjectScript.theHudScript.IsEndlessLevel())
+		if (BaseObjectScript.theMainScript.difficulty >= (int)difficultyEnum.HARD && !BaseObjectScript.theHudScript.IsEndlessLevel())
 		{
 			healthMax = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * (float)healthMax);
 		}
@@ -550,7 +550,7 @@ public class OpponentScript_DR : CompetitorScript
 		SetMaxHealth(BaseObjectScript.theHudScript.GetCurrentLevelNum());
 		// The real level 1 clears every spawn table here. The tutorial enables attacks through
 		// SetupMissilesForLevelOne.
-		if (BaseObjectScript.theHudScript.GetCurrentLevelNum() == 1)
+		if (BaseObjectScript.theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A)
 		{
 			maxStartingEnemyTiles = 0;
 			maxEnemyTiles = 0;
@@ -600,22 +600,22 @@ public class OpponentScript_DR : CompetitorScript
 		int result = 0;
 		switch (BaseObjectScript.theHudScript.GetCurrentLevelNum())
 		{
-		case 9:
+		case (int)levelEnum.ONE_END:
 			result = 30;
 			break;
-		case 17:
+		case (int)levelEnum.TWO_END:
 			result = 30;
 			break;
-		case 25:
+		case (int)levelEnum.THREE_END:
 			result = 35;
 			break;
-		case 33:
+		case (int)levelEnum.FOUR_END:
 			result = 40;
 			break;
-		case 41:
+		case (int)levelEnum.FIVE_END:
 			result = 45;
 			break;
-		case 42:
+		case (int)levelEnum.FINALE_A:
 			result = 50;
 			break;
 		default:
@@ -653,9 +653,9 @@ public class OpponentScript_DR : CompetitorScript
 	{
 		int potency = GetPotencyForEnemyType(theType, lifetime);
 		int result = 0;
-		if (BaseObjectScript.thePlayerScript.IsModActive(6))
+		if (BaseObjectScript.thePlayerScript.IsModActive((int)modTypeEnum.ENEMY_STARTS_WEAKENED))
 		{
-			int modLevel = BaseObjectScript.thePlayerScript.GetModLevel(6);
+			int modLevel = BaseObjectScript.thePlayerScript.GetModLevel((int)modTypeEnum.ENEMY_STARTS_WEAKENED);
 			int percent = 0;
 			switch (modLevel)
 			{
@@ -860,7 +860,7 @@ public class OpponentScript_DR : CompetitorScript
 	public override void ActivateBiohazard(Vector3 startPos = default(Vector3))
 	{
 		base.ActivateBiohazard(startPos);
-		switch (BaseObjectScript.thePlayerScript.GetSkillLevel(11))
+		switch (BaseObjectScript.thePlayerScript.GetSkillLevel((int)skillTypeEnum.BIOHAZARD))
 		{
 		case 2:
 			biohazardTurns = 4;
@@ -890,7 +890,7 @@ public class OpponentScript_DR : CompetitorScript
 			biohazardTurns = 3;
 			break;
 		}
-		biohazardDamage = BaseObjectScript.miscFuncs.GetSkillPower(11);
+		biohazardDamage = BaseObjectScript.miscFuncs.GetSkillPower((int)skillTypeEnum.BIOHAZARD);
 	}
 
 	public void UpdateCardText()
