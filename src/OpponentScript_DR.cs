@@ -743,11 +743,11 @@ public class OpponentScript_DR : CompetitorScript
 		{
 			if (money >= 100)
 			{
-				return 1;
+				return (int)tileTypeEnum.MISSILE;
 			}
 			if (xp_radars >= 100)
 			{
-				result = 14;
+				result = (int)tileTypeEnum.POWERUP_BOMBER;
 				return result;
 			}
 		}
@@ -763,7 +763,7 @@ public class OpponentScript_DR : CompetitorScript
 				float activeEnemiesPenalty = (float)(-BaseObjectScript.theBoardScript.numEnemiesActive) * 0.085f;
 				float tilesSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.tilesSinceEnemySpawn * 0.015f;
 				float turnsSinceSpawnBonus = 0f;
-				tileType = 1;
+				tileType = (int)tileTypeEnum.MISSILE;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
 					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyMissileSpawn * 0.1f;
@@ -775,7 +775,7 @@ public class OpponentScript_DR : CompetitorScript
 						result = tileType;
 					}
 				}
-				tileType = 2;
+				tileType = (int)tileTypeEnum.HEALTH;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
 					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyHealthSpawn * 0.1f;
@@ -787,7 +787,7 @@ public class OpponentScript_DR : CompetitorScript
 				}
 				// The order is attack, healing, money, defence; the first type that passes wins,
 				// so later types only get the fills the earlier ones reject.
-				tileType = 4;
+				tileType = (int)tileTypeEnum.MONEY;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
 					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyMoneySpawn * 0.1f;
@@ -797,7 +797,7 @@ public class OpponentScript_DR : CompetitorScript
 						result = tileType;
 					}
 				}
-				tileType = 3;
+				tileType = (int)tileTypeEnum.DEFENSE;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
 					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyDefenseSpawn * 0.1f;
@@ -812,16 +812,16 @@ public class OpponentScript_DR : CompetitorScript
 					BaseObjectScript.theBoardScript.tilesSinceEnemySpawn = 0;
 					switch (result)
 					{
-					case 1:
+					case (int)tileTypeEnum.MISSILE:
 						BaseObjectScript.theBoardScript.turnsSinceEnemyMissileSpawn = 0;
 						break;
-					case 2:
+					case (int)tileTypeEnum.HEALTH:
 						BaseObjectScript.theBoardScript.turnsSinceEnemyHealthSpawn = 0;
 						break;
-					case 3:
+					case (int)tileTypeEnum.DEFENSE:
 						BaseObjectScript.theBoardScript.turnsSinceEnemyDefenseSpawn = 0;
 						break;
-					case 4:
+					case (int)tileTypeEnum.MONEY:
 						BaseObjectScript.theBoardScript.turnsSinceEnemyMoneySpawn = 0;
 						break;
 					}
@@ -848,9 +848,9 @@ public class OpponentScript_DR : CompetitorScript
 				UpdateCardText();
 				// Card levels never spawn healing tiles; the pick becomes attack but still uses up
 				// a card.
-				if (result == 2)
+				if (result == (int)tileTypeEnum.HEALTH)
 				{
-					result = 1;
+					result = (int)tileTypeEnum.MISSILE;
 				}
 			}
 		}
