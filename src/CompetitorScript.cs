@@ -443,18 +443,18 @@ public class CompetitorScript : BaseObjectScript
 	/// </summary>
 	public virtual int GiveHealth(int amount) 
 	{
-		int newHealth = 0;
+		int overflow = 0;
 		
 		// Check if we are at max health, then we need overflow instead of just incrementing
 		bool notFull = ( health < healthMax ) ? true : false;
 		
-		// Increment and set newHealth
+		// Increment and set overflow
 		health += amount;
 		
 		// Clamp health
 		if( health > healthMax )
 		{
-			newHealth = health - healthMax;
+			overflow = health - healthMax;
 			health = healthMax;
 		}
 		
@@ -474,7 +474,7 @@ public class CompetitorScript : BaseObjectScript
 		theHudScript.SetLastFloatingTextGradients( from, to );
 		theHudScript.SetLastFloatingTextSpeed( new Vector2( 0f, 0.15f ) );
 		
-		return newHealth;
+		return overflow;
 	}
 	public IEnumerator GiveRadarXp( int amount, float delay )
 	{

@@ -736,12 +736,12 @@ public class PlayerScript_DR : CompetitorScript
 				// power below are given unscaled.
 				GiveModifiedRadarXp(trueGiven);
 				
-				int anim = BaseObjectScript.thePlayerScript.LaunchBonusTile(awardType, amount, time, delay);
+				int bonusGiven = BaseObjectScript.thePlayerScript.LaunchBonusTile(awardType, amount, time, delay);
 				if(BaseObjectScript.thePlayerScript.IsModActive( (int)modTypeEnum.BASE_CHAIN_VALUE ))
-					anim += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.BASE_CHAIN_VALUE );
+					bonusGiven += BaseObjectScript.miscFuncs.GetModPower( (int)modTypeEnum.BASE_CHAIN_VALUE );
 				
-				if(anim>0)
-					GiveRadarXp(anim);
+				if(bonusGiven>0)
+					GiveRadarXp(bonusGiven);
 				
 				break;
 			case (int)tileTypeEnum.MONEY:

@@ -74,7 +74,7 @@ public class SkillScript : BaseObjectScript
 	/// </summary>
 	public bool CheckIfTypeIsUsable()
 	{
-		var theBool = true;
+		var isUsable = true;
 		
 		switch (type)
 		{
@@ -85,7 +85,7 @@ public class SkillScript : BaseObjectScript
 		case (int)skillTypeEnum.BIOHAZARD:
 			if (theOpponentScript.biohazardTurns > 0)
 			{
-				theBool = false;
+				isUsable = false;
 			}
 			break;
 			
@@ -93,7 +93,7 @@ public class SkillScript : BaseObjectScript
 			break;
 		}
 		
-		return theBool;
+		return isUsable;
 	}
 	
 	
@@ -432,9 +432,9 @@ public class SkillScript : BaseObjectScript
 			
 			// Read after the availability check. If the press succeeded but funds ran out, this
 			// gives the grey disabled colour.
-			var originalColor3 = GetMeshColor();
+			var meshColor = GetMeshColor();
 			ht = iTween.Hash("from", newColor,
-						"to", originalColor3,
+						"to", meshColor,
 						"time", 0.30f,
 						"delay", 0.10f,
 						"easeType", "easeInQuad",

@@ -410,11 +410,11 @@ public class TileScript : BaseObjectScript
 		UpdatePotencyText(0);
 	}
 	
-	public void UpdatePotencyText(int potencyDecuction)
+	public void UpdatePotencyText(int potencyDeduction)
 	{
 		// Shows the potency reduced by the deduction, e.g. 7 with a deduction of 3 shows 4;
 		// whether it shows at all depends on the full potency.
-		int displayPotency = potency - potencyDecuction;
+		int displayPotency = potency - potencyDeduction;
 		
 		// Decided to show all potency numbers for all tiles
 		bool doShowPotencyText = true;
