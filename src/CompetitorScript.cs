@@ -232,7 +232,7 @@ public class CompetitorScript : BaseObjectScript
 		if( damageSoundDelayTimer > 0f ) { damageSoundDelayTimer -= Time.deltaTime; }
 		
 		// If near death, then do a transition animation between normal and red
-		if( (float)health/(float)healthMax < 0.3f )
+		if( (float)health/healthMax < 0.3f )
 		{
 			float lerpAmt = theHudScript.curve_zeroOneZero.Evaluate( theHudScript.halfSecondCurveTimer );
 			healthOutlineSprite.color = ( lerpAmt * Color.red) + ( (1f - lerpAmt) * originalHealthOutlineColor );
@@ -404,7 +404,7 @@ public class CompetitorScript : BaseObjectScript
 		{
 			// The meter width is original width times the health fraction, e.g. 25 of 50 halves
 			// it. A healthMax of 0 would divide by zero.
-			float healthPercent = (float)GetHealth() / (float)GetHealthMax();
+			float healthPercent = (float)GetHealth() / GetHealthMax();
 			
 			Vector3 newScale = originalHealthMeterScale;
 			newScale.x *= healthPercent;

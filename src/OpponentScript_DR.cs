@@ -533,7 +533,7 @@ public class OpponentScript_DR : CompetitorScript
 		// turns.
 		if (BaseObjectScript.theMainScript.difficulty >= (int)difficultyEnum.HARD && !BaseObjectScript.theHudScript.IsEndlessLevel())
 		{
-			healthMax = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * (float)healthMax);
+			healthMax = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * healthMax);
 		}
 	}
 
@@ -696,11 +696,11 @@ public class OpponentScript_DR : CompetitorScript
 		}
 		if (!BaseObjectScript.theHudScript.IsEndlessLevel())
 		{
-			result = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * (float)result);
+			result = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * result);
 		}
 		// The turn modifier applies last and truncates. Example: 18 * 1.075 = 19.35, which becomes
 		// 19.
-		result = (int)((float)result * increasingDifficultyForTurnsModifier);
+		result = (int)(result * increasingDifficultyForTurnsModifier);
 		return result;
 	}
 

@@ -763,7 +763,7 @@ public class PlayerScript_DR : CompetitorScript
 		else{
 			// Each instant-use item spent cuts the multiplier by 0.33, from 4 down to 2.02 at the
 			// cap of six; 10 XP after two items gives floor(10 * 3.34) = 33.
-			float fAmount = ((float)amount) * (4f - ((float)numInstantUseItemsUsed) * 0.33f);
+			float fAmount = amount * (4f - numInstantUseItemsUsed * 0.33f);
 			int iAmount = Mathf.FloorToInt(fAmount);
 			GiveRadarXp(iAmount);
 		}
