@@ -33,26 +33,9 @@ public class HUDScript_DR : HUDParentScript_DR
     private int currentEnemyNum = 0;    // Should be between 0 and 6
     
     // ------ MENU STATE NUMBERS -----
-    public const int MENU_INTRO = (int)menuEnum.INTRO;
-    public const int MENU_MAIN = (int)menuEnum.MAIN;
-    public const int MENU_LEVEL_SELECT = (int)menuEnum.LEVELSELECT_STORY_A;
-    public const int MENU_CHALLENGE = (int)menuEnum.LEVELSELECT_CHALLENGES;
-    public const int MENU_OPTIONS = (int)menuEnum.OPTIONS;
-    public const int MENU_ABOUT = (int)menuEnum.ABOUT;
-    public const int MENU_PAUSE = (int)menuEnum.PAUSED;
-    public const int MENU_STATS = (int)menuEnum.STATS;
-    public const int MENU_LEVEL_END = (int)menuEnum.END_SCREEN;
-    public const int MENU_STORY = (int)menuEnum.STORY;
-    public const int MENU_TOOLTIP = (int)menuEnum.TOOLTIP;
-    public const int MENU_DEFENSE = (int)menuEnum.UPGRADE_DEFENSE;
-    public const int MENU_DESTROY_3x3 = (int)menuEnum.DESTROY_3x3;
-    public const int MENU_DESTROY_ROW_STACK = (int)menuEnum.DESTROY_ROW;
-    public const int MENU_IAP_POPUP = (int)menuEnum.RAM_DOUBLER_POPUP;
-    public const int MENU_RAM_STORE = (int)menuEnum.RAM_STORE;
-    public const int MENU_RESET_GAME = (int)menuEnum.DELETE_DATA;
     private int currentLevelNum = 0;    // Stores number of the current level being played. First level is 1. Zero is empty.
     private int nextLevelToStart = 1;   // Stores the next level for either a Play Again or moving to next level
-    private int currentMenu = HUDScript_DR.MENU_INTRO;
+    private int currentMenu = (int)menuEnum.INTRO;
     private int nextMenu = 0;           // At the end of a menu animation we need to know which screen to spawn next.
     private int currentButtonSet = 0;    // ComputeEscapeKey(), IAB workspace
     private int helpMenu = 1;
@@ -140,12 +123,12 @@ public class HUDScript_DR : HUDParentScript_DR
     public int GetCurrentStoryNum()             { return currentStoryNum; }
     public bool IsStatScreenActive()            { return (currentMenu == 9) ? true : false; }
     public bool IsAnyMenuActive()               { return (currentMenu > 0) ? true : false; }
-    public bool IsPauseMenuActive()             { return (currentMenu == HUDScript_DR.MENU_PAUSE) ? true : false; }
-    public bool IsUpgradeMenuActive()           { return (currentMenu == HUDScript_DR.MENU_DEFENSE) ? true : false; } 
+    public bool IsPauseMenuActive()             { return (currentMenu == (int)menuEnum.PAUSED) ? true : false; }
+    public bool IsUpgradeMenuActive()           { return (currentMenu == (int)menuEnum.UPGRADE_DEFENSE) ? true : false; } 
 
     public bool IsOnEndScreen()
     {
-        if (currentMenu == HUDScript_DR.MENU_LEVEL_END || nextMenu == HUDScript_DR.MENU_LEVEL_END)
+        if (currentMenu == (int)menuEnum.END_SCREEN || nextMenu == (int)menuEnum.END_SCREEN)
         {
             return true;
         }
@@ -364,7 +347,7 @@ public class HUDScript_DR : HUDParentScript_DR
                 && BaseObjectScript.theMainScript.gameState == MainScript.WS_RUNNING && !storyInProgress && touchMenu == null)
             {
                 KillAllMenuSets();
-                StartCoroutine(LoadMenu(MENU_PAUSE, 0.1f));
+                StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.1f));
                 BaseObjectScript.theBoardScript.FadeTilesOut(0.0f, 0, true, true);
                 SetGamePaused(true);
                 openPauseMenu = true; 
@@ -410,7 +393,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
         if (showNavigationbuttons || (!BaseObjectScript.thePlayerScript.IsLevelOver() && !BaseObjectScript.theHudScript.IsPauseMenuActive()))
         {
-            yield return StartCoroutine(LoadMenu(MENU_TOOLTIP, 0.0f, false, String.Empty));
+            yield return StartCoroutine(LoadMenu((int)menuEnum.TOOLTIP, 0.0f, false, String.Empty));
             GameObject tooltipObj = GameObject.Find("MenuSet_Tooltip");
             if (tooltipObj != null)
             {
@@ -551,7 +534,7 @@ public class HUDScript_DR : HUDParentScript_DR
         }
         BaseObjectScript.theBoardScript.pauseButton.SetActiveAndVisible(false);
         BaseObjectScript.theObjectsControllerScript.theGlobeObj.ResetGlobeColor();
-        StartCoroutine(LoadMenu(MENU_STORY, 0.65f, true, String.Empty ));    // Show story element AFTER levelStart text
+        StartCoroutine(LoadMenu((int)menuEnum.STORY, 0.65f, true, String.Empty ));    // Show story element AFTER levelStart text
     }
 
     IEnumerator LoadMenu(int menuNum, float delay)
@@ -576,59 +559,59 @@ public class HUDScript_DR : HUDParentScript_DR
 
         switch (menuNum)
         {
-            case MENU_INTRO:
+            case (int)menuEnum.INTRO:
                 prefabToSpawn = MenuSet_Intro;
                 BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);   // Could be BOOT but trying stopped to reveal BOOT sequence
                 break;
-            case MENU_MAIN:
+            case (int)menuEnum.MAIN:
                 prefabToSpawn = MenuSet_MainMenu;
                 BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);   // Could be BOOT but trying stopped to reveal BOOT sequence
             break;
-            case MENU_LEVEL_END:
+            case (int)menuEnum.END_SCREEN:
                 prefabToSpawn = MenuSet_LevelEnd;
                 break;
-            case MENU_PAUSE:
+            case (int)menuEnum.PAUSED:
                 prefabToSpawn = MenuSet_Pause;
                 break;
-            case MENU_ABOUT:
+            case (int)menuEnum.ABOUT:
                 prefabToSpawn = MenuSet_About;
                 break;
-            case MENU_DESTROY_ROW_STACK:
-            case MENU_DESTROY_3x3:
+            case (int)menuEnum.DESTROY_ROW:
+            case (int)menuEnum.DESTROY_3x3:
             	if(BaseObjectScript.thePlayerScript.IsLevelOver() == false)
             	{
 					prefabToSpawn = MenuSet_Destroy;
 					currentMenu = 0;
             	}
                 break;
-            case MENU_CHALLENGE:
+            case (int)menuEnum.LEVELSELECT_CHALLENGES:
                 prefabToSpawn = MenuSet_ChallengeSelect;
                 break;
-            case MENU_LEVEL_SELECT:
+            case (int)menuEnum.LEVELSELECT_STORY_A:
                 prefabToSpawn = MenuSet_LevelSelect;
                 break;
-            case MENU_OPTIONS:
+            case (int)menuEnum.OPTIONS:
                 prefabToSpawn = MenuSet_Options;
                 break;
-            case MENU_IAP_POPUP:
+            case (int)menuEnum.RAM_DOUBLER_POPUP:
                 prefabToSpawn = MenuSet_IAPPopup;
                 break;
-            case MENU_RAM_STORE:
+            case (int)menuEnum.RAM_STORE:
                 prefabToSpawn = MenuSet_RamStore;
                 break;
-            case MENU_RESET_GAME:
+            case (int)menuEnum.DELETE_DATA:
                 prefabToSpawn = MenuSet_ResetGame;
                 break;
-            case MENU_STATS:
+            case (int)menuEnum.STATS:
                 prefabToSpawn = MenuSet_Stats_Manager;
                 break;
-            case MENU_STORY:
+            case (int)menuEnum.STORY:
                 prefabToSpawn = MenuSet_Story;
                 break;
-            case MENU_DEFENSE:
+            case (int)menuEnum.UPGRADE_DEFENSE:
                 prefabToSpawn = MenuSet_Defense;
             break;
-            case MENU_TOOLTIP:
+            case (int)menuEnum.TOOLTIP:
                 if (BaseObjectScript.thePlayerScript.IsLevelOver() == false)
                 {
                     prefabToSpawn = MenuSet_Tooltip;
@@ -659,7 +642,7 @@ public class HUDScript_DR : HUDParentScript_DR
     private void LoadRamDoublerPopup()
     {
         showRamDoublerPopup = true;
-        StartCoroutine(LoadMenu(MENU_IAP_POPUP, 0.1f));
+        StartCoroutine(LoadMenu((int)menuEnum.RAM_DOUBLER_POPUP, 0.1f));
     }
 
     public void PossiblyShowRamDoublerPopup()
@@ -711,7 +694,7 @@ public class HUDScript_DR : HUDParentScript_DR
     {
         destroy3x3WindowActive = true;
         BaseObjectScript.theBoardScript.pauseButton.SetActiveAndVisible(false);
-        StartCoroutine(LoadMenu(MENU_DESTROY_3x3, 0.0f, false, String.Empty));
+        StartCoroutine(LoadMenu((int)menuEnum.DESTROY_3x3, 0.0f, false, String.Empty));
         BaseObjectScript.theHudScript.StartCoroutine("ComputeDestroyWindow");
     }
 
@@ -719,7 +702,7 @@ public class HUDScript_DR : HUDParentScript_DR
     {
         destroyRowWindowActive = true;
         BaseObjectScript.theBoardScript.pauseButton.SetActiveAndVisible(false);
-        StartCoroutine(LoadMenu(MENU_DESTROY_ROW_STACK, 0.0f, false, String.Empty));
+        StartCoroutine(LoadMenu((int)menuEnum.DESTROY_ROW, 0.0f, false, String.Empty));
         BaseObjectScript.theHudScript.StartCoroutine("ComputeDestroyWindow");
     }
 
@@ -735,7 +718,7 @@ public class HUDScript_DR : HUDParentScript_DR
                 BaseObjectScript.theBoardScript.pauseButton.SetActiveAndVisible(false);
                 BaseObjectScript.theBoardScript.FadeTilesOut(0.4f, 0, true, false);
                 yield return new WaitForSeconds(0.1f);
-                StartCoroutine(LoadMenu(MENU_DEFENSE, 0.0f, false, String.Empty));
+                StartCoroutine(LoadMenu((int)menuEnum.UPGRADE_DEFENSE, 0.0f, false, String.Empty));
 
                 // Efx
                 Vector3 startPos = BaseObjectScript.thePlayerScript.defenseXpAnimSprite.transform.position;
@@ -864,7 +847,7 @@ public class HUDScript_DR : HUDParentScript_DR
 			StartCoroutine(LoadStarterObjects());
 		}
 
-        StartCoroutine(LoadMenu(HUDScript_DR.MENU_INTRO, 1.0f));
+        StartCoroutine(LoadMenu((int)menuEnum.INTRO, 1.0f));
         BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);  // This must be stopped for the IMEI printout giving it time to boot up.
 
         InitScanLines();
@@ -894,11 +877,11 @@ public class HUDScript_DR : HUDParentScript_DR
                 if (BaseObjectScript.theMainScript.gameState == MainScript.WS_RUNNING)
                 {
                     KillAllMenuSets();
-                    StartCoroutine(LoadMenu(MENU_PAUSE, 0.75f));
+                    StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.75f));
                     BaseObjectScript.theBoardScript.FadeTilesOut(0.0f, 0, true, true);
                     SetGamePaused(true);
                 }
-                else if (currentMenu == MENU_PAUSE)
+                else if (currentMenu == (int)menuEnum.PAUSED)
                 {
                     GameObject menu = GameObject.FindGameObjectWithTag("MenuSet");
                     if (menu != null)
@@ -1253,8 +1236,8 @@ public class HUDScript_DR : HUDParentScript_DR
             if (paused)
             {
                 BaseObjectScript.theMainScript.GoToState(MainScript.WS_PAUSING);
-				currentMenu = HUDScript_DR.MENU_PAUSE;
-				currentButtonSet = HUDScript_DR.MENU_PAUSE;
+				currentMenu = (int)menuEnum.PAUSED;
+				currentButtonSet = (int)menuEnum.PAUSED;
                 drawDebugWindow = paused;
                 BaseObjectScript.theObjectsControllerScript.theGlobeObj.HideGlobe();
                 BaseObjectScript.theBoardScript.pauseButton.SetActiveAndVisible(false);
@@ -1487,10 +1470,10 @@ public class HUDScript_DR : HUDParentScript_DR
         PlayerPrefs.Save();
 
         BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);
-        currentMenu = MENU_LEVEL_END;
+        currentMenu = (int)menuEnum.END_SCREEN;
         currentButtonSet = currentMenu;    // for back button spot
 
-        StartCoroutine(LoadMenu(MENU_LEVEL_END, 2.0f));
+        StartCoroutine(LoadMenu((int)menuEnum.END_SCREEN, 2.0f));
         BaseObjectScript.theObjectsControllerScript.theGlobeObj.ResetGlobeColor();
         endScreenClicked = false;
 
@@ -1628,7 +1611,7 @@ public class HUDScript_DR : HUDParentScript_DR
 				menuScript.HideAndDisable("menu_hide_up_kill");
 				if(P31Prefs.getInt("level" + GameConstants.TUTORIAL) >= 3)
 				{
-					StartCoroutine(LoadMenu(MENU_LEVEL_SELECT, 0.4f));
+					StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 0.4f));
 				}
 				else
 				{
@@ -1640,12 +1623,12 @@ public class HUDScript_DR : HUDParentScript_DR
 			case "button_Challenges":
 				menuScript.HideAndDisable("menu_hide_up_kill");
                 nextLevelToStart = GameConstants.CHALLENGE_ONE_HUNDRED;
-				StartCoroutine(LoadMenu (MENU_CHALLENGE, 0.4f));
+				StartCoroutine(LoadMenu ((int)menuEnum.LEVELSELECT_CHALLENGES, 0.4f));
 				returnValue = true;
 				break;
 			case "button_GoToMain":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-				StartCoroutine(LoadMenu(MENU_MAIN, 0.5f));
+				StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.5f));
 				BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(4);
 				BaseObjectScript.theMainScript.StartMenuMusic();
 				BaseObjectScript.thePlayerScript.InitPlayer();
@@ -1653,7 +1636,7 @@ public class HUDScript_DR : HUDParentScript_DR
 				break;
 			case "button_Ready":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-				StartCoroutine(LoadMenu(MENU_LEVEL_SELECT, 0.4f));
+				StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 0.4f));
 				returnValue = true;
 				break;
 			case "button_ReplayLevel": 	// replay level
@@ -1674,7 +1657,7 @@ public class HUDScript_DR : HUDParentScript_DR
                     {
                         nextLevelToStart = levelButton.GetAssociatedlevelNum();
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        StartCoroutine(LoadMenu(MENU_STATS, 1.5f));
+                        StartCoroutine(LoadMenu((int)menuEnum.STATS, 1.5f));
                         ManageTactics();
                         BaseObjectScript.theCameraScript.HideMonitor();
                         returnValue = true;
@@ -1688,7 +1671,7 @@ public class HUDScript_DR : HUDParentScript_DR
 				case GameConstants.CHALLENGE_ONE_HUNDRED:
                     menuScript.HideAndDisable("menu_hide_up_kill");
                     P31Prefs.setInt("challenge_in_progress", 0);
-                    StartCoroutine(LoadMenu(MENU_STATS, 1.5f));
+                    StartCoroutine(LoadMenu((int)menuEnum.STATS, 1.5f));
                     ManageTactics();
                     BaseObjectScript.theCameraScript.HideMonitor();
                     returnValue = true;
@@ -1727,14 +1710,14 @@ public class HUDScript_DR : HUDParentScript_DR
                 break;
             case "button_About":
                 menuScript.HideAndDisable("menu_hide_up_kill");
-                StartCoroutine(LoadMenu(MENU_ABOUT, 0.4f));
+                StartCoroutine(LoadMenu((int)menuEnum.ABOUT, 0.4f));
                 BaseObjectScript.theObjectsControllerScript.theGlobeObj.RevealGlobe();
                 BaseObjectScript.theCameraScript.HideMonitor();
                 returnValue = true;
                 break;
 			case "button_Options":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-				StartCoroutine(LoadMenu(MENU_OPTIONS, 0.4f));
+				StartCoroutine(LoadMenu((int)menuEnum.OPTIONS, 0.4f));
 				returnValue = true;
 				break;
 			case "button_Music":
@@ -1785,7 +1768,7 @@ public class HUDScript_DR : HUDParentScript_DR
                     if (BaseObjectScript.theMainScript.gameState == MainScript.WS_RUNNING)
                     {
                         KillAllMenuSets();
-                        StartCoroutine(LoadMenu(MENU_PAUSE, 0.75f));
+                        StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.75f));
                         BaseObjectScript.theBoardScript.FadeTilesOut(0.0f, 0, true, true);
                         SetGamePaused(true);
                         returnValue = true;
@@ -1826,10 +1809,10 @@ public class HUDScript_DR : HUDParentScript_DR
                             {
                                 case GameConstants.CHALLENGE_ONE_HUNDRED:
 			                    case GameConstants.CHALLENGE_FIFTY:
-                                    StartCoroutine(LoadMenu(MENU_CHALLENGE, 1.5f, false, "menu_show_right"));
+                                    StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_CHALLENGES, 1.5f, false, "menu_show_right"));
                                     break;
                                 default:
-                                    StartCoroutine(LoadMenu(MENU_LEVEL_SELECT, 1.5f, false, "menu_show_right"));
+                                    StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 1.5f, false, "menu_show_right"));
                                     break;
                             }
 
@@ -1838,7 +1821,7 @@ public class HUDScript_DR : HUDParentScript_DR
                         else
                         {
                             menuScript.HideAndDisable("menu_hide_right_kill");
-                            StartCoroutine(LoadMenu(MENU_STATS, 0.6f, false, "menu_show_left"));
+                            StartCoroutine(LoadMenu((int)menuEnum.STATS, 0.6f, false, "menu_show_left"));
                             ManageTactics();
                         }
                         returnValue = true;
@@ -1886,7 +1869,7 @@ public class HUDScript_DR : HUDParentScript_DR
                         }
                         else
                         {
-                            StartCoroutine(LoadMenu(MENU_STATS, 0.6f));
+                            StartCoroutine(LoadMenu((int)menuEnum.STATS, 0.6f));
                             ManageMods();
                             PossiblyShowRamDoublerPopup();
                         }
@@ -1906,12 +1889,12 @@ public class HUDScript_DR : HUDParentScript_DR
 
                         if (finalLevelSeries == true && currentLevelNum != GameConstants.JOSHUA_WON)
                         {
-                            StartCoroutine(LoadMenu(MENU_LEVEL_SELECT, 1.5f));
+                            StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 1.5f));
                             BaseObjectScript.theCameraScript.ShowMonitor();
                         }
                         else
                         {
-                            StartCoroutine(LoadMenu(MENU_STATS, 1.75f));
+                            StartCoroutine(LoadMenu((int)menuEnum.STATS, 1.75f));
                             ManageTactics();
                         }
                         returnValue = true;
@@ -1940,7 +1923,7 @@ public class HUDScript_DR : HUDParentScript_DR
                         BaseObjectScript.theObjectsControllerScript.HideObjects();
                         BaseObjectScript.theCameraScript.ShowMonitor();
                         BaseObjectScript.theBoardScript.tutorialManagerActive = false;
-                        StartCoroutine(LoadMenu(MENU_MAIN, 1.5f));
+                        StartCoroutine(LoadMenu((int)menuEnum.MAIN, 1.5f));
                         returnValue = true;
                         break;
                     case "MenuSet_LevelEnd":
@@ -1949,10 +1932,10 @@ public class HUDScript_DR : HUDParentScript_DR
                         {
                             case GameConstants.CHALLENGE_FIFTY:
                             case GameConstants.CHALLENGE_ONE_HUNDRED:
-                                StartCoroutine(LoadMenu(MENU_CHALLENGE, 1.5f));
+                                StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_CHALLENGES, 1.5f));
                                 break;
                             default:
-                                StartCoroutine(LoadMenu(MENU_LEVEL_SELECT, 1.5f));
+                                StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 1.5f));
                                 break;
                         }
                         BaseObjectScript.theObjectsControllerScript.HideObjects();
@@ -1963,36 +1946,36 @@ public class HUDScript_DR : HUDParentScript_DR
                         break;
                     case "MenuSet_About":
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        StartCoroutine(LoadMenu(MENU_MAIN, 0.4f));
+                        StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.4f));
                         BaseObjectScript.theObjectsControllerScript.theGlobeObj.HideGlobe();
                         BaseObjectScript.theCameraScript.ShowMonitor();
                         returnValue = true;
                         break;
                     case "MenuSet_Stats":
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        StartCoroutine(LoadMenu(MENU_MAIN, 0.4f));
+                        StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.4f));
                         BaseObjectScript.theCameraScript.ShowMonitor();
                         returnValue = true;
                         break;
                     case "MenuSet_ChallengeSelect":
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        StartCoroutine(LoadMenu(MENU_MAIN, 0.4f));
+                        StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.4f));
                         returnValue = true;
                         break;
                     case "MenuSet_LevelSelect":
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        StartCoroutine(LoadMenu(MENU_MAIN, 0.4f));
+                        StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.4f));
                         returnValue = true;
                         break;
                     case "MenuSet_Options":
                         menuScript.HideAndDisable("menu_hide_up_kill");
                         if (BaseObjectScript.theMainScript.gameState == MainScript.WS_PAUSING)
                         {
-                            StartCoroutine(LoadMenu(MENU_PAUSE, 0.4f));
+                            StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.4f));
                         }
                         else
                         {
-                            StartCoroutine(LoadMenu(MENU_MAIN, 0.4f));
+                            StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.4f));
                         }
                         returnValue = true;
                         break;
@@ -2021,12 +2004,12 @@ public class HUDScript_DR : HUDParentScript_DR
                     case "MenuSet_RamStore":
                         CloseRamDoublerPopup();
                         menuScript.HideAndDisable("menu_hide_down_kill");
-                        StartCoroutine(LoadMenu(MENU_STATS, 1.2f));
+                        StartCoroutine(LoadMenu((int)menuEnum.STATS, 1.2f));
                         returnValue = true;
                         break;
                     case "MenuSet_ResetGame":
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        StartCoroutine(LoadMenu(MENU_OPTIONS, 0.4f));
+                        StartCoroutine(LoadMenu((int)menuEnum.OPTIONS, 0.4f));
                         returnValue = true;
                         break; 
                     case "MenuSet_MainMenu":
@@ -2043,7 +2026,7 @@ public class HUDScript_DR : HUDParentScript_DR
                         break;
                     default:
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        StartCoroutine(LoadMenu(MENU_MAIN, 0.4f));
+                        StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.4f));
                         break;
                 }
                 break;
@@ -2101,13 +2084,13 @@ public class HUDScript_DR : HUDParentScript_DR
 
             case "button_GetMoreRam":
                 menuScript.HideAndDisable("menu_hide_left_kill");
-                StartCoroutine(LoadMenu(MENU_RAM_STORE, 0.85f));
+                StartCoroutine(LoadMenu((int)menuEnum.RAM_STORE, 0.85f));
                 returnValue = true;
                 break;
 
             case "button_ManageTactics":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-                StartCoroutine(LoadMenu(MENU_STATS, 0.85f));
+                StartCoroutine(LoadMenu((int)menuEnum.STATS, 0.85f));
 				ManageTactics();
 				BaseObjectScript.theCameraScript.HideMonitor();
                 returnValue = true;
@@ -2115,7 +2098,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
             case "button_ManageMods":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-                StartCoroutine(LoadMenu(MENU_STATS, 0.85f));
+                StartCoroutine(LoadMenu((int)menuEnum.STATS, 0.85f));
 				ManageMods();
 				BaseObjectScript.theCameraScript.HideMonitor();
                 returnValue = true;
@@ -2260,7 +2243,7 @@ public class HUDScript_DR : HUDParentScript_DR
                 break;
             case "button_OpenResetConfirm":
                 menuScript.HideAndDisable("menu_hide_up_kill");
-                StartCoroutine(LoadMenu(MENU_RESET_GAME, 0.5f));
+                StartCoroutine(LoadMenu((int)menuEnum.DELETE_DATA, 0.5f));
                 returnValue = true;
                 break;
             case "button_DeletePrefs":
@@ -2281,7 +2264,7 @@ public class HUDScript_DR : HUDParentScript_DR
 				SetLastFloatingTextGradients(Color.red, Color.white);
 				SetLastFloatingTextLifetime(2.5f);
                 menuScript.HideAndDisable("menu_hide_up_kill");
-                StartCoroutine(LoadMenu(MENU_INTRO, 1.0f));
+                StartCoroutine(LoadMenu((int)menuEnum.INTRO, 1.0f));
                 currentLevelNum = 1;
                 ComputeCurrentEnemyNum();
                 BaseObjectScript.theObjectsControllerScript.HideObjects();
