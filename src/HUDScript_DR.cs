@@ -344,7 +344,7 @@ public class HUDScript_DR : HUDParentScript_DR
         {
             GameObject touchMenu = GameObject.Find("MenuSet_Tooltip");
             if (!BaseObjectScript.thePlayerScript.IsLevelOver() && !BaseObjectScript.theBoardScript.GetTilesLocked()
-                && BaseObjectScript.theMainScript.gameState == MainScript.WS_RUNNING && !storyInProgress && touchMenu == null)
+                && BaseObjectScript.theMainScript.gameState == (int)GAMESTATE.MAIN_GAME && !storyInProgress && touchMenu == null)
             {
                 KillAllMenuSets();
                 StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.1f));
@@ -561,11 +561,11 @@ public class HUDScript_DR : HUDParentScript_DR
         {
             case (int)menuEnum.INTRO:
                 prefabToSpawn = MenuSet_Intro;
-                BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);   // Could be BOOT but trying stopped to reveal BOOT sequence
+                BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_MENU);   // Could be BOOT but trying stopped to reveal BOOT sequence
                 break;
             case (int)menuEnum.MAIN:
                 prefabToSpawn = MenuSet_MainMenu;
-                BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);   // Could be BOOT but trying stopped to reveal BOOT sequence
+                BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_MENU);   // Could be BOOT but trying stopped to reveal BOOT sequence
             break;
             case (int)menuEnum.END_SCREEN:
                 prefabToSpawn = MenuSet_LevelEnd;
@@ -848,7 +848,7 @@ public class HUDScript_DR : HUDParentScript_DR
 		}
 
         StartCoroutine(LoadMenu((int)menuEnum.INTRO, 1.0f));
-        BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);  // This must be stopped for the IMEI printout giving it time to boot up.
+        BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_MENU);  // This must be stopped for the IMEI printout giving it time to boot up.
 
         InitScanLines();
 
@@ -874,7 +874,7 @@ public class HUDScript_DR : HUDParentScript_DR
         {
             if (!BaseObjectScript.theBoardScript.GetTilesLocked() && pauseCounter <= 0.0f)
             {
-                if (BaseObjectScript.theMainScript.gameState == MainScript.WS_RUNNING)
+                if (BaseObjectScript.theMainScript.gameState == (int)GAMESTATE.MAIN_GAME)
                 {
                     KillAllMenuSets();
                     StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.75f));
@@ -1079,7 +1079,7 @@ public class HUDScript_DR : HUDParentScript_DR
         yield return new WaitForSeconds(0.05f);
         BaseObjectScript.theObjectsControllerScript.StartNewGame();
         BaseObjectScript.theMainScript.GoToState(2);
-        BaseObjectScript.theMainScript.GoToState(MainScript.WS_RUNNING);
+        BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_GAME);
 
         currentMenu = 0;    // Clear the current menu as we have set everything up to start the match.
         nextMenu = 0;
@@ -1235,7 +1235,7 @@ public class HUDScript_DR : HUDParentScript_DR
         {
             if (paused)
             {
-                BaseObjectScript.theMainScript.GoToState(MainScript.WS_PAUSING);
+                BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.PAUSED);
 				currentMenu = (int)menuEnum.PAUSED;
 				currentButtonSet = (int)menuEnum.PAUSED;
                 drawDebugWindow = paused;
@@ -1246,7 +1246,7 @@ public class HUDScript_DR : HUDParentScript_DR
             {
 				currentMenu = 0;
                 BaseObjectScript.theMainScript.GoToState(7);
-                BaseObjectScript.theMainScript.GoToState(MainScript.WS_RUNNING);
+                BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_GAME);
                 drawDebugWindow = paused;
                 BaseObjectScript.theObjectsControllerScript.theGlobeObj.RevealGlobe();
                 BaseObjectScript.theBoardScript.pauseButton.SetActiveAndVisible(true);
@@ -1469,7 +1469,7 @@ public class HUDScript_DR : HUDParentScript_DR
         BaseObjectScript.thePlayerScript.SavePlayerStats();
         PlayerPrefs.Save();
 
-        BaseObjectScript.theMainScript.GoToState(MainScript.WS_STOPPED);
+        BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_MENU);
         currentMenu = (int)menuEnum.END_SCREEN;
         currentButtonSet = currentMenu;    // for back button spot
 
@@ -1765,7 +1765,7 @@ public class HUDScript_DR : HUDParentScript_DR
 			case "button_Resume":
                 if (!BaseObjectScript.theBoardScript.GetTilesLocked())
                 {
-                    if (BaseObjectScript.theMainScript.gameState == MainScript.WS_RUNNING)
+                    if (BaseObjectScript.theMainScript.gameState == (int)GAMESTATE.MAIN_GAME)
                     {
                         KillAllMenuSets();
                         StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.75f));
@@ -1969,7 +1969,7 @@ public class HUDScript_DR : HUDParentScript_DR
                         break;
                     case "MenuSet_Options":
                         menuScript.HideAndDisable("menu_hide_up_kill");
-                        if (BaseObjectScript.theMainScript.gameState == MainScript.WS_PAUSING)
+                        if (BaseObjectScript.theMainScript.gameState == (int)GAMESTATE.PAUSED)
                         {
                             StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.4f));
                         }
@@ -1987,7 +1987,7 @@ public class HUDScript_DR : HUDParentScript_DR
                     case "MenuSet_Tooltip":
                         menuScript.HideAndDisable("menu_hide_up_kill");
                         MenuSetScript_Tooltip_DR tipMenu = menuScript.GetComponent<MenuSetScript_Tooltip_DR>();
-                        if (BaseObjectScript.theMainScript.gameState != MainScript.WS_RUNNING)
+                        if (BaseObjectScript.theMainScript.gameState != (int)GAMESTATE.MAIN_GAME)
                         {
                             tipMenu.closingTasksAllowed = false;
                             SetGamePaused(false);
