@@ -244,7 +244,7 @@ public class HUDScript_DR : HUDParentScript_DR
     public void ComputeKnownLaunchCode()
     {
         string codeString = "^2Launch Code:\n^4";
-        if (GetLevelStatus(GameConstants.JOSHUA_WON) >= 3)
+        if (GetLevelStatus((int)levelEnum.FINALE_A) >= 3)
         {
             codeString = "^2Code Deactivated:\n^4";
         }
@@ -800,10 +800,10 @@ public class HUDScript_DR : HUDParentScript_DR
 			is3x4Ratio = false;
 		}
 
-		if (P31Prefs.getInt ("level" + GameConstants.TUTORIAL) == 0) 	{ P31Prefs.setInt ("level" + GameConstants.TUTORIAL, 2); }
+		if (P31Prefs.getInt ("level" + (int)levelEnum.TUTORIAL_A) == 0) 	{ P31Prefs.setInt ("level" + (int)levelEnum.TUTORIAL_A, 2); }
 
-		if (P31Prefs.getInt ("level" + GameConstants.CHALLENGE_FIFTY) == 0) 	{ P31Prefs.setInt ("level" + GameConstants.CHALLENGE_FIFTY, 3); }
-		if (P31Prefs.getInt ("level" + GameConstants.CHALLENGE_ONE_HUNDRED) == 0) 	{ P31Prefs.setInt ("level" + GameConstants.CHALLENGE_ONE_HUNDRED, 3); }
+		if (P31Prefs.getInt ("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT) == 0) 	{ P31Prefs.setInt ("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT, 3); }
+		if (P31Prefs.getInt ("level" + (int)levelEnum.ENDLESS_POINTS) == 0) 	{ P31Prefs.setInt ("level" + (int)levelEnum.ENDLESS_POINTS, 3); }
 
 		// Compute the currentEnemyNum
 		// get the current enemy being fought
@@ -1016,8 +1016,8 @@ public class HUDScript_DR : HUDParentScript_DR
         }
 
         if (P31Prefs.getInt("level" + 0) == 0) 		{ P31Prefs.setInt ("level" + 0, 2);         }
-        if (P31Prefs.getInt("level" + GameConstants.CHALLENGE_ONE_HUNDRED) == 0) { P31Prefs.setInt("level" + GameConstants.CHALLENGE_ONE_HUNDRED, 2); }
-        if (P31Prefs.getInt("level" + GameConstants.CHALLENGE_FIFTY) == 0) 		{ P31Prefs.setInt("level" + GameConstants.CHALLENGE_FIFTY, 2); }
+        if (P31Prefs.getInt("level" + (int)levelEnum.ENDLESS_POINTS) == 0) { P31Prefs.setInt("level" + (int)levelEnum.ENDLESS_POINTS, 2); }
+        if (P31Prefs.getInt("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT) == 0) 		{ P31Prefs.setInt("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT, 2); }
     }
 
     IEnumerator LoadStarterObjects()
@@ -1049,13 +1049,13 @@ public class HUDScript_DR : HUDParentScript_DR
 
 	private void ComputeCurrentEnemyNum()
 	{
-		if (currentLevelNum == GameConstants.TUTORIAL){ currentEnemyNum = 0; }
+		if (currentLevelNum == (int)levelEnum.TUTORIAL_A){ currentEnemyNum = 0; }
 		else if (currentLevelNum >= 2 && currentLevelNum <= 9){ currentEnemyNum = 1; }
 		else if (currentLevelNum >= 10 && currentLevelNum <= 17){ currentEnemyNum = 2; }
 		else if (currentLevelNum >= 18 && currentLevelNum <= 25){ currentEnemyNum = 3; }
 		else if (currentLevelNum >= 26 && currentLevelNum <= 33){ currentEnemyNum = 4; }
 		else if (currentLevelNum >= 34 && currentLevelNum <= 41){ currentEnemyNum = 5; }
-		else if (currentLevelNum >= GameConstants.JOSHUA_WON){ currentEnemyNum = 6; }
+		else if (currentLevelNum >= (int)levelEnum.FINALE_A){ currentEnemyNum = 6; }
 	}
 
     IEnumerator StartNewGame(int levelNum, bool fromPreviousLevel)
@@ -1091,8 +1091,8 @@ public class HUDScript_DR : HUDParentScript_DR
         ShowBeginBattleBanner();
         switch (currentLevelNum)
         {
-            case GameConstants.CHALLENGE_ONE_HUNDRED:
-            case GameConstants.CHALLENGE_FIFTY:
+            case (int)levelEnum.ENDLESS_POINTS:
+            case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
                 P31Prefs.setInt("challenge_in_progress", currentLevelNum); break;
         }
 
@@ -1164,10 +1164,10 @@ public class HUDScript_DR : HUDParentScript_DR
     {
         string bannerMessage = String.Empty;
 
-		if(currentLevelNum == GameConstants.TUTORIAL)
+		if(currentLevelNum == (int)levelEnum.TUTORIAL_A)
 		{
 		}
-		else if(currentLevelNum == GameConstants.CHALLENGE_ONE_HUNDRED || currentLevelNum == GameConstants.CHALLENGE_FIFTY)
+		else if(currentLevelNum == (int)levelEnum.ENDLESS_POINTS || currentLevelNum == (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT)
 		{
 			bannerMessage = "Ready\nPlayer\nOne";
 		}
@@ -1188,7 +1188,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
     public void ShowWinBanner(int num)
 	{
-		if (currentLevelNum != GameConstants.JOSHUA_WON)
+		if (currentLevelNum != (int)levelEnum.FINALE_A)
 		{
             BaseObjectScript.theHudScript.AddFloatingText("You Win!", new Vector3(0.0f, -0.5f, 0.0f), 0, 1.0f);
             BaseObjectScript.theHudScript.SetLastFloatingTextLifetime(2.5f);
@@ -1215,8 +1215,8 @@ public class HUDScript_DR : HUDParentScript_DR
 	
 	public string GetHyphenatedLevelName()
 	{
-		if(currentLevelNum == GameConstants.TUTORIAL){ return "0-1"; }
-		if(currentLevelNum == GameConstants.JOSHUA_WON){ return "6-1"; }
+		if(currentLevelNum == (int)levelEnum.TUTORIAL_A){ return "0-1"; }
+		if(currentLevelNum == (int)levelEnum.FINALE_A){ return "6-1"; }
 		return GetCurrentEnemyNum() + "-" + ((currentLevelNum - 2) % 8 + 1);
 	}
 
@@ -1433,13 +1433,13 @@ public class HUDScript_DR : HUDParentScript_DR
 
             switch (currentLevelNum)
             {
-                case GameConstants.CHALLENGE_FIFTY:
-                case GameConstants.CHALLENGE_ONE_HUNDRED:
+                case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
+                case (int)levelEnum.ENDLESS_POINTS:
                     break;
                 default:
                     if (P31Prefs.getInt("level" + (currentLevelNum + 1)) == 0)
                     {
-                        P31Prefs.setInt("level" + (currentLevelNum + 1), GameConstants.UNLOCKED);//will be 1
+                        P31Prefs.setInt("level" + (currentLevelNum + 1), (int)levelStatusEnum.NEWLYUNLOCKED);//will be 1
                     }
                     break;
             }
@@ -1453,8 +1453,8 @@ public class HUDScript_DR : HUDParentScript_DR
         {
 			switch( currentLevelNum )
 			{
-			case GameConstants.CHALLENGE_FIFTY:
-			case GameConstants.CHALLENGE_ONE_HUNDRED:
+			case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
+			case (int)levelEnum.ENDLESS_POINTS:
 			{
 				if( newHighScoreAchieved )
 				{
@@ -1492,7 +1492,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
         switch (levelNum)
         {
-			case GameConstants.TUTORIAL:
+			case (int)levelEnum.TUTORIAL_A:
 				break;
         }
     }
@@ -1609,7 +1609,7 @@ public class HUDScript_DR : HUDParentScript_DR
 			// --------- MENUS ----------
 			case "button_Play":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-				if(P31Prefs.getInt("level" + GameConstants.TUTORIAL) >= 3)
+				if(P31Prefs.getInt("level" + (int)levelEnum.TUTORIAL_A) >= 3)
 				{
 					StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 0.4f));
 				}
@@ -1622,7 +1622,7 @@ public class HUDScript_DR : HUDParentScript_DR
 				break;
 			case "button_Challenges":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-                nextLevelToStart = GameConstants.CHALLENGE_ONE_HUNDRED;
+                nextLevelToStart = (int)levelEnum.ENDLESS_POINTS;
 				StartCoroutine(LoadMenu ((int)menuEnum.LEVELSELECT_CHALLENGES, 0.4f));
 				returnValue = true;
 				break;
@@ -1668,7 +1668,7 @@ public class HUDScript_DR : HUDParentScript_DR
             case "button_Begin": {
                 switch (nextLevelToStart)
                 {
-				case GameConstants.CHALLENGE_ONE_HUNDRED:
+				case (int)levelEnum.ENDLESS_POINTS:
                     menuScript.HideAndDisable("menu_hide_up_kill");
                     P31Prefs.setInt("challenge_in_progress", 0);
                     StartCoroutine(LoadMenu((int)menuEnum.STATS, 1.5f));
@@ -1676,7 +1676,7 @@ public class HUDScript_DR : HUDParentScript_DR
                     BaseObjectScript.theCameraScript.HideMonitor();
                     returnValue = true;
                     break;
-				case GameConstants.CHALLENGE_FIFTY:
+				case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
                     menuScript.HideAndDisable("menu_hide_up_kill");
                     P31Prefs.setInt("challenge_in_progress", 0);
                     BaseObjectScript.theCameraScript.HideMonitor();
@@ -1690,13 +1690,13 @@ public class HUDScript_DR : HUDParentScript_DR
             case "button_ContinueGame":{
                 switch (nextLevelToStart)
                 {
-				case GameConstants.CHALLENGE_ONE_HUNDRED:
+				case (int)levelEnum.ENDLESS_POINTS:
                     menuScript.HideAndDisable("menu_hide_up_kill");
                     BaseObjectScript.theCameraScript.HideMonitor();
                     StartCoroutine(StartNewGame(nextLevelToStart, true));
                     returnValue = true;
                     break;
-				case GameConstants.CHALLENGE_FIFTY:
+				case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
                     break;
                 }
                 break;
@@ -1807,8 +1807,8 @@ public class HUDScript_DR : HUDParentScript_DR
 
                             switch (nextLevelToStart)
                             {
-                                case GameConstants.CHALLENGE_ONE_HUNDRED:
-			                    case GameConstants.CHALLENGE_FIFTY:
+                                case (int)levelEnum.ENDLESS_POINTS:
+			                    case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
                                     StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_CHALLENGES, 1.5f, false, "menu_show_right"));
                                     break;
                                 default:
@@ -1887,7 +1887,7 @@ public class HUDScript_DR : HUDParentScript_DR
                         BaseObjectScript.theMainScript.StartMenuMusic();
                         BaseObjectScript.theObjectsControllerScript.HideObjects();
 
-                        if (finalLevelSeries == true && currentLevelNum != GameConstants.JOSHUA_WON)
+                        if (finalLevelSeries == true && currentLevelNum != (int)levelEnum.FINALE_A)
                         {
                             StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 1.5f));
                             BaseObjectScript.theCameraScript.ShowMonitor();
@@ -1930,8 +1930,8 @@ public class HUDScript_DR : HUDParentScript_DR
                         menuScript.HideAndDisable("menu_hide_up_kill");
                         switch (currentLevelNum)
                         {
-                            case GameConstants.CHALLENGE_FIFTY:
-                            case GameConstants.CHALLENGE_ONE_HUNDRED:
+                            case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
+                            case (int)levelEnum.ENDLESS_POINTS:
                                 StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_CHALLENGES, 1.5f));
                                 break;
                             default:
@@ -2258,7 +2258,7 @@ public class HUDScript_DR : HUDParentScript_DR
 	            {
 	                P31Prefs.removeObjectForKey("level" + i);
 	            }
-				P31Prefs.setInt("level" + GameConstants.TUTORIAL, 2);
+				P31Prefs.setInt("level" + (int)levelEnum.TUTORIAL_A, 2);
 				P31Prefs.setInt("challenge_in_progress", 0);
 				AddFloatingText("Deleted ALL\nUser Data", new Vector3(0.0f, 0.0f, 0.0f), -20, 0.65f);
 				SetLastFloatingTextGradients(Color.red, Color.white);
