@@ -723,7 +723,7 @@ public class HUDScript_DR : HUDParentScript_DR
                 // Efx
                 Vector3 startPos = BaseObjectScript.thePlayerScript.defenseXpAnimSprite.transform.position;
                 Vector3 targetPos = BaseObjectScript.theBoardScript.marker_startingSkill.transform.position;
-                BaseObjectScript.theObjectsControllerScript.SpawnSkillActivationFX(startPos, targetPos, (int)TypedDataDyn.TacticType.OffensiveTactic, 0.3f, 0.3f, 0f);
+                BaseObjectScript.theObjectsControllerScript.SpawnSkillActivationFX(startPos, targetPos, (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER, 0.3f, 0.3f, 0f);
 
                 while (instantUseWindowActive == true)
                 {
