@@ -121,7 +121,7 @@ public class HUDScript_DR : HUDParentScript_DR
     //  Getters
     // --------------------
     public int GetCurrentStoryNum()             { return currentStoryNum; }
-    public bool IsStatScreenActive()            { return (currentMenu == 9) ? true : false; }
+    public bool IsStatScreenActive()            { return (currentMenu == (int)menuEnum.STATS) ? true : false; }
     public bool IsAnyMenuActive()               { return (currentMenu > 0) ? true : false; }
     public bool IsPauseMenuActive()             { return (currentMenu == (int)menuEnum.PAUSED) ? true : false; }
     public bool IsUpgradeMenuActive()           { return (currentMenu == (int)menuEnum.UPGRADE_DEFENSE) ? true : false; } 
@@ -137,7 +137,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
     public bool IsMenuResuming()
     {
-        if (BaseObjectScript.theMainScript.gameState == 7)
+        if (BaseObjectScript.theMainScript.gameState == (int)GAMESTATE.RESUME_GAME)
         {
             return true;
         }
@@ -146,7 +146,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
     public bool IsMenuInTransition()
     {
-        if (currentMenu == 14 || currentMenu == 15 || currentMenu == 16)
+        if (currentMenu == (int)menuEnum.TRANSITION_TO_NEXT_MENU || currentMenu == (int)menuEnum.TRANSITIONING_TO_NEW_GAME || currentMenu == (int)menuEnum.TRANSITIONING_TO_RESUME_GAME)
         {
             return true;
         }
@@ -1078,7 +1078,7 @@ public class HUDScript_DR : HUDParentScript_DR
         yield return StartCoroutine(BaseObjectScript.theObjectsControllerScript.ResetAllObjects());
         yield return new WaitForSeconds(0.05f);
         BaseObjectScript.theObjectsControllerScript.StartNewGame();
-        BaseObjectScript.theMainScript.GoToState(2);
+        BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.NEW_GAME);
         BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_GAME);
 
         currentMenu = 0;    // Clear the current menu as we have set everything up to start the match.
@@ -1245,7 +1245,7 @@ public class HUDScript_DR : HUDParentScript_DR
             else if (!paused)
             {
 				currentMenu = 0;
-                BaseObjectScript.theMainScript.GoToState(7);
+                BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.RESUME_GAME);
                 BaseObjectScript.theMainScript.GoToState((int)GAMESTATE.MAIN_GAME);
                 drawDebugWindow = paused;
                 BaseObjectScript.theObjectsControllerScript.theGlobeObj.RevealGlobe();
