@@ -159,12 +159,12 @@ public class HUDScript_DR : HUDParentScript_DR
         switch (currentLevelNum)
         {
             // Free Version  LEVELS:
-            case 41:
-            case 42:
-            case 9:
-            case 17:
-            case 25:
-            case 33:
+            case (int)levelEnum.FIVE_END:
+            case (int)levelEnum.FINALE_A:
+            case (int)levelEnum.ONE_END:
+            case (int)levelEnum.TWO_END:
+            case (int)levelEnum.THREE_END:
+            case (int)levelEnum.FOUR_END:
                 returnValue = true;
                 break;
         }
@@ -176,8 +176,8 @@ public class HUDScript_DR : HUDParentScript_DR
         switch (currentLevelNum)
         {
             // Free Version  LEVELS:
-            case 44:
-            case 45:
+            case (int)levelEnum.ENDLESS_POINTS:
+            case (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT:
                 return true;
             default:
                 return false;
@@ -228,7 +228,7 @@ public class HUDScript_DR : HUDParentScript_DR
 	public bool IsEnemyUnlocked(int enemyNum) 
 	{
 		int levelNum = 2 + (Mathf.Clamp(enemyNum - 1, 0 ,999) * 8);
-		if(P31Prefs.getInt ("level" + levelNum) >= 1)
+		if(P31Prefs.getInt ("level" + levelNum) >= (int)levelStatusEnum.NEWLYUNLOCKED)
 		{
 			return true;
 		}
@@ -244,57 +244,57 @@ public class HUDScript_DR : HUDParentScript_DR
     public void ComputeKnownLaunchCode()
     {
         string codeString = "^2Launch Code:\n^4";
-        if (GetLevelStatus((int)levelEnum.FINALE_A) >= 3)
+        if (GetLevelStatus((int)levelEnum.FINALE_A) >= (int)levelStatusEnum.FINISHED)
         {
             codeString = "^2Code Deactivated:\n^4";
         }
         launchCodeSize = 0;
-        if (GetLevelStatus(5) >= 3)
+        if (GetLevelStatus((int)levelEnum.ONE_CARDS) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "B";
             launchCodeSize++;
         }
-        if (GetLevelStatus(9) >= 3)
+        if (GetLevelStatus((int)levelEnum.ONE_END) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "R";
             launchCodeSize++;
         }
-        if (GetLevelStatus(13) >= 3)
+        if (GetLevelStatus((int)levelEnum.TWO_CARDS) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "J";
             launchCodeSize++;
         }
-        if (GetLevelStatus(17) >= 3)
+        if (GetLevelStatus((int)levelEnum.TWO_END) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "3";
             launchCodeSize++;
         }
-        if (GetLevelStatus(21) >= 3)
+        if (GetLevelStatus((int)levelEnum.THREE_CARDS) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "2";
             launchCodeSize++;
         }
-        if (GetLevelStatus(25) >= 3)
+        if (GetLevelStatus((int)levelEnum.THREE_END) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "N";
             launchCodeSize++;
         }
-        if (GetLevelStatus(29) >= 3)
+        if (GetLevelStatus((int)levelEnum.FOUR_CARDS) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "0";
             launchCodeSize++;
         }
-        if (GetLevelStatus(33) >= 3)
+        if (GetLevelStatus((int)levelEnum.FOUR_END) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "J";
             launchCodeSize++;
         }
-        if (GetLevelStatus(37) >= 3)
+        if (GetLevelStatus((int)levelEnum.FIVE_CARDS) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "L";
             launchCodeSize++;
         }
-        if (GetLevelStatus(41) >= 3)
+        if (GetLevelStatus((int)levelEnum.FIVE_END) >= (int)levelStatusEnum.FINISHED)
         {
             codeString += "L";
             launchCodeSize++;
@@ -411,44 +411,44 @@ public class HUDScript_DR : HUDParentScript_DR
         currentStoryNum = 0;
         switch (currentLevelNum)
         {
-            case 1:
+            case (int)levelEnum.TUTORIAL_A:
                 storyInProgress = true;
                 BaseObjectScript.thePlayerScript.Reveal();
                 currentStoryNum = 1;        // Briefing vs Radar
                 break;
-            case 2:
+            case (int)levelEnum.ONE_A:
                 storyInProgress = true;
                 currentStoryNum = 3;        // Briefing vs Amaranth
                 break;
-            case 5:
+            case (int)levelEnum.ONE_CARDS:
                 storyInProgress = true;
                 currentStoryNum = 4;        // Instant Use unlock
                 break;
-            case 6:
+            case (int)levelEnum.ONE_D:
                 storyInProgress = true;
                 currentStoryNum = 5;        // Briefing vs Opponent via Amaranth
                 break;
-            case 9:
+            case (int)levelEnum.ONE_END:
                 storyInProgress = true;
                 currentStoryNum = 6;        // Odds of winning vs Opponent via Amaranth
                 break;
-            case 13:
+            case (int)levelEnum.TWO_CARDS:
                 storyInProgress = true;
                 currentStoryNum = 8;        // Briefing vs Club via Amaranth
                 break;
-            case 27:
+            case (int)levelEnum.FOUR_B:
                 storyInProgress = true;
                 currentStoryNum = 14;       // Briefing vs Moroni
                 break;
-            case 35:
+            case (int)levelEnum.FIVE_B:
                 storyInProgress = true;
                 currentStoryNum = 17;        // Final: Prologue - NORAD vs WOPR Interface Screen
                 break;
-            case 40:
+            case (int)levelEnum.FIVE_F:
                 storyInProgress = true;
                 currentStoryNum = 18;        // Final: Prologue - NORAD
                 break;
-            case 42:
+            case (int)levelEnum.FINALE_A:
                 storyInProgress = true;
                 currentStoryNum = 21;        // Final Boss Encounter
                 break;
@@ -466,51 +466,51 @@ public class HUDScript_DR : HUDParentScript_DR
         currentStoryNum = 0;
         switch (currentLevelNum)
         {
-            case 1:
+            case (int)levelEnum.TUTORIAL_A:
                 storyInProgress = true;
                 currentStoryNum = 2;        // Microsoft X-Box Challenge
                 break;
-            case 9:
+            case (int)levelEnum.ONE_END:
                 storyInProgress = true;
                 currentStoryNum = 7;        // First Death - friendly family
                 break;
-            case 13:
+            case (int)levelEnum.TWO_CARDS:
                 storyInProgress = true;
                 currentStoryNum = 9;        // Rule Perception
                 break;
-            case 17:
+            case (int)levelEnum.TWO_END:
                 storyInProgress = true;
                 currentStoryNum = 10;        // LEVEL 3 FINAL BOSS - Ferris
                 break;
-            case 18:
+            case (int)levelEnum.THREE_A:
                 storyInProgress = true;
                 currentStoryNum = 11;        // Ferris
                 break;
-            case 21:
+            case (int)levelEnum.THREE_CARDS:
                 storyInProgress = true;
                 currentStoryNum = 12;        // David FATE STACK
                 break;
-            case 25:
+            case (int)levelEnum.THREE_END:
                 storyInProgress = true;
                 currentStoryNum = 13;        // Mom
                 break;
-            case 29:
+            case (int)levelEnum.FOUR_CARDS:
                 storyInProgress = true;
                 currentStoryNum = 15;        // Dad
                 break;
-            case 33:
+            case (int)levelEnum.FOUR_END:
                 storyInProgress = true;
                 currentStoryNum = 16;        // Level 4 Final Boss: Moroni
                 break;
-            case 37:
+            case (int)levelEnum.FIVE_CARDS:
                 storyInProgress = true;
                 currentStoryNum = 19;        // Final: Prologue - NORAD
                 break;
-            case 41:
+            case (int)levelEnum.FIVE_END:
                 storyInProgress = true;
                 currentStoryNum = 20;        // Level 6 Final Boss: Joshua
                 break;
-            case 42:
+            case (int)levelEnum.FINALE_A:
                 storyInProgress = true;
                 currentStoryNum = 22;        // End of Game
                 break;
@@ -800,10 +800,10 @@ public class HUDScript_DR : HUDParentScript_DR
 			is3x4Ratio = false;
 		}
 
-		if (P31Prefs.getInt ("level" + (int)levelEnum.TUTORIAL_A) == 0) 	{ P31Prefs.setInt ("level" + (int)levelEnum.TUTORIAL_A, 2); }
+		if (P31Prefs.getInt ("level" + (int)levelEnum.TUTORIAL_A) == (int)levelStatusEnum.LOCKED) 	{ P31Prefs.setInt ("level" + (int)levelEnum.TUTORIAL_A, (int)levelStatusEnum.UNLOCKED); }
 
-		if (P31Prefs.getInt ("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT) == 0) 	{ P31Prefs.setInt ("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT, 3); }
-		if (P31Prefs.getInt ("level" + (int)levelEnum.ENDLESS_POINTS) == 0) 	{ P31Prefs.setInt ("level" + (int)levelEnum.ENDLESS_POINTS, 3); }
+		if (P31Prefs.getInt ("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT) == (int)levelStatusEnum.LOCKED) 	{ P31Prefs.setInt ("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT, (int)levelStatusEnum.FINISHED); }
+		if (P31Prefs.getInt ("level" + (int)levelEnum.ENDLESS_POINTS) == (int)levelStatusEnum.LOCKED) 	{ P31Prefs.setInt ("level" + (int)levelEnum.ENDLESS_POINTS, (int)levelStatusEnum.FINISHED); }
 
 		// Compute the currentEnemyNum
 		// get the current enemy being fought
@@ -811,7 +811,7 @@ public class HUDScript_DR : HUDParentScript_DR
 		currentEnemyNum = 0;
 		for (int i = 1; i < 43; i++)
 		{
-			if(P31Prefs.getInt("level" + i) == 1)
+			if(P31Prefs.getInt("level" + i) == (int)levelStatusEnum.NEWLYUNLOCKED)
 			{
 				if(i >= 42)
 				{
@@ -1011,13 +1011,13 @@ public class HUDScript_DR : HUDParentScript_DR
         {
             for (int i = 0; i < 46; i++)
             {
-                P31Prefs.setInt("level" + i, 0);
+                P31Prefs.setInt("level" + i, (int)levelStatusEnum.LOCKED);
             }
         }
 
-        if (P31Prefs.getInt("level" + 0) == 0) 		{ P31Prefs.setInt ("level" + 0, 2);         }
-        if (P31Prefs.getInt("level" + (int)levelEnum.ENDLESS_POINTS) == 0) { P31Prefs.setInt("level" + (int)levelEnum.ENDLESS_POINTS, 2); }
-        if (P31Prefs.getInt("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT) == 0) 		{ P31Prefs.setInt("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT, 2); }
+        if (P31Prefs.getInt("level" + 0) == (int)levelStatusEnum.LOCKED) 		{ P31Prefs.setInt ("level" + 0, (int)levelStatusEnum.UNLOCKED);         }
+        if (P31Prefs.getInt("level" + (int)levelEnum.ENDLESS_POINTS) == (int)levelStatusEnum.LOCKED) { P31Prefs.setInt("level" + (int)levelEnum.ENDLESS_POINTS, (int)levelStatusEnum.UNLOCKED); }
+        if (P31Prefs.getInt("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT) == (int)levelStatusEnum.LOCKED) 		{ P31Prefs.setInt("level" + (int)levelEnum.ENDLESS_POINTS_NO_EQUIPMENT, (int)levelStatusEnum.UNLOCKED); }
     }
 
     IEnumerator LoadStarterObjects()
@@ -1050,11 +1050,11 @@ public class HUDScript_DR : HUDParentScript_DR
 	private void ComputeCurrentEnemyNum()
 	{
 		if (currentLevelNum == (int)levelEnum.TUTORIAL_A){ currentEnemyNum = 0; }
-		else if (currentLevelNum >= 2 && currentLevelNum <= 9){ currentEnemyNum = 1; }
-		else if (currentLevelNum >= 10 && currentLevelNum <= 17){ currentEnemyNum = 2; }
-		else if (currentLevelNum >= 18 && currentLevelNum <= 25){ currentEnemyNum = 3; }
-		else if (currentLevelNum >= 26 && currentLevelNum <= 33){ currentEnemyNum = 4; }
-		else if (currentLevelNum >= 34 && currentLevelNum <= 41){ currentEnemyNum = 5; }
+		else if (currentLevelNum >= (int)levelEnum.ONE_A && currentLevelNum <= (int)levelEnum.ONE_END){ currentEnemyNum = 1; }
+		else if (currentLevelNum >= (int)levelEnum.TWO_A && currentLevelNum <= (int)levelEnum.TWO_END){ currentEnemyNum = 2; }
+		else if (currentLevelNum >= (int)levelEnum.THREE_A && currentLevelNum <= (int)levelEnum.THREE_END){ currentEnemyNum = 3; }
+		else if (currentLevelNum >= (int)levelEnum.FOUR_A && currentLevelNum <= (int)levelEnum.FOUR_END){ currentEnemyNum = 4; }
+		else if (currentLevelNum >= (int)levelEnum.FIVE_A && currentLevelNum <= (int)levelEnum.FIVE_END){ currentEnemyNum = 5; }
 		else if (currentLevelNum >= (int)levelEnum.FINALE_A){ currentEnemyNum = 6; }
 	}
 
@@ -1349,7 +1349,7 @@ public class HUDScript_DR : HUDParentScript_DR
         BaseObjectScript.theBoardScript.LevelFinished();
 
         firstTimeBeatingLevel = false;
-        if (victory && !IsEndlessLevel() && P31Prefs.getInt("level" + currentLevelNum) < 3)
+        if (victory && !IsEndlessLevel() && P31Prefs.getInt("level" + currentLevelNum) < (int)levelStatusEnum.FINISHED)
         {
             firstTimeBeatingLevel = true;
         }
@@ -1392,20 +1392,20 @@ public class HUDScript_DR : HUDParentScript_DR
             if (BaseObjectScript.thePlayerScript.GetDamageTakenFromCurrentBattle() <= 0
                 && BaseObjectScript.theMainScript.difficulty >= 1)
             {
-                lastLevelAwardType = 7;
+                lastLevelAwardType = (int)levelStatusEnum.FINISHED_MASTER;
             }
             else if (BaseObjectScript.thePlayerScript.GetHealth() >= BaseObjectScript.thePlayerScript.GetHealthMax()
                 && BaseObjectScript.theMainScript.difficulty >= 0)
             {
-                lastLevelAwardType = 6;
+                lastLevelAwardType = (int)levelStatusEnum.FINISHED_GOLD;
             }
             else if (healthPercent >= 0.8f)
             {
-                lastLevelAwardType = 5;
+                lastLevelAwardType = (int)levelStatusEnum.FINISHED_SILVER;
             }
             else
             {
-                lastLevelAwardType = 4;
+                lastLevelAwardType = (int)levelStatusEnum.FINISHED_BRONZE;
             }
 
             if (P31Prefs.getInt("level" + currentLevelNum) < lastLevelAwardType)
@@ -1437,7 +1437,7 @@ public class HUDScript_DR : HUDParentScript_DR
                 case (int)levelEnum.ENDLESS_POINTS:
                     break;
                 default:
-                    if (P31Prefs.getInt("level" + (currentLevelNum + 1)) == 0)
+                    if (P31Prefs.getInt("level" + (currentLevelNum + 1)) == (int)levelStatusEnum.LOCKED)
                     {
                         P31Prefs.setInt("level" + (currentLevelNum + 1), (int)levelStatusEnum.NEWLYUNLOCKED);//will be 1
                     }
@@ -1609,14 +1609,14 @@ public class HUDScript_DR : HUDParentScript_DR
 			// --------- MENUS ----------
 			case "button_Play":
 				menuScript.HideAndDisable("menu_hide_up_kill");
-				if(P31Prefs.getInt("level" + (int)levelEnum.TUTORIAL_A) >= 3)
+				if(P31Prefs.getInt("level" + (int)levelEnum.TUTORIAL_A) >= (int)levelStatusEnum.FINISHED)
 				{
 					StartCoroutine(LoadMenu((int)menuEnum.LEVELSELECT_STORY_A, 0.4f));
 				}
 				else
 				{
 					BaseObjectScript.theCameraScript.HideMonitor();
-					StartCoroutine(StartNewGame(1, false));
+					StartCoroutine(StartNewGame((int)levelEnum.TUTORIAL_A, false));
 				}
 				returnValue = true;
 				break;
@@ -1653,7 +1653,7 @@ public class HUDScript_DR : HUDParentScript_DR
                 ClickableLevelSelect_DR levelButton = obj.GetComponent<ClickableLevelSelect_DR>();
                 if (levelButton != null)
                 {
-                    if (P31Prefs.getInt("level" + levelButton.GetAssociatedlevelNum()) > 0)
+                    if (P31Prefs.getInt("level" + levelButton.GetAssociatedlevelNum()) > (int)levelStatusEnum.LOCKED)
                     {
                         nextLevelToStart = levelButton.GetAssociatedlevelNum();
                         menuScript.HideAndDisable("menu_hide_up_kill");
@@ -2258,14 +2258,14 @@ public class HUDScript_DR : HUDParentScript_DR
 	            {
 	                P31Prefs.removeObjectForKey("level" + i);
 	            }
-				P31Prefs.setInt("level" + (int)levelEnum.TUTORIAL_A, 2);
+				P31Prefs.setInt("level" + (int)levelEnum.TUTORIAL_A, (int)levelStatusEnum.UNLOCKED);
 				P31Prefs.setInt("challenge_in_progress", 0);
 				AddFloatingText("Deleted ALL\nUser Data", new Vector3(0.0f, 0.0f, 0.0f), -20, 0.65f);
 				SetLastFloatingTextGradients(Color.red, Color.white);
 				SetLastFloatingTextLifetime(2.5f);
                 menuScript.HideAndDisable("menu_hide_up_kill");
                 StartCoroutine(LoadMenu((int)menuEnum.INTRO, 1.0f));
-                currentLevelNum = 1;
+                currentLevelNum = (int)levelEnum.TUTORIAL_A;
                 ComputeCurrentEnemyNum();
                 BaseObjectScript.theObjectsControllerScript.HideObjects();
                 BaseObjectScript.theCameraScript.ShowMonitor();
