@@ -414,43 +414,43 @@ public class HUDScript_DR : HUDParentScript_DR
             case (int)levelEnum.TUTORIAL_A:
                 storyInProgress = true;
                 BaseObjectScript.thePlayerScript.Reveal();
-                currentStoryNum = 1;        // Briefing vs Radar
+                currentStoryNum = (int)storyEnum.WOPR_INTRO;        // Briefing vs Radar
                 break;
             case (int)levelEnum.ONE_A:
                 storyInProgress = true;
-                currentStoryNum = 3;        // Briefing vs Amaranth
+                currentStoryNum = (int)storyEnum.ENEMY_ONE_INTRO;        // Briefing vs Amaranth
                 break;
             case (int)levelEnum.ONE_CARDS:
                 storyInProgress = true;
-                currentStoryNum = 4;        // Instant Use unlock
+                currentStoryNum = (int)storyEnum.ENEMY_ONE_POKER;        // Instant Use unlock
                 break;
             case (int)levelEnum.ONE_D:
                 storyInProgress = true;
-                currentStoryNum = 5;        // Briefing vs Opponent via Amaranth
+                currentStoryNum = (int)storyEnum.ENEMY_ONE_FIRST_CODE_STOLEN;        // Briefing vs Opponent via Amaranth
                 break;
             case (int)levelEnum.ONE_END:
                 storyInProgress = true;
-                currentStoryNum = 6;        // Odds of winning vs Opponent via Amaranth
+                currentStoryNum = (int)storyEnum.ENEMY_ONE_LAST_FIGHT;        // Odds of winning vs Opponent via Amaranth
                 break;
             case (int)levelEnum.TWO_CARDS:
                 storyInProgress = true;
-                currentStoryNum = 8;        // Briefing vs Club via Amaranth
+                currentStoryNum = (int)storyEnum.ENEMY_TWO_POKER;        // Briefing vs Club via Amaranth
                 break;
             case (int)levelEnum.FOUR_B:
                 storyInProgress = true;
-                currentStoryNum = 14;       // Briefing vs Moroni
+                currentStoryNum = (int)storyEnum.ENEMY_FOUR_INTRO;       // Briefing vs Moroni
                 break;
             case (int)levelEnum.FIVE_B:
                 storyInProgress = true;
-                currentStoryNum = 17;        // Final: Prologue - NORAD vs WOPR Interface Screen
+                currentStoryNum = (int)storyEnum.ENEMY_FIVE_INTRO;        // Final: Prologue - NORAD vs WOPR Interface Screen
                 break;
             case (int)levelEnum.FIVE_F:
                 storyInProgress = true;
-                currentStoryNum = 18;        // Final: Prologue - NORAD
+                currentStoryNum = (int)storyEnum.ENEMY_FIVE_DO_SOMETHING;        // Final: Prologue - NORAD
                 break;
             case (int)levelEnum.FINALE_A:
                 storyInProgress = true;
-                currentStoryNum = 21;        // Final Boss Encounter
+                currentStoryNum = (int)storyEnum.ENEMY_FINALE_INTRO;        // Final Boss Encounter
                 break;
             default:
                 currentStoryNum = 0;
@@ -468,51 +468,51 @@ public class HUDScript_DR : HUDParentScript_DR
         {
             case (int)levelEnum.TUTORIAL_A:
                 storyInProgress = true;
-                currentStoryNum = 2;        // Microsoft X-Box Challenge
+                currentStoryNum = (int)storyEnum.WOPR_INTRO_B;        // Microsoft X-Box Challenge
                 break;
             case (int)levelEnum.ONE_END:
                 storyInProgress = true;
-                currentStoryNum = 7;        // First Death - friendly family
+                currentStoryNum = (int)storyEnum.ENEMY_ONE_SECOND_CODE_STOLEN;        // First Death - friendly family
                 break;
             case (int)levelEnum.TWO_CARDS:
                 storyInProgress = true;
-                currentStoryNum = 9;        // Rule Perception
+                currentStoryNum = (int)storyEnum.ENEMY_TWO_FIRST_CODE_STOLEN;        // Rule Perception
                 break;
             case (int)levelEnum.TWO_END:
                 storyInProgress = true;
-                currentStoryNum = 10;        // LEVEL 3 FINAL BOSS - Ferris
+                currentStoryNum = (int)storyEnum.ENEMY_TWO_SECOND_CODE_STOLEN;        // LEVEL 3 FINAL BOSS - Ferris
                 break;
             case (int)levelEnum.THREE_A:
                 storyInProgress = true;
-                currentStoryNum = 11;        // Ferris
+                currentStoryNum = (int)storyEnum.ENEMY_THREE_INTRO;        // Ferris
                 break;
             case (int)levelEnum.THREE_CARDS:
                 storyInProgress = true;
-                currentStoryNum = 12;        // David FATE STACK
+                currentStoryNum = (int)storyEnum.ENEMY_THREE_FIRST_CODE_STOLEN;        // David FATE STACK
                 break;
             case (int)levelEnum.THREE_END:
                 storyInProgress = true;
-                currentStoryNum = 13;        // Mom
+                currentStoryNum = (int)storyEnum.ENEMY_THREE_SECOND_CODE_STOLEN;        // Mom
                 break;
             case (int)levelEnum.FOUR_CARDS:
                 storyInProgress = true;
-                currentStoryNum = 15;        // Dad
+                currentStoryNum = (int)storyEnum.ENEMY_FOUR_FIRST_CODE_STOLEN;        // Dad
                 break;
             case (int)levelEnum.FOUR_END:
                 storyInProgress = true;
-                currentStoryNum = 16;        // Level 4 Final Boss: Moroni
+                currentStoryNum = (int)storyEnum.ENEMY_FOUR_SECOND_CODE_STOLEN;        // Level 4 Final Boss: Moroni
                 break;
             case (int)levelEnum.FIVE_CARDS:
                 storyInProgress = true;
-                currentStoryNum = 19;        // Final: Prologue - NORAD
+                currentStoryNum = (int)storyEnum.ENEMY_FIVE_FIRST_CODE_STOLEN;        // Final: Prologue - NORAD
                 break;
             case (int)levelEnum.FIVE_END:
                 storyInProgress = true;
-                currentStoryNum = 20;        // Level 6 Final Boss: Joshua
+                currentStoryNum = (int)storyEnum.ENEMY_FIVE_SECOND_CODE_STOLEN;        // Level 6 Final Boss: Joshua
                 break;
             case (int)levelEnum.FINALE_A:
                 storyInProgress = true;
-                currentStoryNum = 22;        // End of Game
+                currentStoryNum = (int)storyEnum.ENEMY_FINALE_END;        // End of Game
                 break;
         }
 
