@@ -1002,7 +1002,7 @@ public class HUDScript_DR : HUDParentScript_DR
     
     void LockLevelsCheat(bool doFullDelete)
     {
-        BaseObjectScript.theMainScript.PlayThisSound(5, true);
+        BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.EXPLODE, true);
         if (doFullDelete)
         {
             PlayerPrefs.DeleteAll();
@@ -1507,7 +1507,7 @@ public class HUDScript_DR : HUDParentScript_DR
 
     private void PlayButtonClickSound()
     {
-        BaseObjectScript.theMainScript.PlayThisSound(14, UnityEngine.Random.Range(0.95f, 1.05f));
+        BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.HUD_TAP, UnityEngine.Random.Range(0.95f, 1.05f));
     }
 
 	protected override void DrawDebug ()
@@ -1629,7 +1629,7 @@ public class HUDScript_DR : HUDParentScript_DR
 			case "button_GoToMain":
 				menuScript.HideAndDisable("menu_hide_up_kill");
 				StartCoroutine(LoadMenu((int)menuEnum.MAIN, 0.5f));
-				BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(4);
+				BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.QUOTE_JOSHUA_EXCELLENT);
 				BaseObjectScript.theMainScript.StartMenuMusic();
 				BaseObjectScript.thePlayerScript.InitPlayer();
 				returnValue = true;
@@ -2135,22 +2135,22 @@ public class HUDScript_DR : HUDParentScript_DR
                 returnValue = true;
                 break;
             case "button_Beep_Alex":
-                BaseObjectScript.theMainScript.PlayThisSound(26, 0.9f);
+                BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.EXPLODE_B, 0.9f);
                 StartCoroutine(BaseObjectScript.theObjectsControllerScript.theGlobeObj.ShowTrail(true, 0.5f, false));                
                 returnValue = true;
                 break;
             case "button_Beep_Thanks":
-                BaseObjectScript.theMainScript.PlayThisSound(26, 1.0f);
+                BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.EXPLODE_B, 1.0f);
                 StartCoroutine(BaseObjectScript.theObjectsControllerScript.theGlobeObj.ShowTrail(true, 0.5f, false));                
                 returnValue = true;
                 break;
             case "button_Beep_Sam":
-                BaseObjectScript.theMainScript.PlayThisSound(26, 1.1f);
+                BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.EXPLODE_B, 1.1f);
                 StartCoroutine(BaseObjectScript.theObjectsControllerScript.theGlobeObj.ShowTrail(false, 0.5f, false));                
                 returnValue = true;
                 break;
             case "button_Beep_Sony":
-                BaseObjectScript.theMainScript.PlayThisSound(26, 1.2f);
+                BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.EXPLODE_B, 1.2f);
                 StartCoroutine(BaseObjectScript.theObjectsControllerScript.theGlobeObj.ShowTrail(false, 0.5f, false));                
                 returnValue = true;
                 break;
@@ -2269,7 +2269,7 @@ public class HUDScript_DR : HUDParentScript_DR
                 ComputeCurrentEnemyNum();
                 BaseObjectScript.theObjectsControllerScript.HideObjects();
                 BaseObjectScript.theCameraScript.ShowMonitor();
-				BaseObjectScript.theMainScript.PlayThisSound_NormalPitch(2);
+				BaseObjectScript.theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.MODEM);
                 returnValue = true;
                 break;
 
@@ -2355,7 +2355,7 @@ public class HUDScript_DR : HUDParentScript_DR
         }
         else
         {
-            BaseObjectScript.theMainScript.PlayThisSound(13, true);
+            BaseObjectScript.theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, true);
         }
 
         return returnValue;
