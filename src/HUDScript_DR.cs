@@ -1318,7 +1318,7 @@ public class HUDScript_DR : HUDParentScript_DR
             {
                 ramAmount /= 5;
             }
-            if (BaseObjectScript.theMainScript.difficulty >= 1)
+            if (BaseObjectScript.theMainScript.difficulty >= (int)difficultyEnum.HARD)
             {
                 ramAmount = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * (float)(ramAmount));
             }
@@ -1366,9 +1366,9 @@ public class HUDScript_DR : HUDParentScript_DR
         }
 
         // If CreditBonus Mod is active, grab that reward now
-        if (BaseObjectScript.thePlayerScript.IsModActive(11))
+        if (BaseObjectScript.thePlayerScript.IsModActive((int)modTypeEnum.BONUS_CREDITS))
         {
-            totalRamEarned += totalRamEarned * BaseObjectScript.miscFuncs.GetModPower(11) / 100;
+            totalRamEarned += totalRamEarned * BaseObjectScript.miscFuncs.GetModPower((int)modTypeEnum.BONUS_CREDITS) / 100;
         }
 
         BaseObjectScript.thePlayerScript.GiveRam(totalRamEarned);
@@ -1390,12 +1390,12 @@ public class HUDScript_DR : HUDParentScript_DR
             AwardEndOfLevelAchievements(currentLevelNum, false);
             float healthPercent = (float)BaseObjectScript.thePlayerScript.GetHealth() / (float)BaseObjectScript.thePlayerScript.GetHealthMax();
             if (BaseObjectScript.thePlayerScript.GetDamageTakenFromCurrentBattle() <= 0
-                && BaseObjectScript.theMainScript.difficulty >= 1)
+                && BaseObjectScript.theMainScript.difficulty >= (int)difficultyEnum.HARD)
             {
                 lastLevelAwardType = (int)levelStatusEnum.FINISHED_MASTER;
             }
             else if (BaseObjectScript.thePlayerScript.GetHealth() >= BaseObjectScript.thePlayerScript.GetHealthMax()
-                && BaseObjectScript.theMainScript.difficulty >= 0)
+                && BaseObjectScript.theMainScript.difficulty >= (int)difficultyEnum.NORMAL)
             {
                 lastLevelAwardType = (int)levelStatusEnum.FINISHED_GOLD;
             }
@@ -2044,11 +2044,11 @@ public class HUDScript_DR : HUDParentScript_DR
                 menuScript.HideAndDisable("menu_hide_up_kill");
 				if(BaseObjectScript.theBoardScript.IsTileModeCard())
 				{
-					StartCoroutine(ShowTooltip(1, true));
+					StartCoroutine(ShowTooltip((int)tooltipEnum.CARDS, true));
 				}
 				else
 				{
-					StartCoroutine(ShowTooltip(3, true));
+					StartCoroutine(ShowTooltip((int)tooltipEnum.CONNECT_3, true));
 				}
                 returnValue = true;
                 break;
@@ -2284,13 +2284,13 @@ public class HUDScript_DR : HUDParentScript_DR
                 break;
             case "button_Debug_Win":
                 menuScript.HideAndDisable("menu_hide_up_kill");
-                BaseObjectScript.theOpponentScript.Damage(9999, 0);
+                BaseObjectScript.theOpponentScript.Damage(9999, (int)damageTypeEnum.NONE);
                 BaseObjectScript.theBoardScript.FadeTilesIn();
                 returnValue = true;
                 break;
             case "button_Debug_Lose":
                 menuScript.HideAndDisable("menu_hide_up_kill");
-                BaseObjectScript.thePlayerScript.Damage(9999, 0);
+                BaseObjectScript.thePlayerScript.Damage(9999, (int)damageTypeEnum.NONE);
                 BaseObjectScript.theBoardScript.FadeTilesIn();
                 returnValue = true;
                 break;
