@@ -813,24 +813,24 @@ public class HUDScript_DR : HUDParentScript_DR
 		{
 			if(P31Prefs.getInt("level" + i) == (int)levelStatusEnum.NEWLYUNLOCKED)
 			{
-				if(i >= 42)
+				if(i >= (int)levelEnum.FINALE_A)
 				{
 					currentEnemyNum = 6;
 				}
-				else if(i >= 34)
+				else if(i >= (int)levelEnum.FIVE_A)
 				{
 
 					currentEnemyNum = 5;
 				}
-				else if(i >= 26)
+				else if(i >= (int)levelEnum.FOUR_A)
 				{
 					currentEnemyNum = 4;
 				}
-				else if(i >= 18)
+				else if(i >= (int)levelEnum.THREE_A)
 				{
 					currentEnemyNum = 3;
 				}
-				else if(i >= 10)
+				else if(i >= (int)levelEnum.TWO_A)
 				{
 					currentEnemyNum = 2;
 				}
