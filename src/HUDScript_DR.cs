@@ -790,7 +790,7 @@ public class HUDScript_DR : HUDParentScript_DR
         base.Start();
         Application.targetFrameRate = 60;
 
-		float ratio = (float)(Screen.width) / (float)(Screen.height);
+		float ratio = (float)Screen.width / Screen.height;
 		if (ratio >= 0.74f && ratio <= 0.76f)
 		{
 			is3x4Ratio = true;
@@ -1303,13 +1303,13 @@ public class HUDScript_DR : HUDParentScript_DR
                 ramAmount = UnityEngine.Random.Range(1, 11) + (BaseObjectScript.theOpponentScript.GetChallengeLevelScore() * 15);
             }
 
-            ramAmount = (int)((float)ramAmount * 0.9f);
+            ramAmount = (int)(ramAmount * 0.9f);
             ramAmount = Mathf.Clamp(ramAmount, 1, 99999);
         }
         else
         {
 			ramAmount = 50 + ((currentLevelNum / 4) * 25);
-            ramAmount = (int)((float)ramAmount * 0.85f);
+            ramAmount = (int)(ramAmount * 0.85f);
 			ramAmount = Mathf.Clamp(ramAmount, 100, 99999);
         }
         if (!IsEndlessLevel())
@@ -1320,7 +1320,7 @@ public class HUDScript_DR : HUDParentScript_DR
             }
             if (BaseObjectScript.theMainScript.difficulty >= (int)difficultyEnum.HARD)
             {
-                ramAmount = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * (float)(ramAmount));
+                ramAmount = (int)(BaseObjectScript.theMainScript.GetDifficultyModifier() * ramAmount);
             }
         }
 
@@ -1388,7 +1388,7 @@ public class HUDScript_DR : HUDParentScript_DR
             ComputeStats();
 
             AwardEndOfLevelAchievements(currentLevelNum, false);
-            float healthPercent = (float)BaseObjectScript.thePlayerScript.GetHealth() / (float)BaseObjectScript.thePlayerScript.GetHealthMax();
+            float healthPercent = (float)BaseObjectScript.thePlayerScript.GetHealth() / BaseObjectScript.thePlayerScript.GetHealthMax();
             if (BaseObjectScript.thePlayerScript.GetDamageTakenFromCurrentBattle() <= 0
                 && BaseObjectScript.theMainScript.difficulty >= (int)difficultyEnum.HARD)
             {
