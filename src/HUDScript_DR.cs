@@ -342,9 +342,9 @@ public class HUDScript_DR : HUDParentScript_DR
         bool openPauseMenu = false;
         if (BaseObjectScript.theMainScript != null)
         {
-            GameObject touchMenu = GameObject.Find("MenuSet_Tooltip");
+            GameObject tooltipMenu = GameObject.Find("MenuSet_Tooltip");
             if (!BaseObjectScript.thePlayerScript.IsLevelOver() && !BaseObjectScript.theBoardScript.GetTilesLocked()
-                && BaseObjectScript.theMainScript.gameState == (int)GAMESTATE.MAIN_GAME && !storyInProgress && touchMenu == null)
+                && BaseObjectScript.theMainScript.gameState == (int)GAMESTATE.MAIN_GAME && !storyInProgress && tooltipMenu == null)
             {
                 KillAllMenuSets();
                 StartCoroutine(LoadMenu((int)menuEnum.PAUSED, 0.1f));
