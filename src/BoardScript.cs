@@ -36,7 +36,7 @@ public class BoardScript : BaseObjectScript {
 	private int currentChainType;
 	[HideInInspector] private float tileWidth = 0f;
 	[HideInInspector] private float skillWidth = 0f;
-	private int tileMode = (int)TILE_MODE.REGULAR;
+	private int tileMode = (int)tileModeEnum.REGULAR;
 	
 	private bool tilesLocked = false;
 	
@@ -87,9 +87,9 @@ public class BoardScript : BaseObjectScript {
 	public float GetSkillWidth() { return skillWidth; }
 	
 	public void SetTileMode(int mode) { tileMode = mode; }
-	public bool IsTileModeRegular() { return ((tileMode == (int)TILE_MODE.REGULAR)?true:false); }
-	public bool IsTileModeCard() { return ((tileMode == (int)TILE_MODE.CARD)?true:false); }
-	public bool IsTileModeTicTacToe() { return ((tileMode == (int)TILE_MODE.TIC_TAC_TOE)?true:false); }
+	public bool IsTileModeRegular() { return ((tileMode == (int)tileModeEnum.REGULAR)?true:false); }
+	public bool IsTileModeCard() { return ((tileMode == (int)tileModeEnum.CARD)?true:false); }
+	public bool IsTileModeTicTacToe() { return ((tileMode == (int)tileModeEnum.TIC_TAC_TOE)?true:false); }
 	
 	private void LockTiles() { tilesLocked = true; }
 	private void UnLockTiles() { tilesLocked = false; }
@@ -142,13 +142,13 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	private int GetRandomTileType() {
-		if(tileMode == (int)TILE_MODE.REGULAR) {
+		if(tileMode == (int)tileModeEnum.REGULAR) {
 			return GetRandomRegularTileType();
 		}
-		else if(tileMode == (int)TILE_MODE.CARD) {
+		else if(tileMode == (int)tileModeEnum.CARD) {
 			return GetRandomCardTileType();
 		}
-		else if(tileMode == (int)TILE_MODE.TIC_TAC_TOE) {
+		else if(tileMode == (int)tileModeEnum.TIC_TAC_TOE) {
 			return GetRandomTicTacToeTileType();
 		}
 		else {
@@ -157,62 +157,62 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	private int GetRandomRegularTileType() {
-		int randomType = (int)TILE_TYPE.MISSILE;
+		int randomType = (int)tileTypeEnum.MISSILE;
 		float rand = Random.value;
 		// Only this branch increments numMissilesOnBoard. When the cap is reached, a roll above
 		// 0.75 falls through to the health branch.
 		if(rand > 0.75f && numMissilesOnBoard < numMissilesOnBoardMax) {
 			// missile
-			randomType = (int)TILE_TYPE.MISSILE;
+			randomType = (int)tileTypeEnum.MISSILE;
 			numMissilesOnBoard++;
 		}
 		else if(rand > 0.50f) {
 			// heart
-			randomType = (int)TILE_TYPE.HEALTH;
+			randomType = (int)tileTypeEnum.HEALTH;
 		}
 		else if(rand > 0.25f) {
 			// radar image
-			randomType = (int)TILE_TYPE.XP_DEFENSE;
+			randomType = (int)tileTypeEnum.DEFENSE;
 		}
 		else {
 			// coin
-			randomType = (int)TILE_TYPE.MONEY;
+			randomType = (int)tileTypeEnum.MONEY;
 		}
 		return randomType;
 	}
 	
 	private int GetRandomCardTileType() {
-		int randomType = (int)TILE_TYPE.SUIT_HEART;
+		int randomType = (int)tileTypeEnum.HEART;
 		float rand = Random.value;
 		if(rand > 0.75f) {
 			// heart
-			randomType = (int)TILE_TYPE.SUIT_HEART;
+			randomType = (int)tileTypeEnum.HEART;
 		}
 		else if(rand > 0.50f) {
 			// spade
-			randomType = (int)TILE_TYPE.SUIT_SPADE;
+			randomType = (int)tileTypeEnum.SPADE;
 		}
 		else if(rand > 0.25f) {
 			// diamond
-			randomType = (int)TILE_TYPE.SUIT_DIAMOND;
+			randomType = (int)tileTypeEnum.DIAMOND;
 		}
 		else {
 			// club
-			randomType = (int)TILE_TYPE.SUIT_CLUB;
+			randomType = (int)tileTypeEnum.CLUB;
 		}
 		return randomType;
 	}
 	
 	private int GetRandomTicTacToeTileType() {
-		int randomType = (int)TILE_TYPE.TICTACTOE_X;
+		int randomType = (int)tileTypeEnum.X_TILE;
 		float rand = Random.value;
 		if(rand > 0.5f) {
 			// X
-			randomType = (int)TILE_TYPE.TICTACTOE_X;
+			randomType = (int)tileTypeEnum.X_TILE;
 		}
 		else {
 			// O
-			randomType = (int)TILE_TYPE.TICTACTOE_O;
+			randomType = (int)tileTypeEnum.O_TILE;
 		}
 		return randomType;
 	}
@@ -222,7 +222,7 @@ public class BoardScript : BaseObjectScript {
 		float rand = Random.value;
 		
 		// Card mode never rolls SUPER_MISSILE. Its 20% share falls through to CLEAR_3X3.
-		if(rand > 0.80f && tileMode != (int)TILE_MODE.CARD) {
+		if(rand > 0.80f && tileMode != (int)tileModeEnum.CARD) {
 			randomType = (int)ITEM_TYPE.SUPER_MISSILE;
 		}
 		else if(rand > 0.60f) {
@@ -241,7 +241,7 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	public bool GetIsAttackType(int type) {
-		if(type == (int)TILE_TYPE.MISSILE) {
+		if(type == (int)tileTypeEnum.MISSILE) {
 			return true;
 		}
 		return false;
@@ -356,11 +356,11 @@ public class BoardScript : BaseObjectScript {
 		
 		pauseButton.SetActiveAndVisible(false);
 		
-		thePlayerScript.defenseXpAnimSprite.color = miscFuncs.GetColorForTileType((int)TILE_TYPE.XP_DEFENSE);
-		thePlayerScript.moneySprite.color = miscFuncs.GetColorForTileType((int)TILE_TYPE.MONEY);
+		thePlayerScript.defenseXpAnimSprite.color = miscFuncs.GetColorForTileType((int)tileTypeEnum.DEFENSE);
+		thePlayerScript.moneySprite.color = miscFuncs.GetColorForTileType((int)tileTypeEnum.MONEY);
 		
-		theOpponentScript.defenseXpAnimSprite.color = miscFuncs.GetColorForTileType((int)TILE_TYPE.XP_DEFENSE);
-		theOpponentScript.moneySprite.color = miscFuncs.GetColorForTileType((int)TILE_TYPE.MONEY);
+		theOpponentScript.defenseXpAnimSprite.color = miscFuncs.GetColorForTileType((int)tileTypeEnum.DEFENSE);
+		theOpponentScript.moneySprite.color = miscFuncs.GetColorForTileType((int)tileTypeEnum.MONEY);
 
 		if(textMesh_chainLength != null) {
 			textMesh_chainLength.renderer.enabled = false;
@@ -524,7 +524,7 @@ public class BoardScript : BaseObjectScript {
 					lifetimePowerTokenColorPulsing = 0.5f + 0.5f*pulseValues[pulseIndex];
 					
 					row[i].col[j].spritePowerTokenObj.scale = lifetimePowerTokenScalePulsing[pulseIndex];
-					lifetimeTempColor = lifetimePowerTokenColorPulsing * miscFuncs.GetColorForTileType((int)TILE_TYPE.POWERTOKEN);
+					lifetimeTempColor = lifetimePowerTokenColorPulsing * miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 					// The tile's current alpha is kept so the pulse does not undo a fade in
 					// progress.
 					lifetimeTempColor.a = row[i].col[j].spriteAnimObj.color.a;
@@ -597,16 +597,16 @@ public class BoardScript : BaseObjectScript {
 					
 					if(row[i].col[j].powerTokenLifetime == 0) {
 						delayForAttack = true;
-						if(row[i].col[j].enemyType == (int)TILE_TYPE.HEALTH) {
+						if(row[i].col[j].enemyType == (int)tileTypeEnum.HEALTH) {
 							numHealth++;
 						}
-						else if(row[i].col[j].enemyType == (int)TILE_TYPE.XP_DEFENSE) {
+						else if(row[i].col[j].enemyType == (int)tileTypeEnum.DEFENSE) {
 							numDefense++;
 						}
-						else if(row[i].col[j].enemyType == (int)TILE_TYPE.MONEY) {
+						else if(row[i].col[j].enemyType == (int)tileTypeEnum.MONEY) {
 							numMoney++;
 						}
-						else if(row[i].col[j].enemyType == (int)TILE_TYPE.MISSILE) {
+						else if(row[i].col[j].enemyType == (int)tileTypeEnum.MISSILE) {
 							numMissiles++;
 						}
 						else if(row[i].col[j].IsEnemyTactic()) {
@@ -618,7 +618,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		if(delayForAttack) {
 			yield return new WaitForSeconds(0.1f);
-			theBoardScript.FadeTilesOut(0f, (int)TILE_TYPE.EMPTY, true, false);
+			theBoardScript.FadeTilesOut(0f, (int)tileTypeEnum.NONE, true, false);
 		}
 		
 		// Each group that fires waits for the earlier groups. The order is health, then defense,
@@ -649,38 +649,38 @@ public class BoardScript : BaseObjectScript {
 		for(int i = 0; i < MAX_NUM_ROWS; i++) {
 			for(int j = 0; j < MAX_NUM_COLS; j++) {
 				if(row[i].col[j] != null && row[i].col[j].IsEnemy() && row[i].col[j].powerTokenLifetime == 0) {
-					if(row[i].col[j].enemyType == (int)TILE_TYPE.HEALTH) {
+					if(row[i].col[j].enemyType == (int)tileTypeEnum.HEALTH) {
 						theObjectsControllerScript.HealOpponent(row[i].col[j].transform.position, row[i].col[j].GetTileType_EnemyCheck(), row[i].col[j].potency, 0.4f, 0.2f + extraHealthDelay);
 						row[i].col[j].Invoke("ResetObject", 0.2f + extraHealthDelay);
 						// Each further tile of the same type fires 0.15 seconds after the previous
 						// one. The same running total lengthens the final wait below.
 						extraHealthDelay += 0.15f;
 					}
-					else if(row[i].col[j].enemyType == (int)TILE_TYPE.XP_DEFENSE) {
+					else if(row[i].col[j].enemyType == (int)tileTypeEnum.DEFENSE) {
 						theObjectsControllerScript.OpponentDefenseActivated(row[i].col[j].transform.position, row[i].col[j].potency, 0.4f, 0.2f + extraDefenseDelay);
 						row[i].col[j].Invoke("ResetObject", 0.2f + extraDefenseDelay);
 						extraDefenseDelay += 0.15f;
 					}
-					else if(row[i].col[j].enemyType == (int)TILE_TYPE.MONEY) {
+					else if(row[i].col[j].enemyType == (int)tileTypeEnum.MONEY) {
 						theObjectsControllerScript.OpponentMoneyActivated(row[i].col[j].transform.position, row[i].col[j].potency, 0.4f, 0.2f + extraMoneyDelay);
 						row[i].col[j].Invoke("ResetObject", 0.2f + extraMoneyDelay);
 						extraMoneyDelay += 0.15f;
 					}
-					else if(row[i].col[j].enemyType == (int)TILE_TYPE.MISSILE) {
+					else if(row[i].col[j].enemyType == (int)tileTypeEnum.MISSILE) {
 						theObjectsControllerScript.AttackPlayer(row[i].col[j].transform.position, row[i].col[j].GetTileType_EnemyCheck(), row[i].col[j].potency,
 							0.4f, 0.2f + extraMissileDelay);
 						row[i].col[j].Invoke("ResetObject", 0.2f + extraMissileDelay);
 						theMainScript.PlayThisSound((int)SOUND.LAUNCHED_MISSILES, true, 0.2f + extraMissileDelay);
 						extraMissileDelay += 0.15f;
 					}
-					else if(row[i].col[j].enemyType == (int)TILE_TYPE.ENEMY_DIRECT_DAMAGE) {	//tactic
+					else if(row[i].col[j].enemyType == (int)tileTypeEnum.POWERUP_BOMBER) {	//tactic
 						StartCoroutine(LaunchDirectDamageTactic(true, row[i].col[j].potency, row[i].col[j].transform.position));
 						theMainScript.PlayThisSound((int)SOUND.LAUNCHED_MISSILES, true);
 						// Tactic tiles reset at once, while other types reset on an Invoke timed
 						// to their launch.
 						row[i].col[j].ResetObject();
 					}
-					else if(row[i].col[j].enemyType == (int)TILE_TYPE.ENEMY_BIOHAZARD) {	//tactic
+					else if(row[i].col[j].enemyType == (int)tileTypeEnum.POWERUP_BIOHAZARD) {	//tactic
 						thePlayerScript.ActivateBiohazard(row[i].col[j].transform.position);
 						theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.BIOHAZARD);
 						row[i].col[j].ResetObject();
@@ -813,16 +813,16 @@ public class BoardScript : BaseObjectScript {
 	
 	private void PlayChainAwardedSound(int tileType) {
 		switch(currentChainType) {
-			case (int)TILE_TYPE.MISSILE:
+			case (int)tileTypeEnum.MISSILE:
 				theMainScript.PlayThisSound((int)SOUND.MISSILE_AWARD, true);
 				break;
-			case (int)TILE_TYPE.HEALTH:
+			case (int)tileTypeEnum.HEALTH:
 				theMainScript.PlayThisSound((int)SOUND.HEALTH_AWARD, true);
 				break;
-			case (int)TILE_TYPE.MONEY:
+			case (int)tileTypeEnum.MONEY:
 				theMainScript.PlayThisSound((int)SOUND.MONEY_AWARD, true);
 				break;
-			case (int)TILE_TYPE.XP_DEFENSE:
+			case (int)tileTypeEnum.DEFENSE:
 				theMainScript.PlayThisSound((int)SOUND.XP_AWARD, true);
 				break;
 			default:
@@ -894,9 +894,9 @@ public class BoardScript : BaseObjectScript {
 			FadeTilesOut(0.35f, currentChainType, false, false);
 		}
 		else {
-			// A chain that so far holds only multiplier tiles has type EMPTY and accepts any type.
+			// A chain that so far holds only multiplier tiles has type NONE and accepts any type.
 			// The first non-multiplier tile fixes the chain's type.
-			if(currentChainType == (int)TILE_TYPE.EMPTY || newTile.GetTileType() == currentChainType || newTile.IsMultiplierTile()) {
+			if(currentChainType == (int)tileTypeEnum.NONE || newTile.GetTileType() == currentChainType || newTile.IsMultiplierTile()) {
 				// Check for any adjacent tiles, only matters when the endTile != startingTile
 				if(Mathf.Abs(newTile.GetTileRow() - endTile.GetTileRow()) <= 1 && Mathf.Abs(newTile.GetTileCol() - endTile.GetTileCol()) <= 1) {
 					TileScript tempTile = endTile;
@@ -906,7 +906,7 @@ public class BoardScript : BaseObjectScript {
 					endTile.SetIsInCurrentChain(true, true);
 					chainStateChanged = true;
 					
-					if(currentChainType == (int)TILE_TYPE.EMPTY && !endTile.IsMultiplierTile()) {
+					if(currentChainType == (int)tileTypeEnum.NONE && !endTile.IsMultiplierTile()) {
 						currentChainType = endTile.GetTileType();
 					}
 				}
@@ -993,7 +993,7 @@ public class BoardScript : BaseObjectScript {
 		chainLength = 0;
 		chainLength_noEnemies = 0;
 		chainPotency = 0;
-		int chainType = (int)TILE_TYPE.EMPTY;
+		int chainType = (int)tileTypeEnum.NONE;
 		bool hasEnemies = false;
 		TileScript tempTile;
 		
@@ -1006,7 +1006,7 @@ public class BoardScript : BaseObjectScript {
 		
 		for(tempTile = startingTile; tempTile != null; tempTile = tempTile.nextTile) {
 			chainLength++;
-			if(chainType == (int)TILE_TYPE.EMPTY && !tempTile.IsMultiplierTile()) {
+			if(chainType == (int)tileTypeEnum.NONE && !tempTile.IsMultiplierTile()) {
 				chainType = tempTile.GetTileType();
 			}
 			if(tempTile.IsEnemy()) {
@@ -1033,14 +1033,14 @@ public class BoardScript : BaseObjectScript {
 		}
 		
 		// The chain type is recomputed from the links, so a sever that removes the only typed tile
-		// returns the chain to EMPTY.
+		// returns the chain to NONE.
 		currentChainType = chainType;
 	}
 	
 	private bool CheckIfDefenseChainValid() {
-		if(currentChainType == (int)TILE_TYPE.XP_DEFENSE) {
+		if(currentChainType == (int)tileTypeEnum.DEFENSE) {
 			for(TileScript tileTemp = startingTile; tileTemp != null; tileTemp = tileTemp.nextTile) {
-				if(tileTemp.GetTileType() == (int)TILE_TYPE.XP_DEFENSE) {
+				if(tileTemp.GetTileType() == (int)tileTypeEnum.DEFENSE) {
 					return true;
 				}
 			}
@@ -1109,31 +1109,31 @@ public class BoardScript : BaseObjectScript {
 			
 			if(countTile) {
 				switch(tempTile.GetTileType_EnemyCheck()) {
-					case (int)TILE_TYPE.MISSILE:
+					case (int)tileTypeEnum.MISSILE:
 						numMissiles += 1 + bonus;
 						break;
-					case (int)TILE_TYPE.HEALTH:
+					case (int)tileTypeEnum.HEALTH:
 						numHealth += 1 + bonus;
 						break;
-					case (int)TILE_TYPE.MONEY:
+					case (int)tileTypeEnum.MONEY:
 						numCoins += 1 + bonus;
 						break;
-					case (int)TILE_TYPE.XP_DEFENSE:
+					case (int)tileTypeEnum.DEFENSE:
 						numDefense += 1 + bonus;
 						break;
-					case (int)TILE_TYPE.MULTIPLIER_X2:
+					case (int)tileTypeEnum.DOUBLER:
 						numDoublers += 1 + bonus;
 						break;
-					case (int)TILE_TYPE.SUIT_HEART:
-					case (int)TILE_TYPE.SUIT_DIAMOND:
-					case (int)TILE_TYPE.SUIT_CLUB:
-					case (int)TILE_TYPE.SUIT_SPADE:
+					case (int)tileTypeEnum.HEART:
+					case (int)tileTypeEnum.DIAMOND:
+					case (int)tileTypeEnum.CLUB:
+					case (int)tileTypeEnum.SPADE:
 						numCardSuits += 1 + bonus;
 						break;
-					case (int)TILE_TYPE.TICTACTOE_X:
+					case (int)tileTypeEnum.X_TILE:
 						numX += 1 + bonus;
 						break;
-					case (int)TILE_TYPE.TICTACTOE_O:
+					case (int)tileTypeEnum.O_TILE:
 						numO += 1 + bonus;
 						break;
 				}
@@ -1172,16 +1172,16 @@ public class BoardScript : BaseObjectScript {
 		yield return new WaitForSeconds(0.1f);
 		
 		if(numMissiles > 0) {
-			thePlayerScript.GiveTileAwards((int)TILE_TYPE.MISSILE, numMissiles, time, delay);
+			thePlayerScript.GiveTileAwards((int)tileTypeEnum.MISSILE, numMissiles, time, delay);
 		}
 		if(numHealth > 0) {
-			thePlayerScript.GiveTileAwards((int)TILE_TYPE.HEALTH, numHealth, time, delay);
+			thePlayerScript.GiveTileAwards((int)tileTypeEnum.HEALTH, numHealth, time, delay);
 		}
 		if(numCoins > 0) {
-			thePlayerScript.GiveTileAwards((int)TILE_TYPE.MONEY, numCoins, time, delay);
+			thePlayerScript.GiveTileAwards((int)tileTypeEnum.MONEY, numCoins, time, delay);
 		}
 		if(numDefense > 0) {
-			thePlayerScript.GiveTileAwards((int)TILE_TYPE.XP_DEFENSE, numDefense, time, delay);
+			thePlayerScript.GiveTileAwards((int)tileTypeEnum.DEFENSE, numDefense, time, delay);
 		}
 		if(numCardSuits > 0) {
 			thePlayerScript.GiveCardMoney(numCardSuits, time, delay);
@@ -1213,7 +1213,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		UnLockTiles();
 		
-		if(tempChainType == (int)TILE_TYPE.HEALTH) {
+		if(tempChainType == (int)tileTypeEnum.HEALTH) {
 			// On level 1 the tooltip can show again each run, because the in-memory flag is reset
 			// in ResetObject. On later levels it shows only if it has never been saved as shown.
 			if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("healthTutorialShown") != 1) {
@@ -1224,7 +1224,7 @@ public class BoardScript : BaseObjectScript {
 				}
 			}
 		}
-		else if(tempChainType == (int)TILE_TYPE.MONEY) {
+		else if(tempChainType == (int)tileTypeEnum.MONEY) {
 			if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("moneyTutorialShown") != 1) {
 				if(!moneyTutorialShown) {
 					P31Prefs.setInt("moneyTutorialShown", 1);
@@ -1233,7 +1233,7 @@ public class BoardScript : BaseObjectScript {
 				}
 			}
 		}
-		else if(tempChainType == (int)TILE_TYPE.XP_DEFENSE) {
+		else if(tempChainType == (int)tileTypeEnum.DEFENSE) {
 			if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("radarTutorialShown") != 1) {
 				if(!radarTutorialShown) {
 					P31Prefs.setInt("radarTutorialShown", 1);
@@ -1295,27 +1295,27 @@ public class BoardScript : BaseObjectScript {
 			}
 			
 			if(removeTile) {
-				if(tempTile.GetTileType() == (int)TILE_TYPE.MISSILE) {
+				if(tempTile.GetTileType() == (int)tileTypeEnum.MISSILE) {
 					tempPos = theOpponentScript.marker_mainTargetPos.transform.position;
 					tempPos.x += Random.Range(-0.25f, 0.25f);
 					tempPos.y += Random.Range(-0.25f, 0.25f);
 					theObjectsControllerScript.SpawnFX(tempTile.transform.position, tempPos, tempTile.GetTileType_EnemyCheck(), time, delay);
 					numMissiles++;
 				}
-				else if(tempTile.GetTileType() == (int)TILE_TYPE.HEALTH) {
+				else if(tempTile.GetTileType() == (int)tileTypeEnum.HEALTH) {
 					tempPos = thePlayerScript.marker_health.transform.position;
 					tempPos.x += Random.Range(-0.1f, 0.1f);
 					tempPos.y += Random.Range(-0.1f, 0.1f);
 					theObjectsControllerScript.SpawnFX(tempTile.transform.position, tempPos, tempTile.GetTileType_EnemyCheck(), time, delay);
 				}
-				else if(tempTile.GetTileType() == (int)TILE_TYPE.XP_DEFENSE) {
+				else if(tempTile.GetTileType() == (int)tileTypeEnum.DEFENSE) {
 					thePlayerScript.Invoke("ActivateShield", time);
 					tempPos = thePlayerScript.defenseXpAnimSprite.transform.position;
 					tempPos.x += Random.Range(-0.1f, 0.1f);
 					tempPos.y += Random.Range(-0.1f, 0.1f);
 					theObjectsControllerScript.SpawnFX(tempTile.transform.position, tempPos, tempTile.GetTileType_EnemyCheck(), time, delay);
 				}
-				else if(tempTile.GetTileType() == (int)TILE_TYPE.MONEY) {
+				else if(tempTile.GetTileType() == (int)tileTypeEnum.MONEY) {
 					tempPos = thePlayerScript.textMesh_money.transform.position;
 					tempPos.x += Random.Range(-0.1f, 0.1f);
 					tempPos.y += Random.Range(-0.1f, 0.1f);
@@ -1339,19 +1339,19 @@ public class BoardScript : BaseObjectScript {
 					tempTile.ResetObject();
 					float rand = Random.value;
 					if(rand > 0.49f) {
-						tempTile.SetTileType((int)TILE_TYPE.SUPER_MISSILE);
+						tempTile.SetTileType((int)tileTypeEnum.POWERUP_DESTROY_3_X_3);
 					}
 					else {
-						tempTile.SetTileType((int)TILE_TYPE.SUPER_MISSILE_SMALL);
+						tempTile.SetTileType((int)tileTypeEnum.POWERUP_DESTROY_ROW);
 					}
 					tempTile.spriteAnimObj.spriteId = miscFuncs.GetSpriteIDForTileType(tempTile.GetTileType());
 					tempTile.spriteAnimObj.renderer.enabled = true;
 					tempTile.DoPowerUpSpawnMovement(0.5f, 0f);
 					
-					if(tempTile.GetTileType() == (int)TILE_TYPE.SUPER_MISSILE) {
+					if(tempTile.GetTileType() == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3) {
 						tempTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 					}
-					else if(tempTile.GetTileType() == (int)TILE_TYPE.SUPER_MISSILE_SMALL) {
+					else if(tempTile.GetTileType() == (int)tileTypeEnum.POWERUP_DESTROY_ROW) {
 						tempTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE_SMALL, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 					}
 					
@@ -1378,7 +1378,7 @@ public class BoardScript : BaseObjectScript {
 		if(numMissiles > 0) {
 			// Bonus and mod missiles are added to the count actually launched, and this total is
 			// what goes into the round and lifetime statistics.
-			numMissiles += thePlayerScript.LaunchBonusTile((int)TILE_TYPE.MISSILE, numMissiles, time, delay);
+			numMissiles += thePlayerScript.LaunchBonusTile((int)tileTypeEnum.MISSILE, numMissiles, time, delay);
 			if(thePlayerScript.IsModActive((int)MOD.ENABLE_ENHANCED_MISSILES)) {
 				numMissiles += miscFuncs.GetModPower((int)MOD.ENABLE_ENHANCED_MISSILES);
 			}
@@ -1421,12 +1421,12 @@ public class BoardScript : BaseObjectScript {
 		// Move tiles
 		for(int i = MAX_NUM_ROWS-1; i >= 0; i--) {
 			for(int j = 0; j < row[i].col.Length; j++) {
-				if(row[i].col[j].GetTileType() == (int)TILE_TYPE.EMPTY) {
+				if(row[i].col[j].GetTileType() == (int)tileTypeEnum.NONE) {
 					int iTemp = i;
 					// This is an EMPTY tile.  Search up.
 					while(iTemp > 0) {
 						iTemp--;
-						if(row[iTemp].col[j].GetTileType() > (int)TILE_TYPE.EMPTY) {
+						if(row[iTemp].col[j].GetTileType() > (int)tileTypeEnum.NONE) {
 							tileA = row[iTemp].col[j];
 							tileB = row[i].col[j];
 
@@ -1483,11 +1483,11 @@ public class BoardScript : BaseObjectScript {
 			}
 			colDropped = false;
 			for(int j = 0; j < MAX_NUM_COLS; j++) {
-				if(row[i].col[j].GetTileType() == (int)TILE_TYPE.EMPTY && !thePlayerScript.IsLevelOver()) {
+				if(row[i].col[j].GetTileType() == (int)tileTypeEnum.NONE && !thePlayerScript.IsLevelOver()) {
 					colDropped = true;
 					// When canSpawnEnemies is false (set by ClearAllTiles), refilled cells never
 					// become enemies. The flag is switched back on at the end of this method.
-					row[i].col[j].enemyType = (canSpawnEnemies ? theOpponentScript.GetEnemyTileType() : (int)TILE_TYPE.EMPTY);
+					row[i].col[j].enemyType = (canSpawnEnemies ? theOpponentScript.GetEnemyTileType() : (int)tileTypeEnum.NONE);
 					if(row[i].col[j].IsEnemy()) {
 						row[i].col[j].SetTileType(row[i].col[j].enemyType);
 					}
@@ -1522,7 +1522,7 @@ public class BoardScript : BaseObjectScript {
 							
 							// Check for money upgrades
 							int ttype = row[i].col[j].GetTileType();
-							if(ttype == (int)TILE_TYPE.MISSILE) {
+							if(ttype == (int)tileTypeEnum.MISSILE) {
 								if(theOpponentScript.IsMoneyUpgradeAvailable()) {
 									upgradeTile = true;
 									theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.ENEMY_TILE_MONEY_UPGRADE);
@@ -1536,7 +1536,7 @@ public class BoardScript : BaseObjectScript {
 							
 							// Tactics //
 							if(row[i].col[j].IsEnemyTactic()) {
-								if(row[i].col[j].GetTileType() == (int)TILE_TYPE.ENEMY_DIRECT_DAMAGE) {
+								if(row[i].col[j].GetTileType() == (int)tileTypeEnum.POWERUP_BOMBER) {
 									// Integer arithmetic: level × 3 is divided by 2 with
 									// truncation. For example, level 7 gives 50 + 21/2 = 50 + 10 =
 									// 60.
@@ -1569,7 +1569,7 @@ public class BoardScript : BaseObjectScript {
 								row[i].col[j].potency *= 2;
 							}
 							
-							row[i].col[j].spritePowerTokenObj.color = miscFuncs.GetColorForTileType((int)TILE_TYPE.POWERTOKEN);
+							row[i].col[j].spritePowerTokenObj.color = miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 							row[i].col[j].SetupPotencyTextColor();
 							
 							if(upgradeTile) {
@@ -1580,7 +1580,7 @@ public class BoardScript : BaseObjectScript {
 							}
 						}
 						else {
-							row[i].col[j].enemyType = (int)TILE_TYPE.EMPTY;
+							row[i].col[j].enemyType = (int)tileTypeEnum.NONE;
 							row[i].col[j].powerTokenLifetime = -1;
 						}
 					}
@@ -1591,7 +1591,7 @@ public class BoardScript : BaseObjectScript {
 		bool needToFillTilesInAgain = false;
 		// In card and tic-tac-toe modes, enemies that reach the bottom row are converted to empty.
 		// The board is then refilled recursively, and this repeats until no enemy lands there.
-		if(tileMode == (int)TILE_MODE.CARD || tileMode == (int)TILE_MODE.TIC_TAC_TOE) {
+		if(tileMode == (int)tileModeEnum.CARD || tileMode == (int)tileModeEnum.TIC_TAC_TOE) {
 			// The first call only checks for such enemies. The destroy pass runs after the drop
 			// animation has had time to finish.
 			if(DestroyEnemyTilesOnBottomRow(false)) {
@@ -1624,7 +1624,7 @@ public class BoardScript : BaseObjectScript {
 		numMissilesOnBoard = 0;
 		for(int i = 0; i < MAX_NUM_ROWS; i++) {
 			for(int j = 0; j < MAX_NUM_COLS; j++) {
-				if(row[i].col[j].GetTileType() != (int)TILE_TYPE.EMPTY) {
+				if(row[i].col[j].GetTileType() != (int)tileTypeEnum.NONE) {
 					row[i].col[j].spriteAnimObj.spriteId = miscFuncs.GetSpriteIDForTileType(row[i].col[j].GetTileType_EnemyCheck());
 					row[i].col[j].spriteAnimObj.renderer.enabled = true;
 					if(row[i].col[j].IsEnemy()) {
@@ -1635,7 +1635,7 @@ public class BoardScript : BaseObjectScript {
 					tempColor.a = row[i].col[j].spriteAnimObj.color.a;
 					row[i].col[j].spriteAnimObj.color = tempColor;
 					
-					if(row[i].col[j].GetTileType() == (int)TILE_TYPE.MISSILE) {
+					if(row[i].col[j].GetTileType() == (int)tileTypeEnum.MISSILE) {
 						numMissilesOnBoard++;
 					}
 				}
@@ -1647,7 +1647,7 @@ public class BoardScript : BaseObjectScript {
 	public void ScrubTileText() {
 		for(int i = 0; i < MAX_NUM_ROWS; i++) {
 			for(int j = 0; j < MAX_NUM_COLS; j++) {
-				if(row[i].col[j].GetTileType() != (int)TILE_TYPE.EMPTY && row[i].col[j].IsEnemy()) {
+				if(row[i].col[j].GetTileType() != (int)tileTypeEnum.NONE && row[i].col[j].IsEnemy()) {
 					row[i].col[j].UpdateLifetimeText();
 					row[i].col[j].UpdatePotencyText();
 				}
@@ -1727,7 +1727,7 @@ public class BoardScript : BaseObjectScript {
 		int soundNum = (int)SOUND.SKILL_FAILED_ACT;
 		
 		switch(theTile.GetTileType()) {
-			case (int)TILE_TYPE.ENEMY_DIRECT_DAMAGE:
+			case (int)tileTypeEnum.POWERUP_BOMBER:
 				int power = 5;
 				theBoardScript.StartCoroutine(LaunchDirectDamageTactic(false, power, theTile.transform.position));
 				
@@ -1735,7 +1735,7 @@ public class BoardScript : BaseObjectScript {
 				soundNum = (int)SOUND.MISSILE_AWARD;
 				activated = true;
 				break;
-			case (int)TILE_TYPE.SUPER_MISSILE:
+			case (int)tileTypeEnum.POWERUP_DESTROY_3_X_3:
 				float time = 0.35f;
 				float delay = 0f;
 				theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, theTile.transform.position, 0.3f, 2.25f, (int)FX_TYPE.SUPER_MISSILE, time, delay);
@@ -1745,7 +1745,7 @@ public class BoardScript : BaseObjectScript {
 				soundNum = (int)SOUND.MISSILE_AWARD;
 				activated = true;
 				break;
-			case (int)TILE_TYPE.SUPER_MISSILE_SMALL:
+			case (int)tileTypeEnum.POWERUP_DESTROY_ROW:
 				yield return StartCoroutine(DestroyRowTiles(theTile));
 				soundNum = (int)SOUND.MISSILE_AWARD;
 				activated = true;
@@ -1822,16 +1822,16 @@ public class BoardScript : BaseObjectScript {
 					if(row[i].col[j].IsEnemy()) {
 						int dmg = 0;
 						switch(row[i].col[j].GetTileType()) {
-							case (int)TILE_TYPE.MISSILE:
+							case (int)tileTypeEnum.MISSILE:
 								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.MISSILE);
 								break;
-							case (int)TILE_TYPE.HEALTH:
+							case (int)tileTypeEnum.HEALTH:
 								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.HEALTH);
 								break;
-							case (int)TILE_TYPE.XP_DEFENSE:
+							case (int)tileTypeEnum.DEFENSE:
 								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.RADAR_BLAST);
 								break;
-							case (int)TILE_TYPE.MONEY:
+							case (int)tileTypeEnum.MONEY:
 								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.MONEY_REFUND);
 								break;
 						}
@@ -1864,24 +1864,24 @@ public class BoardScript : BaseObjectScript {
 		
 		if(counter > 0) {
 			switch(type) {
-				case (int)TILE_TYPE.MISSILE:
-					FadeTilesOut(0f, (int)TILE_TYPE.MISSILE, true, true);
+				case (int)tileTypeEnum.MISSILE:
+					FadeTilesOut(0f, (int)tileTypeEnum.MISSILE, true, true);
 					theObjectsControllerScript.SpawnSkillActivationFX(startPos, theOpponentScript.transform.position, (int)SKILL_TYPE.MISSILE, 0.300f, 0.500f, maxDelay - 0.3f);
 					theObjectsControllerScript.AttackOpponent(counter, 0.50f + maxDelay, 0.0f);
 					numMissilesLaunchedThisRound += counter;
 					break;
-				case (int)TILE_TYPE.HEALTH:
-					FadeTilesOut(0f, (int)TILE_TYPE.HEALTH, true, true);
+				case (int)tileTypeEnum.HEALTH:
+					FadeTilesOut(0f, (int)tileTypeEnum.HEALTH, true, true);
 					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.marker_health.transform.position, (int)SKILL_TYPE.HEALTH, 0.300f, 0.500f, maxDelay - 0.3f);
 					thePlayerScript.StartCoroutine(thePlayerScript.GiveHealth(counter, 0.50f + maxDelay));
 					break;
-				case (int)TILE_TYPE.XP_DEFENSE:
-					FadeTilesOut(0f, (int)TILE_TYPE.XP_DEFENSE, true, true);
+				case (int)tileTypeEnum.DEFENSE:
+					FadeTilesOut(0f, (int)tileTypeEnum.DEFENSE, true, true);
 					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.defenseXpAnimSprite.transform.position, (int)SKILL_TYPE.RADAR_BLAST, 0.300f, 0.500f, maxDelay - 0.3f);
 					thePlayerScript.StartCoroutine(thePlayerScript.GiveModifiedRadarXp(counter, 0.50f + maxDelay));
 					break;
-				case (int)TILE_TYPE.MONEY:
-					FadeTilesOut(0f, (int)TILE_TYPE.MONEY, true, true);
+				case (int)tileTypeEnum.MONEY:
+					FadeTilesOut(0f, (int)tileTypeEnum.MONEY, true, true);
 					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.textMesh_money.transform.position, (int)SKILL_TYPE.MONEY_REFUND, 0.300f, 0.500f, maxDelay - 0.3f);
 					thePlayerScript.StartCoroutine(thePlayerScript.GiveMoney(counter, 0.50f + maxDelay));
 					break;
@@ -1961,7 +1961,7 @@ public class BoardScript : BaseObjectScript {
 			
 			// Destroying an enemy strips its enemy data but keeps its tile type. The tile remains
 			// as an ordinary tile of that type.
-			theTile.enemyType = (int)TILE_TYPE.EMPTY;
+			theTile.enemyType = (int)tileTypeEnum.NONE;
 			theTile.powerTokenLifetime = -1;
 		}
 		else {
@@ -1981,7 +1981,7 @@ public class BoardScript : BaseObjectScript {
 		
 		for(int i = 0; i < MAX_NUM_ROWS; i++) {
 			for(int j = 0; j < row[i].col.Length; j++) {
-				if(row[i].col[j] != null && row[i].col[j].GetTileType() == (int)TILE_TYPE.XP_DEFENSE && !row[i].col[j].lockedForTileChange) {
+				if(row[i].col[j] != null && row[i].col[j].GetTileType() == (int)tileTypeEnum.DEFENSE && !row[i].col[j].lockedForTileChange) {
 					if(!tileConverted) {
 						tileConverted = true;
 						firstTargetedTile = row[i].col[j];
@@ -1990,7 +1990,7 @@ public class BoardScript : BaseObjectScript {
 						// Marking tiles as locked for change stops another conversion from
 						// targeting the same tile before the delayed change runs.
 						row[i].col[j].lockedForTileChange = true;
-						StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)TILE_TYPE.HEALTH, time + time + delayAtCenterScreen, true, true));
+						StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)tileTypeEnum.HEALTH, time + time + delayAtCenterScreen, true, true));
 						theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.RADAR_TO_HEALTH, time, time + delayAtCenterScreen);
 						delayAtCenterScreen += 0.15f;
 					}
@@ -1998,7 +1998,7 @@ public class BoardScript : BaseObjectScript {
 			}
 		}
 		if(tileConverted) {
-			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)TILE_TYPE.HEALTH, time + time + delayAtCenterScreen, true, true));
+			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)tileTypeEnum.HEALTH, time + time + delayAtCenterScreen, true, true));
 			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)SKILL_TYPE.RADAR_TO_HEALTH, time, time, delayAtCenterScreen);
 		}
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
@@ -2016,14 +2016,14 @@ public class BoardScript : BaseObjectScript {
 		
 		for(int i = 0; i < MAX_NUM_ROWS; i++) {
 			for(int j = 0; j < row[i].col.Length; j++) {
-				if(row[i].col[j] != null && row[i].col[j].GetTileType() == (int)TILE_TYPE.MONEY && !row[i].col[j].lockedForTileChange) {
+				if(row[i].col[j] != null && row[i].col[j].GetTileType() == (int)tileTypeEnum.MONEY && !row[i].col[j].lockedForTileChange) {
 					if(!tileConverted) {
 						tileConverted = true;
 						firstTargetedTile = row[i].col[j];
 					}
 					else {
 						row[i].col[j].lockedForTileChange = true;
-						StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)TILE_TYPE.MISSILE, time + time + delayAtCenterScreen, true, true));
+						StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
 						theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.MONEY_TO_MISSILES, time, time + delayAtCenterScreen);
 						delayAtCenterScreen += 0.15f;
 					}
@@ -2031,7 +2031,7 @@ public class BoardScript : BaseObjectScript {
 			}
 		}
 		if(tileConverted) {
-			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)TILE_TYPE.MISSILE, time + time + delayAtCenterScreen, true, true));
+			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
 			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)SKILL_TYPE.MONEY_TO_MISSILES, time, time, delayAtCenterScreen);
 		}
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
@@ -2053,7 +2053,7 @@ public class BoardScript : BaseObjectScript {
 		
 		for(i = 0; i < MAX_NUM_ROWS; i++) {
 			for(j = 0; j < MAX_NUM_COLS; j++) {
-				if(row[i].col[j] != null && row[i].col[j].GetTileType() != (int)TILE_TYPE.MISSILE) {
+				if(row[i].col[j] != null && row[i].col[j].GetTileType() != (int)tileTypeEnum.MISSILE) {
 					numTilesAvailable++;
 				}
 			}
@@ -2073,7 +2073,7 @@ public class BoardScript : BaseObjectScript {
 		while(numTilesConverted < numTilesAvailable) {
 			i = UnityEngine.Random.Range(0, 6);
 			j = UnityEngine.Random.Range(0, 6);
-			if(row[i].col[j] != null && row[i].col[j].GetTileType() != (int)TILE_TYPE.MISSILE && !row[i].col[j].lockedForTileChange) {
+			if(row[i].col[j] != null && row[i].col[j].GetTileType() != (int)tileTypeEnum.MISSILE && !row[i].col[j].lockedForTileChange) {
 				if(!tileConverted) {
 					tileConverted = true;
 					firstTargetedTile = row[i].col[j];
@@ -2081,7 +2081,7 @@ public class BoardScript : BaseObjectScript {
 				}
 				else {
 					row[i].col[j].lockedForTileChange = true;
-					StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)TILE_TYPE.MISSILE, time + time + delayAtCenterScreen, true, true));
+					StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
 					theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.RANDOM_TO_MISSILES, time, time + delayAtCenterScreen);
 					delayAtCenterScreen += 0.15f;
 				}
@@ -2089,7 +2089,7 @@ public class BoardScript : BaseObjectScript {
 			}
 		}
 		if(tileConverted) {
-			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)TILE_TYPE.MISSILE, time + time + delayAtCenterScreen, true, true));
+			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
 			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)SKILL_TYPE.RANDOM_TO_MISSLES, time, time, delayAtCenterScreen);
 		}
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
@@ -2109,7 +2109,7 @@ public class BoardScript : BaseObjectScript {
 				if(doTheDestroy) {
 					theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, row[bottomRow].col[j].transform.position, 0.3f, 1f, (int)FX_TYPE.TILE_DAMAGER, time, 0f);
 					row[bottomRow].col[j].lockedForTileChange = true;
-					StartCoroutine(ChangeTileToNewType_Delayed(row[bottomRow].col[j], (int)TILE_TYPE.EMPTY, 0.300f, true, true));
+					StartCoroutine(ChangeTileToNewType_Delayed(row[bottomRow].col[j], (int)tileTypeEnum.NONE, 0.300f, true, true));
 				}
 				enemyTileDamaged = true;
 			}
@@ -2130,14 +2130,14 @@ public class BoardScript : BaseObjectScript {
 		for(col = 0; col < 3; col++) {
 			if(row[topRow].col[col] != null) {
 				row[topRow].col[col].lockedForTileChange = true;
-				StartCoroutine(ChangeTileToNewType_Delayed(row[topRow].col[col], (int)TILE_TYPE.SUPER_MISSILE, time + time + delayAtCenterScreen, true, true));
+				StartCoroutine(ChangeTileToNewType_Delayed(row[topRow].col[col], (int)tileTypeEnum.POWERUP_DESTROY_3_X_3, time + time + delayAtCenterScreen, true, true));
 				theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[topRow].col[col].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.SUPER_MISSILE, time, time + delayAtCenterScreen);
 				delayAtCenterScreen += 0.15f;
 			}
 			col += 1;
 		}
 		col = 4;
-		StartCoroutine(ChangeTileToNewType_Delayed(row[topRow].col[col], (int)TILE_TYPE.SUPER_MISSILE, time + time + delayAtCenterScreen, true, true));
+		StartCoroutine(ChangeTileToNewType_Delayed(row[topRow].col[col], (int)tileTypeEnum.POWERUP_DESTROY_3_X_3, time + time + delayAtCenterScreen, true, true));
 		theObjectsControllerScript.SpawnSkillActivationFX(startPos, row[topRow].col[col].transform.position, (int)SKILL_TYPE.SUPER_MISSILE, time, time, delayAtCenterScreen);
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
 		
@@ -2167,10 +2167,10 @@ public class BoardScript : BaseObjectScript {
 		
 		if(theTile.IsPowerUp()) {
 			// reset potencyText
-			if(theType == (int)TILE_TYPE.SUPER_MISSILE) {
+			if(theType == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3) {
 				theTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 			}
-			else if(theType == (int)TILE_TYPE.SUPER_MISSILE_SMALL) {
+			else if(theType == (int)tileTypeEnum.POWERUP_DESTROY_ROW) {
 				theTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE_SMALL, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 			}
 			
@@ -2180,7 +2180,7 @@ public class BoardScript : BaseObjectScript {
 			}
 		}
 		
-		if(theType == (int)TILE_TYPE.EMPTY) {
+		if(theType == (int)tileTypeEnum.NONE) {
 			theTile.SoftResetObject();
 		}
 		else {
@@ -2302,7 +2302,7 @@ public class BoardScript : BaseObjectScript {
 				removeTile = true;
 				// Tactics other than direct damage take 99999 damage and are always removed.
 				// Direct-damage tactics take normal damage like other enemies.
-				if(row[i].col[j].IsEnemyTactic() && row[i].col[j].GetTileType() != (int)TILE_TYPE.ENEMY_DIRECT_DAMAGE) {
+				if(row[i].col[j].IsEnemyTactic() && row[i].col[j].GetTileType() != (int)tileTypeEnum.POWERUP_BOMBER) {
 					row[i].col[j].potency -= 99999;
 					row[i].col[j].UpdatePotencyText();
 				}
@@ -2357,7 +2357,7 @@ public class BoardScript : BaseObjectScript {
 		
 		for(int i = 0; i < MAX_NUM_COLS; i++) {
 			removeTile = true;
-			if(row[tileRow].col[i].IsEnemyTactic() && row[tileRow].col[i].GetTileType() != (int)TILE_TYPE.ENEMY_DIRECT_DAMAGE) {
+			if(row[tileRow].col[i].IsEnemyTactic() && row[tileRow].col[i].GetTileType() != (int)tileTypeEnum.POWERUP_BOMBER) {
 				row[tileRow].col[i].potency -= 99999;
 				row[tileRow].col[i].UpdatePotencyText();
 			}
@@ -2561,17 +2561,17 @@ public class BoardScript : BaseObjectScript {
 					
 					// When destroyTiles is false, such as when restoring a board, only empty cells
 					// are regenerated and saved tiles are kept.
-					if(destroyTiles || row[i].col[j].GetTileType() == (int)TILE_TYPE.EMPTY) {
+					if(destroyTiles || row[i].col[j].GetTileType() == (int)tileTypeEnum.NONE) {
 						row[i].col[j].ResetObject();
 						
 						// On the enemy's final level, the bottom-right cell becomes a missile
 						// enemy using the super-missile lifetime, with potency 9999.
 						if(theHudScript.IsFinalLevelForEnemy() && i == MAX_NUM_ROWS-1 && j == MAX_NUM_COLS-1) {
 							createSuperMissile = true;
-							row[i].col[j].enemyType = (int)TILE_TYPE.MISSILE;
+							row[i].col[j].enemyType = (int)tileTypeEnum.MISSILE;
 						}
 						else if(IsTileModeCard() && i == MAX_NUM_ROWS-1) {
-							row[i].col[j].enemyType = (int)TILE_TYPE.EMPTY;
+							row[i].col[j].enemyType = (int)tileTypeEnum.NONE;
 						}
 						else {
 							// The flag is cleared here so the super-missile lifetime applies only
@@ -2600,13 +2600,13 @@ public class BoardScript : BaseObjectScript {
 									row[i].col[j].potency = theOpponentScript.GetModifiedPotencyForEnemyType(row[i].col[j].enemyType, row[i].col[j].powerTokenLifetime);
 								}
 								
-								row[i].col[j].spritePowerTokenObj.color = miscFuncs.GetColorForTileType((int)TILE_TYPE.POWERTOKEN);
+								row[i].col[j].spritePowerTokenObj.color = miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 								
 								row[i].col[j].SetupPotencyTextColor();
 								row[i].col[j].DoPowerTokenSpawnMovement(0.66f, 0.25f);
 							}
 							else {
-								row[i].col[j].enemyType = (int)TILE_TYPE.EMPTY;
+								row[i].col[j].enemyType = (int)tileTypeEnum.NONE;
 								row[i].col[j].powerTokenLifetime = -1;
 							}
 						}
@@ -2716,7 +2716,7 @@ public class BoardScript : BaseObjectScript {
 				for(int j = 0; j < MAX_NUM_COLS; j++) {
 					if(row != null && row[i].col[j] != null) {
 						// Tiles of the exception type stay fully opaque while everything else
-						// fades to targetAlpha. Passing EMPTY fades all tiles that have a type.
+						// fades to targetAlpha. Passing NONE fades all tiles that have a type.
 						if(row[i].col[j].GetTileType() == typeException) {
 							row[i].col[j].TriggerFadeOut(1f, fadeText, forceFadeEverything);
 						}
@@ -2760,14 +2760,14 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	private void AddTutorialEnemyMissile() {
-		row[0].col[4].SetTileType((int)TILE_TYPE.MISSILE);
+		row[0].col[4].SetTileType((int)tileTypeEnum.MISSILE);
 		row[0].col[4].enemyType = row[0].col[4].GetTileType();
 		// The tutorial enemy missile is fixed at potency 9 with 4 turns, next to two plain
 		// missiles, so the player can chain all three at once.
 		row[0].col[4].potency = 9;
 		row[0].col[4].powerTokenLifetime = 4;
 		row[0].col[4].DoPowerTokenSpawnMovement(0.3f, 0f);
-		row[0].col[4].spritePowerTokenObj.color = miscFuncs.GetColorForTileType((int)TILE_TYPE.POWERTOKEN);
+		row[0].col[4].spritePowerTokenObj.color = miscFuncs.GetColorForTileType((int)tileTypeEnum.POWER_TOKEN);
 		
 		row[0].col[4].spriteAnimObj.spriteId = miscFuncs.GetSpriteIDForTileType(row[0].col[4].GetTileType());
 		row[0].col[4].spriteAnimObj.color = miscFuncs.GetColorForTileType(row[0].col[4].GetTileType());
@@ -2777,16 +2777,16 @@ public class BoardScript : BaseObjectScript {
 		row[0].col[4].UpdatePotencyText();
 		row[0].col[4].UpdateLifetimeText();
 		
-		row[0].col[3].SetTileType((int)TILE_TYPE.MISSILE);
-		row[0].col[3].enemyType = (int)TILE_TYPE.EMPTY;
+		row[0].col[3].SetTileType((int)tileTypeEnum.MISSILE);
+		row[0].col[3].enemyType = (int)tileTypeEnum.NONE;
 		row[0].col[3].potency = -1;
 		row[0].col[3].powerTokenLifetime = -1;
 		row[0].col[3].spriteAnimObj.spriteId = miscFuncs.GetSpriteIDForTileType(row[0].col[3].GetTileType());
 		row[0].col[3].spriteAnimObj.color = miscFuncs.GetColorForTileType(row[0].col[3].GetTileType());
 		row[0].col[3].PlayIdleAnimation();
 		
-		row[0].col[2].SetTileType((int)TILE_TYPE.MISSILE);
-		row[0].col[2].enemyType = (int)TILE_TYPE.EMPTY;
+		row[0].col[2].SetTileType((int)tileTypeEnum.MISSILE);
+		row[0].col[2].enemyType = (int)tileTypeEnum.NONE;
 		row[0].col[2].potency = -1;
 		row[0].col[2].powerTokenLifetime = -1;
 		row[0].col[2].spriteAnimObj.spriteId = miscFuncs.GetSpriteIDForTileType(row[0].col[2].GetTileType());
@@ -2802,9 +2802,9 @@ public class BoardScript : BaseObjectScript {
 		for(int i = 0; i < 9; i++) {
 			randRow = UnityEngine.Random.Range(0, 6);
 			randCol = UnityEngine.Random.Range(0, 6);
-			if(row[randRow].col[randCol] != null && row[randRow].col[randCol].GetTileType() != (int)TILE_TYPE.MISSILE && !row[randRow].col[randCol].lockedForTileChange) {
+			if(row[randRow].col[randCol] != null && row[randRow].col[randCol].GetTileType() != (int)tileTypeEnum.MISSILE && !row[randRow].col[randCol].lockedForTileChange) {
 				row[randRow].col[randCol].lockedForTileChange = true;
-				StartCoroutine(ChangeTileToNewType_Delayed(row[randRow].col[randCol], (int)TILE_TYPE.MISSILE, 0f, false, false));
+				StartCoroutine(ChangeTileToNewType_Delayed(row[randRow].col[randCol], (int)tileTypeEnum.MISSILE, 0f, false, false));
 			}
 			else {
 				i--;
@@ -2899,7 +2899,7 @@ public class BoardScript : BaseObjectScript {
 						if(theOpponentScript.GetHealth() < 20) {
 							yield return new WaitForSeconds(0.25f);
 							AddTutorialEnemyMissile();
-							FadeTilesOut(0f, (int)TILE_TYPE.EMPTY, true, true);
+							FadeTilesOut(0f, (int)tileTypeEnum.NONE, true, true);
 							yield return new WaitForSeconds(0.25f);
 							StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.ENEMY_MISSILE, false));
 							theOpponentScript.SetupMissilesForLevelOne();
@@ -2932,7 +2932,7 @@ public class BoardScript : BaseObjectScript {
 							yield return new WaitForSeconds(0.5f);
 							
 							FillTutorialBoardWithMissiles();
-							FadeTilesOut(0f, (int)TILE_TYPE.EMPTY, true, true);
+							FadeTilesOut(0f, (int)tileTypeEnum.NONE, true, true);
 						}
 						break;
 					default:
