@@ -1349,10 +1349,10 @@ public class BoardScript : BaseObjectScript {
 					tempTile.DoPowerUpSpawnMovement(0.5f, 0f);
 					
 					if(tempTile.GetTileType() == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3) {
-						tempTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+						tempTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 					}
 					else if(tempTile.GetTileType() == (int)tileTypeEnum.POWERUP_DESTROY_ROW) {
-						tempTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE_SMALL, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+						tempTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 					}
 					
 					theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.POWERUP_SPAWNED);
@@ -1529,7 +1529,7 @@ public class BoardScript : BaseObjectScript {
 									theOpponentScript.SpendMoney(100);
 									theHudScript.ShowEnemyOffensivePowerupBanner();
 									theObjectsControllerScript.SpawnSkillActivationFX(theOpponentScript.marker_mainTargetPos.transform.position, new Vector3(1.5f, 4f, 0f),
-									                                                  row[i].col[j].transform.position, (int)SKILL_TYPE.MONEY_REFUND,
+									                                                  row[i].col[j].transform.position, (int)skillTypeEnum.COLLECT_MONEY_TILES,
 																					  2f, 0.500f, 0.300f, 0.300f);
 								}
 							}
@@ -1708,7 +1708,7 @@ public class BoardScript : BaseObjectScript {
 			targetPos = theOpponentScript.marker_mainTargetPos.transform.position;
 			theObjectsControllerScript.AttackOpponent(power, time, time + delayAtCenterScreen);
 		}
-		theObjectsControllerScript.SpawnSkillActivationFX(startPos, targetPos, (int)SKILL_TYPE.DIRECT_DAMAGE, time, time, delayAtCenterScreen);
+		theObjectsControllerScript.SpawnSkillActivationFX(startPos, targetPos, (int)skillTypeEnum.DIRECT_DAMAGE_BOMBER, time, time, delayAtCenterScreen);
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen + 0.5f);
 		
 		theBoardScript.FadeTilesIn();
@@ -1823,16 +1823,16 @@ public class BoardScript : BaseObjectScript {
 						int dmg = 0;
 						switch(row[i].col[j].GetTileType()) {
 							case (int)tileTypeEnum.MISSILE:
-								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.MISSILE);
+								dmg = miscFuncs.GetSkillPower((int)skillTypeEnum.COLLECT_MISSILE_TILES);
 								break;
 							case (int)tileTypeEnum.HEALTH:
-								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.HEALTH);
+								dmg = miscFuncs.GetSkillPower((int)skillTypeEnum.COLLECT_HEALTH_TILES);
 								break;
 							case (int)tileTypeEnum.DEFENSE:
-								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.RADAR_BLAST);
+								dmg = miscFuncs.GetSkillPower((int)skillTypeEnum.COLLECT_DEFENSE_TILES);
 								break;
 							case (int)tileTypeEnum.MONEY:
-								dmg = miscFuncs.GetSkillPower((int)SKILL_TYPE.MONEY_REFUND);
+								dmg = miscFuncs.GetSkillPower((int)skillTypeEnum.COLLECT_MONEY_TILES);
 								break;
 						}
 						row[i].col[j].potency -= dmg;
@@ -1866,23 +1866,23 @@ public class BoardScript : BaseObjectScript {
 			switch(type) {
 				case (int)tileTypeEnum.MISSILE:
 					FadeTilesOut(0f, (int)tileTypeEnum.MISSILE, true, true);
-					theObjectsControllerScript.SpawnSkillActivationFX(startPos, theOpponentScript.transform.position, (int)SKILL_TYPE.MISSILE, 0.300f, 0.500f, maxDelay - 0.3f);
+					theObjectsControllerScript.SpawnSkillActivationFX(startPos, theOpponentScript.transform.position, (int)skillTypeEnum.COLLECT_MISSILE_TILES, 0.300f, 0.500f, maxDelay - 0.3f);
 					theObjectsControllerScript.AttackOpponent(counter, 0.50f + maxDelay, 0.0f);
 					numMissilesLaunchedThisRound += counter;
 					break;
 				case (int)tileTypeEnum.HEALTH:
 					FadeTilesOut(0f, (int)tileTypeEnum.HEALTH, true, true);
-					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.marker_health.transform.position, (int)SKILL_TYPE.HEALTH, 0.300f, 0.500f, maxDelay - 0.3f);
+					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.marker_health.transform.position, (int)skillTypeEnum.COLLECT_HEALTH_TILES, 0.300f, 0.500f, maxDelay - 0.3f);
 					thePlayerScript.StartCoroutine(thePlayerScript.GiveHealth(counter, 0.50f + maxDelay));
 					break;
 				case (int)tileTypeEnum.DEFENSE:
 					FadeTilesOut(0f, (int)tileTypeEnum.DEFENSE, true, true);
-					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.defenseXpAnimSprite.transform.position, (int)SKILL_TYPE.RADAR_BLAST, 0.300f, 0.500f, maxDelay - 0.3f);
+					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.defenseXpAnimSprite.transform.position, (int)skillTypeEnum.COLLECT_DEFENSE_TILES, 0.300f, 0.500f, maxDelay - 0.3f);
 					thePlayerScript.StartCoroutine(thePlayerScript.GiveModifiedRadarXp(counter, 0.50f + maxDelay));
 					break;
 				case (int)tileTypeEnum.MONEY:
 					FadeTilesOut(0f, (int)tileTypeEnum.MONEY, true, true);
-					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.textMesh_money.transform.position, (int)SKILL_TYPE.MONEY_REFUND, 0.300f, 0.500f, maxDelay - 0.3f);
+					theObjectsControllerScript.SpawnSkillActivationFX(startPos, thePlayerScript.textMesh_money.transform.position, (int)skillTypeEnum.COLLECT_MONEY_TILES, 0.300f, 0.500f, maxDelay - 0.3f);
 					thePlayerScript.StartCoroutine(thePlayerScript.GiveMoney(counter, 0.50f + maxDelay));
 					break;
 			}
@@ -1939,7 +1939,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		if(enemyTileDamaged) {
 			StartCoroutine(DamageEnemyTile_Delayed(firstTargetedTile, damage, time + time + delayAtCenterScreen));
-			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)SKILL_TYPE.TILE_DAMAGER, time, time, delayAtCenterScreen);
+			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)skillTypeEnum.PEACE, time, time, delayAtCenterScreen);
 		}
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
 		
@@ -1999,7 +1999,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		if(tileConverted) {
 			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)tileTypeEnum.HEALTH, time + time + delayAtCenterScreen, true, true));
-			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)SKILL_TYPE.RADAR_TO_HEALTH, time, time, delayAtCenterScreen);
+			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)skillTypeEnum.RADAR_TO_HEALTH, time, time, delayAtCenterScreen);
 		}
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
 		
@@ -2032,7 +2032,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		if(tileConverted) {
 			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
-			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)SKILL_TYPE.MONEY_TO_MISSILES, time, time, delayAtCenterScreen);
+			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)skillTypeEnum.MONEY_TO_MISSILE, time, time, delayAtCenterScreen);
 		}
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
 		
@@ -2090,7 +2090,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		if(tileConverted) {
 			StartCoroutine(ChangeTileToNewType_Delayed(firstTargetedTile, (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
-			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)SKILL_TYPE.RANDOM_TO_MISSLES, time, time, delayAtCenterScreen);
+			theObjectsControllerScript.SpawnSkillActivationFX(startPos, firstTargetedTile.transform.position, (int)skillTypeEnum.RANDOM_MISSILES, time, time, delayAtCenterScreen);
 		}
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
 		
@@ -2138,7 +2138,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		col = 4;
 		StartCoroutine(ChangeTileToNewType_Delayed(row[topRow].col[col], (int)tileTypeEnum.POWERUP_DESTROY_3_X_3, time + time + delayAtCenterScreen, true, true));
-		theObjectsControllerScript.SpawnSkillActivationFX(startPos, row[topRow].col[col].transform.position, (int)SKILL_TYPE.SUPER_MISSILE, time, time, delayAtCenterScreen);
+		theObjectsControllerScript.SpawnSkillActivationFX(startPos, row[topRow].col[col].transform.position, (int)skillTypeEnum.DESTROY_3_X_3, time, time, delayAtCenterScreen);
 		yield return new WaitForSeconds(time + time + delayAtCenterScreen);
 		
 		UnLockTiles();
@@ -2168,10 +2168,10 @@ public class BoardScript : BaseObjectScript {
 		if(theTile.IsPowerUp()) {
 			// reset potencyText
 			if(theType == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3) {
-				theTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+				theTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 			}
 			else if(theType == (int)tileTypeEnum.POWERUP_DESTROY_ROW) {
-				theTile.potency = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE_SMALL, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+				theTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 			}
 			
 			if(theTile.potency > 0) {
@@ -2222,11 +2222,11 @@ public class BoardScript : BaseObjectScript {
 		for(int i = 0; i < MAX_NUM_SKILLS; i++) {
 			// This finds the first skill slot holding the skill that matches the open window.
 			// Without a match, no destroy happens, but the choice is still closed.
-			if(theHudScript.destroy3x3WindowActive && skill[i].GetSkillType() == (int)SKILL_TYPE.SUPER_MISSILE) {
+			if(theHudScript.destroy3x3WindowActive && skill[i].GetSkillType() == (int)skillTypeEnum.DESTROY_3_X_3) {
 				slot = i;
 				break;
 			}
-			if(theHudScript.destroyRowWindowActive && skill[i].GetSkillType() == (int)SKILL_TYPE.SUPER_MISSILE_SMALL) {
+			if(theHudScript.destroyRowWindowActive && skill[i].GetSkillType() == (int)skillTypeEnum.DESTROY_ROW) {
 				slot = i;
 				break;
 			}
@@ -2274,10 +2274,10 @@ public class BoardScript : BaseObjectScript {
 		// A power-up that is not an enemy hits with its mod-scaled strength. Skill-triggered
 		// clears use the base power.
 		if(theTile.IsPowerUp() && !theTile.IsEnemy()) {
-			bonus = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+			bonus = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 		}
 		else {
-			bonus = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE);
+			bonus = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3);
 		}
 		
 		int fromRow = theTile.GetTileRow()-1;
@@ -2339,10 +2339,10 @@ public class BoardScript : BaseObjectScript {
 		
 		int power = 0;
 		if(theTile.IsPowerUp() && !theTile.IsEnemy()) {
-			power = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE_SMALL, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+			power = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
 		}
 		else {
-			power = miscFuncs.GetSkillPower((int)SKILL_TYPE.SUPER_MISSILE_SMALL);
+			power = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW);
 		}
 		
 		int tileRow = theTile.GetTileRow();
@@ -2404,11 +2404,11 @@ public class BoardScript : BaseObjectScript {
 			}
 			
 			if(skill[0] != null) {
-				skill[0].SetSkillType((int)SKILL_TYPE.SUPER_MISSILE_SMALL);
+				skill[0].SetSkillType((int)skillTypeEnum.DESTROY_ROW);
 				skill[0].ResetObject();
 			}
 			if(skill[1] != null) {
-				skill[1].SetSkillType((int)SKILL_TYPE.SUPER_MISSILE);
+				skill[1].SetSkillType((int)skillTypeEnum.DESTROY_3_X_3);
 				skill[1].ResetObject();
 			}
 		}
@@ -2498,11 +2498,11 @@ public class BoardScript : BaseObjectScript {
 			}
 		}
 		
-		skill[0].SetSkillType((int)SKILL_TYPE.MISSILE);
-		skill[1].SetSkillType((int)SKILL_TYPE.EMPTY);
-		skill[2].SetSkillType((int)SKILL_TYPE.EMPTY);
-		skill[3].SetSkillType((int)SKILL_TYPE.EMPTY);
-		skill[4].SetSkillType((int)SKILL_TYPE.EMPTY);
+		skill[0].SetSkillType((int)skillTypeEnum.COLLECT_MISSILE_TILES);
+		skill[1].SetSkillType((int)skillTypeEnum.NONE);
+		skill[2].SetSkillType((int)skillTypeEnum.NONE);
+		skill[3].SetSkillType((int)skillTypeEnum.NONE);
+		skill[4].SetSkillType((int)skillTypeEnum.NONE);
 		
 		for(int i = 0; i < MAX_NUM_SKILLS; i++) {
 			if(skill[i] != null) {
@@ -2910,14 +2910,14 @@ public class BoardScript : BaseObjectScript {
 					case 1:
 						if(theOpponentScript.GetHealth() < 10) {
 							// Need missiles now
-							if(!thePlayerScript.IsSkillActive((int)SKILL_TYPE.MISSILE) && thePlayerScript.GetActiveSkill(0) == (int)SKILL_TYPE.EMPTY) {
+							if(!thePlayerScript.IsSkillActive((int)skillTypeEnum.COLLECT_MISSILE_TILES) && thePlayerScript.GetActiveSkill(0) == (int)skillTypeEnum.NONE) {
 								yield return new WaitForSeconds(0.5f);
 								StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.MISSILE_GET, false));
 								
-								if(thePlayerScript.GetSkillLevel((int)SKILL_TYPE.MISSILE) < 2) {
-									thePlayerScript.IncrementSkillLevel((int)SKILL_TYPE.MISSILE);
+								if(thePlayerScript.GetSkillLevel((int)skillTypeEnum.COLLECT_MISSILE_TILES) < 2) {
+									thePlayerScript.IncrementSkillLevel((int)skillTypeEnum.COLLECT_MISSILE_TILES);
 								}
-								thePlayerScript.SetSkillActive((int)SKILL_TYPE.MISSILE, 0);
+								thePlayerScript.SetSkillActive((int)skillTypeEnum.COLLECT_MISSILE_TILES, 0);
 								ResetSkills();
 								needMissileForTutorial = true;
 							}
