@@ -1738,7 +1738,7 @@ public class BoardScript : BaseObjectScript {
 			case (int)tileTypeEnum.POWERUP_DESTROY_3_X_3:
 				float time = 0.35f;
 				float delay = 0f;
-				theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, theTile.transform.position, 0.3f, 2.25f, (int)FX_TYPE.SUPER_MISSILE, time, delay);
+				theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, theTile.transform.position, 0.3f, 2.25f, (int)FX_TYPE.DESTROY_3_X_3, time, delay);
 				yield return new WaitForSeconds(time + delay);
 				
 				Destroy3x3Tiles(theTile);
@@ -1931,7 +1931,7 @@ public class BoardScript : BaseObjectScript {
 					}
 					else {
 						StartCoroutine(DamageEnemyTile_Delayed(row[i].col[j], damage, time + time + delayAtCenterScreen));
-						theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.TILE_DAMAGER, time, time + delayAtCenterScreen);
+						theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.PEACE, time, time + delayAtCenterScreen);
 						delayAtCenterScreen += 0.15f;
 					}
 				}
@@ -2024,7 +2024,7 @@ public class BoardScript : BaseObjectScript {
 					else {
 						row[i].col[j].lockedForTileChange = true;
 						StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
-						theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.MONEY_TO_MISSILES, time, time + delayAtCenterScreen);
+						theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.MONEY_TO_MISSILE, time, time + delayAtCenterScreen);
 						delayAtCenterScreen += 0.15f;
 					}
 				}
@@ -2082,7 +2082,7 @@ public class BoardScript : BaseObjectScript {
 				else {
 					row[i].col[j].lockedForTileChange = true;
 					StartCoroutine(ChangeTileToNewType_Delayed(row[i].col[j], (int)tileTypeEnum.MISSILE, time + time + delayAtCenterScreen, true, true));
-					theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.RANDOM_TO_MISSILES, time, time + delayAtCenterScreen);
+					theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[i].col[j].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.RANDOM_MISSILES, time, time + delayAtCenterScreen);
 					delayAtCenterScreen += 0.15f;
 				}
 				numTilesConverted++;
@@ -2107,7 +2107,7 @@ public class BoardScript : BaseObjectScript {
 			// doTheDestroy is true.
 			if((row[bottomRow].col[j] != null && row[bottomRow].col[j].IsEnemy()) || row[bottomRow].col[j].IsEnemyTactic()) {
 				if(doTheDestroy) {
-					theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, row[bottomRow].col[j].transform.position, 0.3f, 1f, (int)FX_TYPE.TILE_DAMAGER, time, 0f);
+					theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, row[bottomRow].col[j].transform.position, 0.3f, 1f, (int)FX_TYPE.PEACE, time, 0f);
 					row[bottomRow].col[j].lockedForTileChange = true;
 					StartCoroutine(ChangeTileToNewType_Delayed(row[bottomRow].col[j], (int)tileTypeEnum.NONE, 0.300f, true, true));
 				}
@@ -2131,7 +2131,7 @@ public class BoardScript : BaseObjectScript {
 			if(row[topRow].col[col] != null) {
 				row[topRow].col[col].lockedForTileChange = true;
 				StartCoroutine(ChangeTileToNewType_Delayed(row[topRow].col[col], (int)tileTypeEnum.POWERUP_DESTROY_3_X_3, time + time + delayAtCenterScreen, true, true));
-				theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[topRow].col[col].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.SUPER_MISSILE, time, time + delayAtCenterScreen);
+				theObjectsControllerScript.SpawnFX(new Vector3(0,0,0), row[topRow].col[col].transform.position, 2.75f, GetTileWidth(), (int)FX_TYPE.DESTROY_3_X_3, time, time + delayAtCenterScreen);
 				delayAtCenterScreen += 0.15f;
 			}
 			col += 1;
@@ -2240,7 +2240,7 @@ public class BoardScript : BaseObjectScript {
 				// The skill is paid for before the effect plays, and the refill waits 0.75 seconds
 				// for the pops to finish.
 				skill[slot].SpendMoneyAndDeactivate();
-				theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, theTile.transform.position, 0.3f, 2.25f, (int)FX_TYPE.SUPER_MISSILE, time, delay);
+				theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, theTile.transform.position, 0.3f, 2.25f, (int)FX_TYPE.DESTROY_3_X_3, time, delay);
 				theHudScript.CloseDestroyWindow();
 				yield return new WaitForSeconds(time + delay);
 				Destroy3x3Tiles(theTile);
@@ -2351,7 +2351,7 @@ public class BoardScript : BaseObjectScript {
 			// Projectiles sweep across the row 0.1 seconds apart, and each tile is processed 0.1
 			// seconds after the previous one to match.
 			delay = baseDelay * i;
-			theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, row[tileRow].col[i].transform.position, 0.1f, GetTileWidth(), (int)FX_TYPE.SUPER_MISSILE_SMALL, time, delay);
+			theObjectsControllerScript.SpawnFX(thePlayerScript.marker_mainTargetPos.transform.position, row[tileRow].col[i].transform.position, 0.1f, GetTileWidth(), (int)FX_TYPE.DESTROY_ROW, time, delay);
 		}
 		yield return new WaitForSeconds(time);
 		
