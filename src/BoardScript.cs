@@ -997,11 +997,11 @@ public class BoardScript : BaseObjectScript {
 		bool hasEnemies = false;
 		TileScript tempTile;
 		
-		// Each tile adds 3 potency, plus any ADD_TILE_BONUS mod power. For example, a 5-tile chain
+		// Each tile adds 3 potency, plus any BASE_TILE_DAMAGE mod power. For example, a 5-tile chain
 		// with a +1 bonus gives 5 × 4 = 20 potency against every enemy in the chain.
 		int tilePower = 3;
-		if(thePlayerScript.IsModActive((int)MOD.ADD_TILE_BONUS)) {
-			tilePower += miscFuncs.GetModPower((int)MOD.ADD_TILE_BONUS);
+		if(thePlayerScript.IsModActive((int)modTypeEnum.BASE_TILE_DAMAGE)) {
+			tilePower += miscFuncs.GetModPower((int)modTypeEnum.BASE_TILE_DAMAGE);
 		}
 		
 		for(tempTile = startingTile; tempTile != null; tempTile = tempTile.nextTile) {
@@ -1258,7 +1258,7 @@ public class BoardScript : BaseObjectScript {
 		// This mod rewards chains of 12 or more. The power token replaces the last tile in the
 		// chain that is actually removed, so surviving enemies at the tail are skipped when
 		// counting back from the end.
-		if(thePlayerScript.IsModActive((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN) && numCleared >= 12) {
+		if(thePlayerScript.IsModActive((int)modTypeEnum.SPAWN_POWERUP) && numCleared >= 12) {
 			powerTokenNumA = numCleared;
 			tempTile = endTile;
 			// Each surviving enemy at the end of the chain moves the target index one earlier. For
@@ -1349,10 +1349,10 @@ public class BoardScript : BaseObjectScript {
 					tempTile.DoPowerUpSpawnMovement(0.5f, 0f);
 					
 					if(tempTile.GetTileType() == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3) {
-						tempTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+						tempTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 					}
 					else if(tempTile.GetTileType() == (int)tileTypeEnum.POWERUP_DESTROY_ROW) {
-						tempTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+						tempTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 					}
 					
 					theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.POWERUP_SPAWNED);
@@ -1379,8 +1379,8 @@ public class BoardScript : BaseObjectScript {
 			// Bonus and mod missiles are added to the count actually launched, and this total is
 			// what goes into the round and lifetime statistics.
 			numMissiles += thePlayerScript.LaunchBonusTile((int)tileTypeEnum.MISSILE, numMissiles, time, delay);
-			if(thePlayerScript.IsModActive((int)MOD.ENABLE_ENHANCED_MISSILES)) {
-				numMissiles += miscFuncs.GetModPower((int)MOD.ENABLE_ENHANCED_MISSILES);
+			if(thePlayerScript.IsModActive((int)modTypeEnum.BASE_CHAIN_VALUE)) {
+				numMissiles += miscFuncs.GetModPower((int)modTypeEnum.BASE_CHAIN_VALUE);
 			}
 			theObjectsControllerScript.AttackOpponent(numMissiles, time, delay);
 			
@@ -2168,10 +2168,10 @@ public class BoardScript : BaseObjectScript {
 		if(theTile.IsPowerUp()) {
 			// reset potencyText
 			if(theType == (int)tileTypeEnum.POWERUP_DESTROY_3_X_3) {
-				theTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+				theTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 			}
 			else if(theType == (int)tileTypeEnum.POWERUP_DESTROY_ROW) {
-				theTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+				theTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 			}
 			
 			if(theTile.potency > 0) {
@@ -2274,7 +2274,7 @@ public class BoardScript : BaseObjectScript {
 		// A power-up that is not an enemy hits with its mod-scaled strength. Skill-triggered
 		// clears use the base power.
 		if(theTile.IsPowerUp() && !theTile.IsEnemy()) {
-			bonus = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+			bonus = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 		}
 		else {
 			bonus = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3);
@@ -2339,7 +2339,7 @@ public class BoardScript : BaseObjectScript {
 		
 		int power = 0;
 		if(theTile.IsPowerUp() && !theTile.IsEnemy()) {
-			power = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)MOD.POWERTOKEN_FROM_HUGE_CHAIN));
+			power = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 		}
 		else {
 			power = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW);
