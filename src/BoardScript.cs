@@ -1220,7 +1220,7 @@ public class BoardScript : BaseObjectScript {
 				if(!healthTutorialShown) {
 					P31Prefs.setInt("healthTutorialShown", 1);
 					healthTutorialShown = true;
-					StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.HEALTH, false));
+					StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.HEALTH, false));
 				}
 			}
 		}
@@ -1229,7 +1229,7 @@ public class BoardScript : BaseObjectScript {
 				if(!moneyTutorialShown) {
 					P31Prefs.setInt("moneyTutorialShown", 1);
 					moneyTutorialShown = true;
-					StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.MONEY, false));
+					StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.MONEY, false));
 				}
 			}
 		}
@@ -1238,7 +1238,7 @@ public class BoardScript : BaseObjectScript {
 				if(!radarTutorialShown) {
 					P31Prefs.setInt("radarTutorialShown", 1);
 					radarTutorialShown = true;
-					StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.RADARS, false));
+					StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.RADAR, false));
 				}
 			}
 		}
@@ -2820,7 +2820,7 @@ public class BoardScript : BaseObjectScript {
 			if(objMessageWindow == null && !enemyTileNotDeadTutorialShown) {
 				P31Prefs.setInt("enemyTileNotDeadTutorialShown", 1);
 				enemyTileNotDeadTutorialShown = true;
-				StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.ENEMY_TILE_DAMAGED, false));
+				StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.ENEMY_TILES_DAMAGED, false));
 			}
 		}
 	}
@@ -2830,7 +2830,7 @@ public class BoardScript : BaseObjectScript {
 			GameObject objMessageWindow = GameObject.Find("MenuSet_Tooltip");
 			if(objMessageWindow == null) {
 				P31Prefs.setInt("enemyHealthTileTutorialShown", 1);
-				StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.ENEMY_HEALTH_TILE, false));
+				StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.ENEMY_TILES_HEALTH, false));
 			}
 		}
 	}
@@ -2840,7 +2840,7 @@ public class BoardScript : BaseObjectScript {
 			GameObject objMessageWindow = GameObject.Find("MenuSet_Tooltip");
 			if(objMessageWindow == null) {
 				P31Prefs.setInt("enemyMoneyTileTutorialShown", 1);
-				StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.ENEMY_MONEY_TILE, false));
+				StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.ENEMY_TILES_MONEY, false));
 			}
 		}
 	}
@@ -2850,7 +2850,7 @@ public class BoardScript : BaseObjectScript {
 			GameObject objMessageWindow = GameObject.Find("MenuSet_Tooltip");
 			if(objMessageWindow == null) {
 				P31Prefs.setInt("enemyRadarTileTutorialShown", 1);
-				StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.ENEMY_RADAR_TILE, false));
+				StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.ENEMY_TILES_RADAR, false));
 			}
 		}
 	}
@@ -2859,11 +2859,11 @@ public class BoardScript : BaseObjectScript {
 		int tooltipType = 0;
 		switch(theHudScript.GetCurrentLevelNum()) {
 			case 1:
-				tooltipType = (int)TOOLTIP_TYPE.CHAIN_TILES;
+				tooltipType = (int)tooltipEnum.CONNECT_3;
 				StartCoroutine("TutorialManager", 1);
 				break;
 			case 5:
-				tooltipType = (int)TOOLTIP_TYPE.SKILLS;
+				tooltipType = (int)tooltipEnum.SKILLS_A;
 				break;
 			case 9:
 				break;
@@ -2901,7 +2901,7 @@ public class BoardScript : BaseObjectScript {
 							AddTutorialEnemyMissile();
 							FadeTilesOut(0f, (int)tileTypeEnum.NONE, true, true);
 							yield return new WaitForSeconds(0.25f);
-							StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.ENEMY_MISSILE, false));
+							StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.ENEMY_TILES_A, false));
 							theOpponentScript.SetupMissilesForLevelOne();
 							
 							tutorialStep++;
@@ -2912,7 +2912,7 @@ public class BoardScript : BaseObjectScript {
 							// Need missiles now
 							if(!thePlayerScript.IsSkillActive((int)skillTypeEnum.COLLECT_MISSILE_TILES) && thePlayerScript.GetActiveSkill(0) == (int)skillTypeEnum.NONE) {
 								yield return new WaitForSeconds(0.5f);
-								StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.MISSILE_GET, false));
+								StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.SKILLS_A, false));
 								
 								if(thePlayerScript.GetSkillLevel((int)skillTypeEnum.COLLECT_MISSILE_TILES) < 2) {
 									thePlayerScript.IncrementSkillLevel((int)skillTypeEnum.COLLECT_MISSILE_TILES);
@@ -2923,7 +2923,7 @@ public class BoardScript : BaseObjectScript {
 							}
 							else {
 								yield return new WaitForSeconds(1.0f);
-								StartCoroutine(theHudScript.ShowTooltip((int)TOOLTIP_TYPE.MISSILE_LAUNCH, false));
+								StartCoroutine(theHudScript.ShowTooltip((int)tooltipEnum.MISSILES, false));
 								needMissileForTutorial = true;
 							}
 							
