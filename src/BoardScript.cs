@@ -218,24 +218,24 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	public int GetInstantUseItemType() {
-		int randomType = (int)ITEM_TYPE.MONEY_BOMBER;
+		int randomType = (int)instantUseItemEnum.MONEY;
 		float rand = Random.value;
 		
-		// Card mode never rolls SUPER_MISSILE. Its 20% share falls through to CLEAR_3X3.
+		// Card mode never rolls DESTROY_3_X_3. Its 20% share falls through to PEACE.
 		if(rand > 0.80f && tileMode != (int)tileModeEnum.CARD) {
-			randomType = (int)ITEM_TYPE.SUPER_MISSILE;
+			randomType = (int)instantUseItemEnum.DESTROY_3_X_3;
 		}
 		else if(rand > 0.60f) {
-			randomType = (int)ITEM_TYPE.CLEAR_3X3;
+			randomType = (int)instantUseItemEnum.PEACE;
 		}
 		else if(rand > 0.40f) {
-			randomType = (int)ITEM_TYPE.CLEAR_ROW;
+			randomType = (int)instantUseItemEnum.HEALTH;
 		}
 		else if(rand > 0.20f) {
-			randomType = (int)ITEM_TYPE.DIRECT_DAMAGE_MISSILES;
+			randomType = (int)instantUseItemEnum.DAMAGE;
 		}
 		else {
-			randomType = (int)ITEM_TYPE.MONEY_BOMBER;
+			randomType = (int)instantUseItemEnum.MONEY;
 		}
 		return randomType;
 	}
