@@ -1702,7 +1702,7 @@ public class BoardScript : BaseObjectScript {
 
 		if(attackPlayer) {
 			targetPos = thePlayerScript.marker_mainTargetPos.transform.position;
-			theObjectsControllerScript.StartCoroutine(theObjectsControllerScript.DamagePlayer(power, (int)DAMAGE_TYPE.DIRECT_DAMAGE, time + time + delayAtCenterScreen));
+			theObjectsControllerScript.StartCoroutine(theObjectsControllerScript.DamagePlayer(power, (int)damageTypeEnum.EXPLODE, time + time + delayAtCenterScreen));
 		}
 		else {
 			targetPos = theOpponentScript.marker_mainTargetPos.transform.position;
