@@ -450,7 +450,7 @@ public class BoardScript : BaseObjectScript {
 							if(startingTile != null) {
 								// sever link via special object
 								
-								theMainScript.PlayThisSound((int)SOUND.POOF, false);
+								theMainScript.PlayThisSound((int)soundEnum.CHAIN_SEVERED, false);
 								
 								FadeTilesIn();
 								
@@ -670,19 +670,19 @@ public class BoardScript : BaseObjectScript {
 						theObjectsControllerScript.AttackPlayer(row[i].col[j].transform.position, row[i].col[j].GetTileType_EnemyCheck(), row[i].col[j].potency,
 							0.4f, 0.2f + extraMissileDelay);
 						row[i].col[j].Invoke("ResetObject", 0.2f + extraMissileDelay);
-						theMainScript.PlayThisSound((int)SOUND.LAUNCHED_MISSILES, true, 0.2f + extraMissileDelay);
+						theMainScript.PlayThisSound((int)soundEnum.LAUNCH_ENEMY_MISSILE, true, 0.2f + extraMissileDelay);
 						extraMissileDelay += 0.15f;
 					}
 					else if(row[i].col[j].enemyType == (int)tileTypeEnum.POWERUP_BOMBER) {	//tactic
 						StartCoroutine(LaunchDirectDamageTactic(true, row[i].col[j].potency, row[i].col[j].transform.position));
-						theMainScript.PlayThisSound((int)SOUND.LAUNCHED_MISSILES, true);
+						theMainScript.PlayThisSound((int)soundEnum.LAUNCH_ENEMY_MISSILE, true);
 						// Tactic tiles reset at once, while other types reset on an Invoke timed
 						// to their launch.
 						row[i].col[j].ResetObject();
 					}
 					else if(row[i].col[j].enemyType == (int)tileTypeEnum.POWERUP_BIOHAZARD) {	//tactic
 						thePlayerScript.ActivateBiohazard(row[i].col[j].transform.position);
-						theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.BIOHAZARD);
+						theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN_B);
 						row[i].col[j].ResetObject();
 					}
 				}
@@ -787,15 +787,15 @@ public class BoardScript : BaseObjectScript {
 	public void PlayTileDropSound() {
 		if(theMainScript.GetSoundEnabled() && dropSoundDelay <= 0) {
 			dropSoundDelay = 0.08f;
-			int type = (int)SOUND.TILE_DROP_G;
+			int type = (int)soundEnum.TILE_DROP_D;
 			float rand = Random.value;
 			if(rand > 0.50f) {
-				// drop G
-				type = (int)SOUND.TILE_DROP_G;
+				// drop D
+				type = (int)soundEnum.TILE_DROP_D;
 			}
 			else {
 				// drop B
-				type = (int)SOUND.TILE_DROP_B;
+				type = (int)soundEnum.TILE_DROP_B;
 			}
 			
 			theMainScript.PlayThisSound(type, Random.Range(1f, 1.2f));
@@ -804,29 +804,29 @@ public class BoardScript : BaseObjectScript {
 	
 	private void PlayTileSelectedSound(int tileType, bool isPowerToken) {
 		if(IsTileModeCard()) {
-			theMainScript.PlayThisSound((int)SOUND.TILE_CARD_SELECTED, Random.Range(1f, 1.2f));
+			theMainScript.PlayThisSound((int)soundEnum.CARD_PICKUP, Random.Range(1f, 1.2f));
 		}
 		else {
-			theMainScript.PlayThisSound((int)SOUND.TILE_REGULAR_SELECTED, Random.Range(1f, 1.2f));
+			theMainScript.PlayThisSound((int)soundEnum.TILE_AWARD_TICK, Random.Range(1f, 1.2f));
 		}
 	}
 	
 	private void PlayChainAwardedSound(int tileType) {
 		switch(currentChainType) {
 			case (int)tileTypeEnum.MISSILE:
-				theMainScript.PlayThisSound((int)SOUND.MISSILE_AWARD, true);
+				theMainScript.PlayThisSound((int)soundEnum.MISSILE_LAUNCH, true);
 				break;
 			case (int)tileTypeEnum.HEALTH:
-				theMainScript.PlayThisSound((int)SOUND.HEALTH_AWARD, true);
+				theMainScript.PlayThisSound((int)soundEnum.POTION_PICKUP, true);
 				break;
 			case (int)tileTypeEnum.MONEY:
-				theMainScript.PlayThisSound((int)SOUND.MONEY_AWARD, true);
+				theMainScript.PlayThisSound((int)soundEnum.MONEY_PICKUP, true);
 				break;
 			case (int)tileTypeEnum.DEFENSE:
-				theMainScript.PlayThisSound((int)SOUND.XP_AWARD, true);
+				theMainScript.PlayThisSound((int)soundEnum.RADAR_PICKUP, true);
 				break;
 			default:
-				theMainScript.PlayThisSound((int)SOUND.CARD_CHAIN_SUCCEEDED, Random.Range(0.95f, 1.05f));
+				theMainScript.PlayThisSound((int)soundEnum.CHA_CHING, Random.Range(0.95f, 1.05f));
 				break;
 		}
 	}
@@ -951,7 +951,7 @@ public class BoardScript : BaseObjectScript {
 			ComputeChainLength();
 			UpdateTilePotencyTexts(chainPotency);
 			
-			theMainScript.PlayThisSound((int)SOUND.POOF, false);
+			theMainScript.PlayThisSound((int)soundEnum.CHAIN_SEVERED, false);
 		}
 
 		return chainStateChanged;
@@ -1048,7 +1048,7 @@ public class BoardScript : BaseObjectScript {
 			theHudScript.SetLastFloatingTextLifetime(2f);
 			theHudScript.SetLastFloatingTextGradients(Color.red, Color.white);
 			theHudScript.SetLastFloatingTextSpeed(new Vector2(0f, 0.2f));
-			theMainScript.PlayThisSound((int)SOUND.SKILL_FAILED_ACT, true);
+			theMainScript.PlayThisSound((int)soundEnum.COMP_ERR, true);
 			return false;
 		}
 		return true;
@@ -1103,7 +1103,7 @@ public class BoardScript : BaseObjectScript {
 					theMainScript.PlayDamageEnemyTileSound();
 				}
 				else {
-					theMainScript.PlayThisSound((int)SOUND.ENEMY_TILE_POP, false);
+					theMainScript.PlayThisSound((int)soundEnum.DESTROY_ENEMY_TILE, false);
 				}
 			}
 			
@@ -1355,7 +1355,7 @@ public class BoardScript : BaseObjectScript {
 						tempTile.potency = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_ROW, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 					}
 					
-					theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.POWERUP_SPAWNED);
+					theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SPAWN_POWERUP);
 					
 					powerTokenNumA = -99;
 				}
@@ -1525,7 +1525,7 @@ public class BoardScript : BaseObjectScript {
 							if(ttype == (int)tileTypeEnum.MISSILE) {
 								if(theOpponentScript.IsMoneyUpgradeAvailable()) {
 									upgradeTile = true;
-									theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.ENEMY_TILE_MONEY_UPGRADE);
+									theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN);
 									theOpponentScript.SpendMoney(100);
 									theHudScript.ShowEnemyOffensivePowerupBanner();
 									theObjectsControllerScript.SpawnSkillActivationFX(theOpponentScript.marker_mainTargetPos.transform.position, new Vector3(1.5f, 4f, 0f),
@@ -1552,7 +1552,7 @@ public class BoardScript : BaseObjectScript {
 									// clears removes it.
 									row[i].col[j].potency = 9999;
 								}
-								theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.ENEMY_TILE_MONEY_UPGRADE);
+								theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN);
 								theOpponentScript.SpendRadarXp(100);
 								theHudScript.ShowEnemyDefensivePowerupBanner();
 							}
@@ -1724,7 +1724,7 @@ public class BoardScript : BaseObjectScript {
 	private IEnumerator UsePowerUp(TileScript theTile) {
 		LockTiles();
 		bool activated = false;
-		int soundNum = (int)SOUND.SKILL_FAILED_ACT;
+		int soundNum = (int)soundEnum.COMP_ERR;
 		
 		switch(theTile.GetTileType()) {
 			case (int)tileTypeEnum.POWERUP_BOMBER:
@@ -1732,7 +1732,7 @@ public class BoardScript : BaseObjectScript {
 				theBoardScript.StartCoroutine(LaunchDirectDamageTactic(false, power, theTile.transform.position));
 				
 				theTile.SoftResetObject();
-				soundNum = (int)SOUND.MISSILE_AWARD;
+				soundNum = (int)soundEnum.MISSILE_LAUNCH;
 				activated = true;
 				break;
 			case (int)tileTypeEnum.POWERUP_DESTROY_3_X_3:
@@ -1742,12 +1742,12 @@ public class BoardScript : BaseObjectScript {
 				yield return new WaitForSeconds(time + delay);
 				
 				Destroy3x3Tiles(theTile);
-				soundNum = (int)SOUND.MISSILE_AWARD;
+				soundNum = (int)soundEnum.MISSILE_LAUNCH;
 				activated = true;
 				break;
 			case (int)tileTypeEnum.POWERUP_DESTROY_ROW:
 				yield return StartCoroutine(DestroyRowTiles(theTile));
-				soundNum = (int)SOUND.MISSILE_AWARD;
+				soundNum = (int)soundEnum.MISSILE_LAUNCH;
 				activated = true;
 				break;
 		}
@@ -1787,7 +1787,7 @@ public class BoardScript : BaseObjectScript {
 					}
 				}
 			}
-			theMainScript.PlayThisSound((int)SOUND.TILE_CLEAR, UnityEngine.Random.Range(0.9f, 1.1f));
+			theMainScript.PlayThisSound((int)soundEnum.EXPLODE_B, UnityEngine.Random.Range(0.9f, 1.1f));
 		}
 		// Refilling after a full clear spawns no enemies.
 		canSpawnEnemies = false;
@@ -1844,12 +1844,12 @@ public class BoardScript : BaseObjectScript {
 							playOnce = false;
 							if(!playOnce) {
 								playOnce = true;
-								theMainScript.PlayThisSound((int)SOUND.TILE_UPGRADE_DAMAGED, true, delay);
+								theMainScript.PlayThisSound((int)soundEnum.DAMAGE_ENEMY_TILE, true, delay);
 							}
 						}
 						if(isEnemyTileDead && !playOnceB) {
 							playOnceB = true;
-							theMainScript.PlayThisSound((int)SOUND.ENEMY_TILE_POP, true, delay);
+							theMainScript.PlayThisSound((int)soundEnum.DESTROY_ENEMY_TILE, true, delay);
 						}
 					}
 					theObjectsControllerScript.SpawnFX(row[i].col[j].transform.position, new Vector3(0,0,0), type, time, delay);
@@ -1949,7 +1949,7 @@ public class BoardScript : BaseObjectScript {
 	public IEnumerator DamageEnemyTile_Delayed(TileScript theTile, int damage, float delay) {
 		yield return new WaitForSeconds(delay);
 		theTile.potency -= damage;
-		theMainScript.PlayThisSound((int)SOUND.TILE_UPGRADE_DAMAGED, true);
+		theMainScript.PlayThisSound((int)soundEnum.DAMAGE_ENEMY_TILE, true);
 		
 		if(theTile.potency <= 0) {
 			if(theTile.IsEnemy()) {
@@ -2191,7 +2191,7 @@ public class BoardScript : BaseObjectScript {
 		theTile.lockedForTileChange = false;
 		
 		if(playSound) {
-			theMainScript.PlayThisSound((int)SOUND.TILE_UPGRADE_ADDED, true);
+			theMainScript.PlayThisSound((int)soundEnum.SHIELD_ACTIVATED, true);
 		}
 	}
 	
@@ -2328,7 +2328,7 @@ public class BoardScript : BaseObjectScript {
 				}
 			}
 		}
-		theMainScript.PlayThisSound((int)SOUND.SUPER_MISSILE_POP, true);
+		theMainScript.PlayThisSound((int)soundEnum.EXPLODE, true);
 	}
 	
 	private IEnumerator DestroyRowTiles(TileScript theTile) {
@@ -2366,7 +2366,7 @@ public class BoardScript : BaseObjectScript {
 				row[tileRow].col[i].UpdatePotencyText();
 				if(row[tileRow].col[i].potency > 0) {
 					removeTile = false;
-					theMainScript.PlayThisSound((int)SOUND.TILE_UPGRADE_DAMAGED, true);
+					theMainScript.PlayThisSound((int)soundEnum.DAMAGE_ENEMY_TILE, true);
 				}
 			}
 			
@@ -2378,7 +2378,7 @@ public class BoardScript : BaseObjectScript {
 					row[tileRow].col[i].EmitParticles();
 				}
 				row[tileRow].col[i].SoftResetObject();
-				theMainScript.PlayThisSound((int)SOUND.SUPER_MISSILE_POP, false);
+				theMainScript.PlayThisSound((int)soundEnum.EXPLODE, false);
 			}
 			else {
 				row[tileRow].col[i].PlaySpinAnimation(false);
@@ -2594,7 +2594,7 @@ public class BoardScript : BaseObjectScript {
 								if(createSuperMissile) {
 									row[i].col[j].potency = 9999;
 									theHudScript.Invoke("ShowMegaMissileBanner", 1f);
-									theMainScript.PlayThisSound_NormalPitch((int)SOUND_NORMAL_PITCH.ENEMY_TILE_MONEY_UPGRADE);
+									theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN);
 								}
 								else {
 									row[i].col[j].potency = theOpponentScript.GetModifiedPotencyForEnemyType(row[i].col[j].enemyType, row[i].col[j].powerTokenLifetime);
@@ -2626,7 +2626,7 @@ public class BoardScript : BaseObjectScript {
 				}
 			}
 			
-			theMainScript.PlayThisSound((int)SOUND.TILE_SPAWN, true);
+			theMainScript.PlayThisSound((int)soundEnum.TILE_DROP_A, true);
 			yield return new WaitForSeconds(0.2f);
 		}
 		
