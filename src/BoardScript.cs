@@ -772,7 +772,7 @@ public class BoardScript : BaseObjectScript {
 		
 		// Only level 1 clears the in-memory tutorial flags, so those tooltips can repeat when
 		// level 1 is replayed.
-		if(theHudScript.GetCurrentLevelNum() == 1) {
+		if(theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A) {
 			healthTutorialShown = false;
 			moneyTutorialShown = false;
 			radarTutorialShown = false;
@@ -1216,7 +1216,7 @@ public class BoardScript : BaseObjectScript {
 		if(tempChainType == (int)tileTypeEnum.HEALTH) {
 			// On level 1 the tooltip can show again each run, because the in-memory flag is reset
 			// in ResetObject. On later levels it shows only if it has never been saved as shown.
-			if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("healthTutorialShown") != 1) {
+			if(theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A || P31Prefs.getInt("healthTutorialShown") != 1) {
 				if(!healthTutorialShown) {
 					P31Prefs.setInt("healthTutorialShown", 1);
 					healthTutorialShown = true;
@@ -1225,7 +1225,7 @@ public class BoardScript : BaseObjectScript {
 			}
 		}
 		else if(tempChainType == (int)tileTypeEnum.MONEY) {
-			if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("moneyTutorialShown") != 1) {
+			if(theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A || P31Prefs.getInt("moneyTutorialShown") != 1) {
 				if(!moneyTutorialShown) {
 					P31Prefs.setInt("moneyTutorialShown", 1);
 					moneyTutorialShown = true;
@@ -1234,7 +1234,7 @@ public class BoardScript : BaseObjectScript {
 			}
 		}
 		else if(tempChainType == (int)tileTypeEnum.DEFENSE) {
-			if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("radarTutorialShown") != 1) {
+			if(theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A || P31Prefs.getInt("radarTutorialShown") != 1) {
 				if(!radarTutorialShown) {
 					P31Prefs.setInt("radarTutorialShown", 1);
 					radarTutorialShown = true;
@@ -2826,7 +2826,7 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	private void ShowEnemyHealthTileTutorial() {
-		if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("enemyHealthTileTutorialShown") != 1) {
+		if(theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A || P31Prefs.getInt("enemyHealthTileTutorialShown") != 1) {
 			GameObject objMessageWindow = GameObject.Find("MenuSet_Tooltip");
 			if(objMessageWindow == null) {
 				P31Prefs.setInt("enemyHealthTileTutorialShown", 1);
@@ -2836,7 +2836,7 @@ public class BoardScript : BaseObjectScript {
 	}
 
 	private void ShowEnemyMoneyTileTutorial() {
-		if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("enemyMoneyTileTutorialShown") != 1) {
+		if(theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A || P31Prefs.getInt("enemyMoneyTileTutorialShown") != 1) {
 			GameObject objMessageWindow = GameObject.Find("MenuSet_Tooltip");
 			if(objMessageWindow == null) {
 				P31Prefs.setInt("enemyMoneyTileTutorialShown", 1);
@@ -2846,7 +2846,7 @@ public class BoardScript : BaseObjectScript {
 	}
 
 	private void ShowEnemyRadarTileTutorial() {
-		if(theHudScript.GetCurrentLevelNum() == 1 || P31Prefs.getInt("enemyRadarTileTutorialShown") != 1) {
+		if(theHudScript.GetCurrentLevelNum() == (int)levelEnum.TUTORIAL_A || P31Prefs.getInt("enemyRadarTileTutorialShown") != 1) {
 			GameObject objMessageWindow = GameObject.Find("MenuSet_Tooltip");
 			if(objMessageWindow == null) {
 				P31Prefs.setInt("enemyRadarTileTutorialShown", 1);
@@ -2858,22 +2858,22 @@ public class BoardScript : BaseObjectScript {
 	private void DoTooltipsAtStartOfLevel() {
 		int tooltipType = 0;
 		switch(theHudScript.GetCurrentLevelNum()) {
-			case 1:
+			case (int)levelEnum.TUTORIAL_A:
 				tooltipType = (int)tooltipEnum.CONNECT_3;
-				StartCoroutine("TutorialManager", 1);
+				StartCoroutine("TutorialManager", (int)levelEnum.TUTORIAL_A);
 				break;
-			case 5:
+			case (int)levelEnum.ONE_CARDS:
 				tooltipType = (int)tooltipEnum.SKILLS_A;
 				break;
-			case 9:
+			case (int)levelEnum.ONE_END:
 				break;
-			case 10:
+			case (int)levelEnum.TWO_A:
 				ShowEnemyHealthTileTutorial();
 				break;
-			case 18:
+			case (int)levelEnum.THREE_A:
 				ShowEnemyRadarTileTutorial();
 				break;
-			case 26:
+			case (int)levelEnum.FOUR_A:
 				ShowEnemyMoneyTileTutorial();
 				break;
 		}
@@ -2891,7 +2891,7 @@ public class BoardScript : BaseObjectScript {
 		while(tutorialManagerActive) {
 			// The steps advance only while tiles are unlocked, so a step never changes tiles
 			// during a chain award or refill.
-			if(!tilesLocked && levelNum == 1) {
+			if(!tilesLocked && levelNum == (int)levelEnum.TUTORIAL_A) {
 				switch(tutorialStep) {
 					case 0:
 						// Step 0 runs once the opponent drops below 20 health, and step 1 runs
