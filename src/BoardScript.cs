@@ -67,7 +67,7 @@ public class BoardScript : BaseObjectScript {
 	private bool tileFadeOutBusy;
 	private bool tileFadeInBusy;
 	
-	private int lastToolTipType = 0;
+	private int lastToolTipType = (int)tooltipEnum.NONE;
 	private int tutorialStep = 0;
 	[HideInInspector] public bool tutorialManagerActive = false;
 	[HideInInspector] public bool needMissileForTutorial = false;
@@ -751,7 +751,7 @@ public class BoardScript : BaseObjectScript {
 		tutorialManagerActive = false;
 		
 		StopCoroutine("TutorialManager");
-		lastToolTipType = 0;
+		lastToolTipType = (int)tooltipEnum.NONE;
 		
 		ResetSkills();
 		
@@ -2856,7 +2856,7 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	private void DoTooltipsAtStartOfLevel() {
-		int tooltipType = 0;
+		int tooltipType = (int)tooltipEnum.NONE;
 		switch(theHudScript.GetCurrentLevelNum()) {
 			case (int)levelEnum.TUTORIAL_A:
 				tooltipType = (int)tooltipEnum.CONNECT_3;
@@ -2879,7 +2879,7 @@ public class BoardScript : BaseObjectScript {
 		}
 		// The same start-of-level tooltip is not shown twice in a row. lastToolTipType is cleared
 		// in ResetObject.
-		if(tooltipType != 0 && lastToolTipType != tooltipType) {
+		if(tooltipType != (int)tooltipEnum.NONE && lastToolTipType != tooltipType) {
 			StartCoroutine(theHudScript.ShowTooltip(tooltipType, false));
 			lastToolTipType = tooltipType;
 		}
