@@ -1657,7 +1657,7 @@ public class BoardScript : BaseObjectScript {
 	
 	public void ScrubSkills() {
 		for(int i = 0; i < MAX_NUM_SKILLS; i++) {
-			if(skill[i].GetSkillType() > 0) {
+			if(skill[i].GetSkillType() > (int)skillTypeEnum.NONE) {
 				skill[i].meshObj.spriteId = miscFuncs.GetSpriteIDForSkillType(skill[i].GetSkillType());
 				skill[i].meshObj.color = miscFuncs.GetColorForSkillType(skill[i].GetSkillType());
 				skill[i].SetEnabled();
@@ -2154,7 +2154,7 @@ public class BoardScript : BaseObjectScript {
 		theTile.SetTileType(theType);
 		if(theTile.IsEnemy()) {
 			// Converting an enemy clears all its enemy data before the new visuals are applied.
-			theTile.enemyType = 0;
+			theTile.enemyType = (int)tileTypeEnum.NONE;
 			theTile.potency = -1;
 			theTile.powerTokenLifetime = -1;
 			if(emitParticles) {
@@ -2398,7 +2398,7 @@ public class BoardScript : BaseObjectScript {
 		if(theBoardScript.IsTileModeCard()) {
 			for(int i = 0; i < MAX_NUM_SKILLS; i++) {
 				if(skill[i] != null) {
-					skill[i].SetSkillType(0);
+					skill[i].SetSkillType((int)skillTypeEnum.NONE);
 					skill[i].ResetObject();
 				}
 			}
