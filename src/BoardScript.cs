@@ -1541,7 +1541,7 @@ public class BoardScript : BaseObjectScript {
 									// truncation. For example, level 7 gives 50 + 21/2 = 50 + 10 =
 									// 60.
 									row[i].col[j].potency = 50 + theHudScript.GetCurrentLevelNum() * 3/2;
-									if(theMainScript.difficulty >= 1) {
+									if(theMainScript.difficulty >= (int)difficultyEnum.HARD) {
 										row[i].col[j].potency = (int)((row[i].col[j].potency)*theMainScript.GetDifficultyModifier());
 									}
 									
