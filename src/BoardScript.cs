@@ -2270,14 +2270,14 @@ public class BoardScript : BaseObjectScript {
 	private void Destroy3x3Tiles(TileScript theTile) {
 		bool removeTile = true;
 		
-		int bonus = 0;
+		int power = 0;
 		// A power-up that is not an enemy hits with its mod-scaled strength. Skill-triggered
 		// clears use the base power.
 		if(theTile.IsPowerUp() && !theTile.IsEnemy()) {
-			bonus = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
+			power = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3, thePlayerScript.GetModLevel((int)modTypeEnum.SPAWN_POWERUP));
 		}
 		else {
-			bonus = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3);
+			power = miscFuncs.GetSkillPower((int)skillTypeEnum.DESTROY_3_X_3);
 		}
 		
 		int fromRow = theTile.GetTileRow()-1;
@@ -2307,7 +2307,7 @@ public class BoardScript : BaseObjectScript {
 					row[i].col[j].UpdatePotencyText();
 				}
 				else if(row[i].col[j].IsEnemy()) {
-					row[i].col[j].potency -= bonus;
+					row[i].col[j].potency -= power;
 					row[i].col[j].UpdatePotencyText();
 					if(row[i].col[j].potency > 0) {
 						removeTile = false;
