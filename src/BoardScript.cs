@@ -1888,9 +1888,9 @@ public class BoardScript : BaseObjectScript {
 			}
 			// The refill and fade-in wait for the last random delay plus one second. The variables
 			// hold the values from the final matched tile, not the maximum.
-			float time2 = 1.0f + time + delay;
-			StartCoroutine(FillInBlankTiles(true, time2));
-			StartCoroutine(FadeTilesIn(time2));
+			float refillDelay = 1.0f + time + delay;
+			StartCoroutine(FillInBlankTiles(true, refillDelay));
+			StartCoroutine(FadeTilesIn(refillDelay));
 			return true;
 		}
 		else {
