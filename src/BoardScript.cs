@@ -337,7 +337,7 @@ public class BoardScript : BaseObjectScript {
 	protected override void Start() {
 		base.Start();
 		
-		float screenAspectRatio = (float)Screen.width/(float)Screen.height;
+		float screenAspectRatio = (float)Screen.width/Screen.height;
 		if(screenAspectRatio >= 0.740f && screenAspectRatio <= 0.760f) {
 			// iPad
 			tileWidth = 1.12f;
@@ -395,14 +395,14 @@ public class BoardScript : BaseObjectScript {
 				
 				if(Physics.Raycast(ray, out hit, float.PositiveInfinity, tileMask)) {
 					if(hit.transform != null && hit.transform.tag == "Tile" && hit.collider && hit.collider.gameObject) {
-						TileScript temp = (TileScript)hit.collider.gameObject.GetComponent<TileScript>();
+						TileScript temp = hit.collider.gameObject.GetComponent<TileScript>();
 						UserTouchedTile(temp, true);
 					}
 				}
 				
 				if(Physics.Raycast(ray, out hit, float.PositiveInfinity, skillMask)) {
 					if(hit.transform != null && hit.transform && hit.transform.tag == "Skill") {
-						SkillScript temp = (SkillScript)hit.collider.gameObject.GetComponent<SkillScript>();
+						SkillScript temp = hit.collider.gameObject.GetComponent<SkillScript>();
 						temp.isPressedDown = true;
 					}
 				}
@@ -421,7 +421,7 @@ public class BoardScript : BaseObjectScript {
 				ray = theCameraScript.camera.ScreenPointToRay(Input.mousePosition);
 				if(Physics.Raycast(ray, out hit, float.PositiveInfinity, skillMask)) {
 					if(hit.transform != null && hit.transform && hit.transform.tag == "Skill") {
-						SkillScript temp = (SkillScript)hit.collider.gameObject.GetComponent<SkillScript>();
+						SkillScript temp = hit.collider.gameObject.GetComponent<SkillScript>();
 						if(temp.isPressedDown) {
 							temp.Activate();
 						}
@@ -441,7 +441,7 @@ public class BoardScript : BaseObjectScript {
 				if(Physics.Raycast(ray, out hit, float.PositiveInfinity, tileMask)) {
 					if(hit.transform && (hit.transform.tag == "Tile")) {
 						if(hit.collider && hit.collider.gameObject) {
-							TileScript temp = (TileScript)hit.collider.gameObject.GetComponent<TileScript>();
+							TileScript temp = hit.collider.gameObject.GetComponent<TileScript>();
 							UserTouchedTile(temp, false);
 						}
 					}
@@ -477,7 +477,7 @@ public class BoardScript : BaseObjectScript {
 					if(Physics.Raycast(ray, out hit, dir.magnitude, tileMask)) {
 						if(hit.transform && (hit.transform.tag == "Tile")) {
 							if(hit.collider && hit.collider.gameObject) {
-								TileScript temp = (TileScript)hit.collider.gameObject.GetComponent<TileScript>();
+								TileScript temp = hit.collider.gameObject.GetComponent<TileScript>();
 								
 								if(!temp.IsInCurrentChain()) {
 									UserTouchedTile(temp, false);
@@ -1448,7 +1448,7 @@ public class BoardScript : BaseObjectScript {
 							// Drop time scales with the distance fallen, then is clamped to at
 							// least one step and at most 2 seconds. For example, a tile falling
 							// from row 1 to row 4 takes 3 × 0.09 = 0.27 seconds.
-							dropTime = ((float)i - (float)iTemp) * SINGLE_DROP_TIME;
+							dropTime = (i - iTemp) * SINGLE_DROP_TIME;
 							dropTime = Mathf.Clamp(dropTime, SINGLE_DROP_TIME, 2f);
 							
 							if(dropTime > dropTimeMax) {
@@ -2465,7 +2465,7 @@ public class BoardScript : BaseObjectScript {
 	}
 	
 	public void SetSkillPosition() {
-		float screenAspectRatio = (float)Screen.width/(float)Screen.height;
+		float screenAspectRatio = (float)Screen.width/Screen.height;
 		
 		if(screenAspectRatio < 0.66f) {
 			// We need to move it since it's offscreen a bit
