@@ -1521,8 +1521,7 @@ public class BoardScript : BaseObjectScript {
 						if(row[i].col[j].powerTokenLifetime > 0) {
 							
 							// Check for money upgrades
-							int ttype = row[i].col[j].GetTileType();
-							if(ttype == (int)tileTypeEnum.MISSILE) {
+							if(row[i].col[j].GetTileType() == (int)tileTypeEnum.MISSILE) {
 								if(theOpponentScript.IsMoneyUpgradeAvailable()) {
 									upgradeTile = true;
 									theMainScript.PlayThisSound_NormalPitch((int)soundEnum_B.SIREN);
