@@ -258,7 +258,7 @@ public static partial class Scene
 	public static void ShowLevel(TextWriter output)
 	{
 		MainScript_DR main = GameObject.FindWithTag("MainGameObj").GetComponent<MainScript_DR>();
-		if (main.gameState != MainScript.WS_RUNNING && main.gameState != MainScript.WS_PAUSING || GameObject.FindWithTag("Player").GetComponent<PlayerScript_DR>().IsLevelOver())
+		if (main.gameState != (int)GAMESTATE.MAIN_GAME && main.gameState != (int)GAMESTATE.PAUSED || GameObject.FindWithTag("Player").GetComponent<PlayerScript_DR>().IsLevelOver())
 			return;
 		output.WriteLine("board (type:potency/turns left of an enemy tile):");
 		for (int row = 0; row < 6; row++)

@@ -19,12 +19,12 @@ public class PauseTests
 
 		// Paused, the board takes no chain; resumed, it takes the same chain.
 		Assert.Contains("menu MenuSet_Pause", play.Do("tap button_Pause", "wait 2", "show"));
-		Assert.Equal(MainScript.WS_PAUSING, main.gameState);
+		Assert.Equal((int)GAMESTATE.PAUSED, main.gameState);
 		Assert.Equal(0f, Alpha());
 		play.Do(drag, "wait 2");
 		Assert.Equal(20, EnemyHealth());
 		Assert.DoesNotContain("menu MenuSet", play.Do("tap button_Resume", "wait 2", "show"));
-		Assert.Equal(MainScript.WS_RUNNING, main.gameState);
+		Assert.Equal((int)GAMESTATE.MAIN_GAME, main.gameState);
 		Assert.Equal(1f, Alpha());
 		play.Do(drag, "wait 6");
 		Assert.Equal(17, EnemyHealth());
@@ -33,14 +33,14 @@ public class PauseTests
 		// Escape pauses and resumes.
 		Assert.Contains("menu MenuSet_Pause", play.Do("key Escape", "wait 2", "show"));
 		Assert.DoesNotContain("menu MenuSet", play.Do("key Escape", "wait 2", "show"));
-		Assert.Equal(MainScript.WS_RUNNING, main.gameState);
+		Assert.Equal((int)GAMESTATE.MAIN_GAME, main.gameState);
 
 		// Help pages the tips from the third on; OK resumes.
 		Assert.Contains("text text_tip: howToDrag", play.Do("tap button_Pause", "wait 2", "tap button_Help", "wait 2", "show"));
 		Assert.Contains("text text_tip: tile function health", play.Do("tap button_Next", "wait 1", "show"));
 		Assert.Contains("text text_tip: howToDrag", play.Do("tap button_Prev", "wait 1", "show"));
 		Assert.DoesNotContain("menu MenuSet", play.Do("tap button_Back", "wait 2", "show"));
-		Assert.Equal(MainScript.WS_RUNNING, main.gameState);
+		Assert.Equal((int)GAMESTATE.MAIN_GAME, main.gameState);
 		Assert.Equal(1f, Alpha());
 
 		// Escape backs out of the options to the pause menu, Exit leaves the level, and Escape on

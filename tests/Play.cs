@@ -104,7 +104,7 @@ public sealed class Play
 		{
 			Assert.True(step < 1000);
 			bool menu = GameObject.Find("MenuSet_Tooltip") != null || GameObject.Find("MenuSet_Story") != null;
-			bool busy = main.gameState != MainScript.WS_RUNNING || board.GetTilesLocked();
+			bool busy = main.gameState != (int)GAMESTATE.MAIN_GAME || board.GetTilesLocked();
 			if (menu)
 				Do("tap button_Back", "wait 1");
 			else if (busy)
