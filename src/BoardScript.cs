@@ -96,7 +96,7 @@ public class BoardScript : BaseObjectScript {
 	public bool GetTilesLocked() { return tilesLocked; }
 	
 	public int GetChainLength() { return chainLength; }
-	public int GetchainLength_noEnemies() { return chainLength_noEnemies; }
+	public int GetChainLength_noEnemies() { return chainLength_noEnemies; }
 	public int GetChainPotency() { return chainPotency; }
 	
 	public Vector3 GetStartingTilePos() {

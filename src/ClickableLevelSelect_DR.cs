@@ -4,20 +4,20 @@ public class ClickableLevelSelect_DR : Clickable {
 	public tk2dSprite starSprite;
 	public tk2dSprite lockSprite;
 	
-	private int associatedlevelNum;
+	private int associatedLevelNum;
 	
-	public int GetAssociatedlevelNum()
+	public int GetAssociatedLevelNum()
 	{
-		return associatedlevelNum;
+		return associatedLevelNum;
 	}
 	
 	public void SetButtonInfoAndMakeVisible(int num, string theText)
 	{
-		associatedlevelNum = num;
+		associatedLevelNum = num;
 		
 		// A stored value above 0 for "level" + num unlocks the button. Otherwise the lock shows
 		// and blank text is typed.
-		if(P31Prefs.getInt ("level" + associatedlevelNum) > (int)levelStatusEnum.LOCKED)
+		if(P31Prefs.getInt ("level" + associatedLevelNum) > (int)levelStatusEnum.LOCKED)
 		{
 			lockSprite.renderer.enabled = false;
 			textScript.SetFullText(theText);
@@ -33,7 +33,7 @@ public class ClickableLevelSelect_DR : Clickable {
 		
 		// 3–4 shows bronze, 5 silver, 6 gold and 7 master. 0, 1, 2 and any other value hide the
 		// icon.
-		switch(P31Prefs.getInt ("level" + associatedlevelNum))
+		switch(P31Prefs.getInt ("level" + associatedLevelNum))
 		{
 			case (int)levelStatusEnum.FINISHED:
 			case (int)levelStatusEnum.FINISHED_BRONZE:

@@ -1653,9 +1653,9 @@ public class HUDScript_DR : HUDParentScript_DR
                 ClickableLevelSelect_DR levelButton = obj.GetComponent<ClickableLevelSelect_DR>();
                 if (levelButton != null)
                 {
-                    if (P31Prefs.getInt("level" + levelButton.GetAssociatedlevelNum()) > (int)levelStatusEnum.LOCKED)
+                    if (P31Prefs.getInt("level" + levelButton.GetAssociatedLevelNum()) > (int)levelStatusEnum.LOCKED)
                     {
-                        nextLevelToStart = levelButton.GetAssociatedlevelNum();
+                        nextLevelToStart = levelButton.GetAssociatedLevelNum();
                         menuScript.HideAndDisable("menu_hide_up_kill");
                         StartCoroutine(LoadMenu((int)menuEnum.STATS, 1.5f));
                         ManageTactics();
@@ -1704,7 +1704,7 @@ public class HUDScript_DR : HUDParentScript_DR
             case "button_Challenge_HeavyForce":                break;
             case "button_Challenge_ScorchedEarth":                break;
             case "button_Difficulty":
-                BaseObjectScript.theMainScript.SetDiffuculty(BaseObjectScript.theMainScript.difficulty + 1);
+                BaseObjectScript.theMainScript.SetDifficulty(BaseObjectScript.theMainScript.difficulty + 1);
                 SetDifficultyButtonText(clickScript);
                 returnValue = true;
                 break;

@@ -56,7 +56,7 @@ public class MainParentScript : BaseObjectScript
 	/// Difficulty runs -1 (easy), 0 (normal), 1 (hard) and wraps past either end: 2 becomes -1 and
 	/// -2 becomes 1.
 	/// </summary>
-	public void SetDiffuculty(int val)
+	public void SetDifficulty(int val)
 	{
 		difficulty = val;
 

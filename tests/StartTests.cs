@@ -8,9 +8,9 @@ public class StartTests
 	{
 		new Play().Do("wait 1");
 		MainScript_DR main = Play.Find<MainScript_DR>("Main");
-		main.SetDiffuculty(2);
+		main.SetDifficulty(2);
 		Assert.Equal(-1, main.difficulty);
-		main.SetDiffuculty(-2);
+		main.SetDifficulty(-2);
 		Assert.Equal(1, main.difficulty);
 	}
 
