@@ -71,9 +71,9 @@ public class ChallengeTests
 		OpponentScript_DR opponent = Play.Find<OpponentScript_DR>("Opponent");
 		Assert.Equal(2, opponent.GetCurrentChallengeLevel());
 		// Its new tiles come from the tables of challenge level 2: a missile's base is 22 to 24.
-		Assert.InRange(opponent.GetPotencyForEnemyType(1, 0), 22, 24);
+		Assert.InRange(opponent.GetPotencyForEnemyType((int)tileTypeEnum.MISSILE, 0), 22, 24);
 		Assert.Equal(next.Saved("P31Prefs", "boardstateopponent_spriteId"), opponent.portraitSprite.spriteId);
-		Assert.Equal(1, Play.Find<BoardScript>("Board").skill[0].GetSkillType());
+		Assert.Equal((int)skillTypeEnum.PEACE, Play.Find<BoardScript>("Board").skill[0].GetSkillType());
 	}
 
 	[Fact]

@@ -36,7 +36,7 @@ public class SelectTests
 
 		page = play.Do("tap button_Difficulty", "tap button_Prev", "wait 2", "show");
 		Assert.Contains("text label: HARD\\nDIFFICULTY", page);
-		Assert.Equal(1, Play.Find<MainScript_DR>("Main").difficulty);
+		Assert.Equal((int)difficultyEnum.HARD, Play.Find<MainScript_DR>("Main").difficulty);
 		Assert.Contains("text label: 0-1", page);
 		Assert.Contains("text specialTextMesh: Tutorial", page);
 		Assert.DoesNotContain("1-1", page);

@@ -9,9 +9,9 @@ public class StartTests
 		new Play().Do("wait 1");
 		MainScript_DR main = Play.Find<MainScript_DR>("Main");
 		main.SetDifficulty(2);
-		Assert.Equal(-1, main.difficulty);
+		Assert.Equal((int)difficultyEnum.EASY, main.difficulty);
 		main.SetDifficulty(-2);
-		Assert.Equal(1, main.difficulty);
+		Assert.Equal((int)difficultyEnum.HARD, main.difficulty);
 	}
 
 	[Fact]
