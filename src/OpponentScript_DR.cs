@@ -321,10 +321,10 @@ public class OpponentScript_DR : CompetitorScript
 			baseMin = 7;
 			baseMax = 9;
 			powerMin = (powerMax = 0);
-			SetMinMaxValues(1, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
-			SetMinMaxValues(2, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(3, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(4, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, 0, 0, 0, 0, 0, 0, 0f);
 		}
 		else if (currentLevelNum >= 2 && currentLevelNum <= 3)
 		{
@@ -345,10 +345,10 @@ public class OpponentScript_DR : CompetitorScript
 			baseMax = baseMin + 1;
 			powerMin = 1;
 			powerMax = powerMin + 2;
-			SetMinMaxValues(1, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
-			SetMinMaxValues(2, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(3, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(4, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, 0, 0, 0, 0, 0, 0, 0f);
 		}
 		else if (currentLevelNum >= 4 && currentLevelNum <= 9)
 		{
@@ -368,10 +368,10 @@ public class OpponentScript_DR : CompetitorScript
 			baseMax = baseMin + 2;
 			powerMin = 2;
 			powerMax = powerMin + 2;
-			SetMinMaxValues(1, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
-			SetMinMaxValues(2, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(3, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(4, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, 0, 0, 0, 0, 0, 0, 0f);
 		}
 		else if (currentLevelNum >= 10 && currentLevelNum <= 17)
 		{
@@ -391,14 +391,14 @@ public class OpponentScript_DR : CompetitorScript
 			baseMax = baseMin + 2;
 			powerMin = 2;
 			powerMax = powerMin + 2;
-			SetMinMaxValues(1, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
 			baseMin = 2;
 			baseMax = baseMin + 3;
 			powerMin = 1;
 			powerMax = 2;
-			SetMinMaxValues(2, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
-			SetMinMaxValues(3, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(4, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, 0, 0, 0, 0, 0, 0, 0f);
 		}
 		else if (currentLevelNum >= 18 && currentLevelNum <= 25)
 		{
@@ -418,16 +418,16 @@ public class OpponentScript_DR : CompetitorScript
 			baseMax = baseMin + 5;
 			powerMin = 2;
 			powerMax = powerMin + 2;
-			SetMinMaxValues(1, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
 			// Defence tiles use two thirds of the attack base, truncated. Example: level 18 gives
 			// base 53..58, so defence gets 35..38.
-			SetMinMaxValues(3, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.2f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.2f);
 			baseMin = 7 + currentLevelNum / 5;
 			baseMax = baseMin + 2;
 			powerMin = 1;
 			powerMax = 2;
-			SetMinMaxValues(2, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
-			SetMinMaxValues(4, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, 0, 0, 0, 0, 0, 0, 0f);
 			// Radar and money start counting from level 18. Level 18 gives 5 + 3 = 8 radars.
 			xp_radars = 5 + 3 * (currentLevelNum - 18 + 1);
 		}
@@ -449,14 +449,14 @@ public class OpponentScript_DR : CompetitorScript
 			baseMax = baseMin + 5;
 			powerMin = 2;
 			powerMax = powerMin + 2;
-			SetMinMaxValues(1, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
-			SetMinMaxValues(3, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.2f);
-			SetMinMaxValues(4, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.175f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.2f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.175f);
 			baseMin = 8 + currentLevelNum / 5;
 			baseMax = baseMin + 3;
 			powerMin = 1;
 			powerMax = 2;
-			SetMinMaxValues(2, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
 			xp_radars = 10 + 4 * (currentLevelNum - 18 + 1);
 			money = 5 + 3 * (currentLevelNum - 18 + 1);
 		}
@@ -483,14 +483,14 @@ public class OpponentScript_DR : CompetitorScript
 			baseMax = baseMin + 6;
 			powerMin = 2;
 			powerMax = powerMin + 3;
-			SetMinMaxValues(1, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
-			SetMinMaxValues(3, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.225f);
-			SetMinMaxValues(4, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.225f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.225f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, baseMin * 2 / 3, baseMax * 2 / 3, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.225f);
 			baseMin = 10 + currentLevelNum / 5;
 			baseMax = baseMin + 3;
 			powerMin = 1;
 			powerMax = 2;
-			SetMinMaxValues(2, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, baseMin, baseMax, powerMin, powerMax, lifetimeMin, lifetimeMax, 0.25f);
 			xp_radars = 25 + 3 * (currentLevelNum - 18 + 1);
 			money = 10 + 3 * (currentLevelNum - 18 + 1);
 			// The start is capped below 100 so the enemy can't spend radars or money on its very
@@ -554,10 +554,10 @@ public class OpponentScript_DR : CompetitorScript
 		{
 			maxStartingEnemyTiles = 0;
 			maxEnemyTiles = 0;
-			SetMinMaxValues(1, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(2, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(3, 0, 0, 0, 0, 0, 0, 0f);
-			SetMinMaxValues(4, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MISSILE, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.HEALTH, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.DEFENSE, 0, 0, 0, 0, 0, 0, 0f);
+			SetMinMaxValues((int)tileTypeEnum.MONEY, 0, 0, 0, 0, 0, 0, 0f);
 		}
 		health = healthMax;
 		ComputeHealthMeter();
@@ -570,10 +570,10 @@ public class OpponentScript_DR : CompetitorScript
 	{
 		switch (theType)
 		{
-		case 1:
-		case 2:
-		case 3:
-		case 4:
+		case (int)tileTypeEnum.MISSILE:
+		case (int)tileTypeEnum.HEALTH:
+		case (int)tileTypeEnum.DEFENSE:
+		case (int)tileTypeEnum.MONEY:
 			base_min[theType] = baseMin;
 			base_max[theType] = baseMax;
 			power_min[theType] = powerMin;
@@ -592,7 +592,7 @@ public class OpponentScript_DR : CompetitorScript
 	{
 		maxStartingEnemyTiles = 1;
 		maxEnemyTiles = 1;
-		SetMinMaxValues(1, 7, 9, 0, 0, 3, 5, 1f);
+		SetMinMaxValues((int)tileTypeEnum.MISSILE, 7, 9, 0, 0, 3, 5, 1f);
 	}
 
 	public int GetSuperMissileLifetime()
@@ -630,14 +630,14 @@ public class OpponentScript_DR : CompetitorScript
 		int result = 0;
 		switch (theType)
 		{
-		case 1:
-		case 2:
-		case 3:
-		case 4:
-		case 5:
-		case 6:
-		case 7:
-		case 8:
+		case (int)tileTypeEnum.MISSILE:
+		case (int)tileTypeEnum.HEALTH:
+		case (int)tileTypeEnum.DEFENSE:
+		case (int)tileTypeEnum.MONEY:
+		case (int)tileTypeEnum.CLUB:
+		case (int)tileTypeEnum.DIAMOND:
+		case (int)tileTypeEnum.HEART:
+		case (int)tileTypeEnum.SPADE:
 			// Types 5 to 8 are never filled in here, so they read zero lifetimes and always give 0
 			// unless something else sets them.
 			result = Random.Range(lifetime_min[theType], lifetime_max[theType] + 1);
@@ -709,10 +709,10 @@ public class OpponentScript_DR : CompetitorScript
 		int result = 0;
 		switch (theType)
 		{
-		case 1:
-		case 2:
-		case 3:
-		case 4:
+		case (int)tileTypeEnum.MISSILE:
+		case (int)tileTypeEnum.HEALTH:
+		case (int)tileTypeEnum.DEFENSE:
+		case (int)tileTypeEnum.MONEY:
 			result = Random.Range(base_min[theType], base_max[theType] + 1) + Random.Range(power_min[theType], power_max[theType] + 1) * lifetime;
 			break;
 		default:
@@ -760,13 +760,13 @@ public class OpponentScript_DR : CompetitorScript
 				// Each active enemy tile lowers the roll by 0.085, and each fill without a spawn
 				// raises it by 0.015. Example: 2 active and 10 fills since give -0.17 + 0.15 =
 				// -0.02.
-				float activeEnemiesPenalty = (float)(-BaseObjectScript.theBoardScript.numEnemiesActive) * 0.085f;
-				float tilesSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.tilesSinceEnemySpawn * 0.015f;
+				float activeEnemiesPenalty = -BaseObjectScript.theBoardScript.numEnemiesActive * 0.085f;
+				float tilesSinceSpawnBonus = BaseObjectScript.theBoardScript.tilesSinceEnemySpawn * 0.015f;
 				float turnsSinceSpawnBonus = 0f;
 				tileType = (int)tileTypeEnum.MISSILE;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
-					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyMissileSpawn * 0.1f;
+					turnsSinceSpawnBonus = BaseObjectScript.theBoardScript.turnsSinceEnemyMissileSpawn * 0.1f;
 					// The roll is at most 0.6 plus bonuses, so a 0.25 chance needs 0.75. Four
 					// turns without an attack tile add 0.4, which alone makes a hit likely.
 					value = Random.value * 0.6f + tilesSinceSpawnBonus + turnsSinceSpawnBonus + activeEnemiesPenalty;
@@ -778,7 +778,7 @@ public class OpponentScript_DR : CompetitorScript
 				tileType = (int)tileTypeEnum.HEALTH;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
-					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyHealthSpawn * 0.1f;
+					turnsSinceSpawnBonus = BaseObjectScript.theBoardScript.turnsSinceEnemyHealthSpawn * 0.1f;
 					value = Random.value * 0.6f + tilesSinceSpawnBonus + turnsSinceSpawnBonus + activeEnemiesPenalty;
 					if (value > 1f - spawnChance[tileType])
 					{
@@ -790,7 +790,7 @@ public class OpponentScript_DR : CompetitorScript
 				tileType = (int)tileTypeEnum.MONEY;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
-					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyMoneySpawn * 0.1f;
+					turnsSinceSpawnBonus = BaseObjectScript.theBoardScript.turnsSinceEnemyMoneySpawn * 0.1f;
 					value = Random.value * 0.6f + tilesSinceSpawnBonus + turnsSinceSpawnBonus + activeEnemiesPenalty;
 					if (value > 1f - spawnChance[tileType])
 					{
@@ -800,7 +800,7 @@ public class OpponentScript_DR : CompetitorScript
 				tileType = (int)tileTypeEnum.DEFENSE;
 				if (result == 0 && spawnChance[tileType] > 0f)
 				{
-					turnsSinceSpawnBonus = (float)BaseObjectScript.theBoardScript.turnsSinceEnemyDefenseSpawn * 0.1f;
+					turnsSinceSpawnBonus = BaseObjectScript.theBoardScript.turnsSinceEnemyDefenseSpawn * 0.1f;
 					value = Random.value * 0.6f + tilesSinceSpawnBonus + turnsSinceSpawnBonus + activeEnemiesPenalty;
 					if (value > 1f - spawnChance[tileType])
 					{
