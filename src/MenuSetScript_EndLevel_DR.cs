@@ -425,25 +425,25 @@ public class MenuSetScript_EndLevel_DR : MenuSetScript_DR
 		{
 			// Award types 7 to 4 map to Master, Gold Star, Gold and Silver; any other winning type
 			// shows blank text and the previous sprite.
-			if( theHudScript.lastLevelAwardType == 7 )
+			if( theHudScript.lastLevelAwardType == (int)levelStatusEnum.FINISHED_MASTER )
 			{
 				theText = "Master!";
 				sprite_star.color = new Color( 1.0f, 1.0f, 0.2f );
 				sprite_star.spriteId = miscFuncs.GetSpriteIDForModType( (int)modTypeEnum.BONUS_TILES );
 			}
-			else if( theHudScript.lastLevelAwardType == 6 )
+			else if( theHudScript.lastLevelAwardType == (int)levelStatusEnum.FINISHED_GOLD )
 			{
 				theText = "Gold Star!";
 				sprite_star.color = new Color( 1.0f, 1.0f, 0.2f );
 				sprite_star.spriteId = miscFuncs.GetSpriteIDForModType( (int)modTypeEnum.BONUS_CREDITS );
 			}
-			else if( theHudScript.lastLevelAwardType == 5 )
+			else if( theHudScript.lastLevelAwardType == (int)levelStatusEnum.FINISHED_SILVER )
 			{
 				theText = "Gold!";
 				sprite_star.color = new Color( 1.0f, 1.0f, 0.2f );
 				sprite_star.spriteId = miscFuncs.GetSpriteIDForSkillType( (int)skillTypeEnum.MONEY_TO_MISSILE );
 			}
-			else if( theHudScript.lastLevelAwardType == 4 )
+			else if( theHudScript.lastLevelAwardType == (int)levelStatusEnum.FINISHED_BRONZE )
 			{
 				theText = "Silver!";
 				sprite_star.color = new Color( 0.7f, 0.7f, 0.7f );
