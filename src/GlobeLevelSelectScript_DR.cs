@@ -127,7 +127,7 @@ public class GlobeLevelSelectScript_DR : BaseObjectScript
 	
 	public void PunchScale(int damage)
 	{
-		// Worked numbers: damage 20 gives 2.05 s and 0.08; duration caps at 5 s from damage 104,
+		// Worked numbers: damage 20 gives 2.05 s and 0.08; duration caps at 5 s from damage 105,
 		// amount at 0.5 from damage 125.
 		float punchDuration = 1.35f + damage * 0.035f;
 		

@@ -378,7 +378,7 @@ public class GlobeScript_DR : BaseObjectScript
 		
 		this.isFlashing = true;
 		
-		// Worked numbers: damage 10 flashes in 1 s and fades back over 3 s.
+		// Worked numbers: damage 20 flashes in 1 s and fades back over 3 s.
 		float duration = 0.5f + damage * 0.025f;
 		
 		Hashtable hash = iTween.Hash("from", this.globeObj.renderer.material.GetColor("_Color"), "to", targetColor, "time", duration, 
